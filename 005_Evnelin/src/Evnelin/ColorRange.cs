@@ -1,0 +1,288 @@
+using System;
+using System.Xml;
+using System.ComponentModel;
+using Microsoft.Xna.Framework;
+using Evnelin;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Evnelin
+{
+    /// <summary>
+    /// Holds a start colour, an end colour and an interpolation method for blending or picking
+    /// colours between them. ExpandableObjectConverter lets a property grid open it into its three
+    /// properties.
+    /// </summary>
+    [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
+    public class ColorRange
+        : IBinarySerializable
+    {
+        #region Constructors
+
+        public ColorRange() { }
+
+        public ColorRange(Color start, Color end)
+        {
+            memberStart = start;
+            memberEnd = end;
+            memberInterpolationMethod = InterpolationMethod.Linear;
+        }
+
+        public ColorRange(Color start, Color end, InterpolationMethod method)
+        {
+            memberStart = start;
+            memberEnd = end;
+            memberInterpolationMethod = method;
+        }
+
+        #endregion
+
+        #region Accesors (XmlAttribute)
+
+        [DisplayName("1. Start")]
+        [Description("The starting value in the range")]
+        [Category("Information")]
+        [DefaultValue(typeof(Color), "0,0,0,0")]
+        [Editor("Evnelin.GameEditor.Design.ColorTypeEditor, Evnelin.GameEditor", typeof(System.Drawing.Design.UITypeEditor))]
+        [Browsable(true)]
+        public Microsoft.Xna.Framework.Color Start
+        {
+            get { return memberStart; }
+            set { memberStart = value; }
+        }
+
+        [DisplayName("2. End")]
+        [Description("The ending value in the range")]
+        [DefaultValue(typeof(Color), "0,0,0,0")]
+        [Browsable(true)]
+        [Category("Information")]
+        [Editor("Evnelin.GameEditor.Design.ColorTypeEditor, Evnelin.GameEditor", typeof(System.Drawing.Design.UITypeEditor))]
+        public Microsoft.Xna.Framework.Color End
+        {
+            get { return memberEnd; }
+            set { memberEnd = value; }
+        }
+
+        [DisplayName("3. Interpolation Method")]
+        [Description("The method used to interpolate between the start and end values")]
+        [DefaultValue(InterpolationMethod.Linear)]
+        [Browsable(true)]
+        [Category("Information")]
+        public InterpolationMethod InterpolationMethod
+        {
+            get { return memberInterpolationMethod; }
+            set { memberInterpolationMethod = value; }
+        }
+
+        #endregion
+
+        #region IBinarySerializable Members
+
+        /// <summary>
+        /// Writes 12 bytes: start A, R, G, B, then end A, R, G, B, then the method as a 4-byte
+        /// Int32. BinaryDeserialize must read them back in exactly this order.
+        /// </summary>
+        public void BinarySerialize(System.IO.BinaryWriter writer)
+        {
+            writer.Write(memberStart.A);
+            writer.Write(memberStart.R);
+            writer.Write(memberStart.G);
+            writer.Write(memberStart.B);
+            writer.Write(memberEnd.A);
+            writer.Write(memberEnd.R);
+            writer.Write(memberEnd.G);
+            writer.Write(memberEnd.B);
+            writer.Write((Int32)memberInterpolationMethod);
+        }
+
+        public void BinaryDeserialize(System.IO.BinaryReader reader)
+        {
+            // Setting single channels works because memberStart is a field. Doing the same through
+            // the Start property would not compile, since that returns a copy of the struct.
+            memberStart.A = (Byte)reader.ReadByte();
+            memberStart.R = (Byte)reader.ReadByte();
+            memberStart.G = (Byte)reader.ReadByte();
+            memberStart.B = (Byte)reader.ReadByte();
+
+            memberEnd.A = (Byte)reader.ReadByte();
+            memberEnd.R = (Byte)reader.ReadByte();
+            memberEnd.G = (Byte)reader.ReadByte();
+            memberEnd.B = (Byte)reader.ReadByte();
+
+            memberInterpolationMethod = (InterpolationMethod)reader.ReadInt32();
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Progress is current / totalTime clamped to 0..1, e.g. 30 of 120 gives 0.25. A totalTime
+        /// of zero with a positive current divides to infinity and clamps to 1.
+        /// </summary>
+        public Color Interpolate(Int32 current, Int32 totalTime)
+        {
+            Single delta = (Single)current / (Single)totalTime;
+            delta = (delta > 1) ? 1 : delta;
+            delta = (delta < 0) ? 0 : delta;
+
+            // Despite the names, tempValue_1A holds red, 1R green, 1G blue and 1B alpha. The Color
+            // constructor below takes red, green, blue, alpha in that order, so the channels still
+            // line up.
+            Single tempValue_1A = (Single)memberStart.R / 255.0f;
+            Single tempValue_1R = (Single)memberStart.G / 255.0f;
+            Single tempValue_1G = (Single)memberStart.B / 255.0f;
+            Single tempValue_1B = (Single)memberStart.A / 255.0f;
+
+            Single tempValue_2A = (Single)memberEnd.R / 255.0f;
+            Single tempValue_2R = (Single)memberEnd.G / 255.0f;
+            Single tempValue_2G = (Single)memberEnd.B / 255.0f;
+            Single tempValue_2B = (Single)memberEnd.A / 255.0f;
+
+            Single tempA, tempR, tempG, tempB;
+
+            switch (memberInterpolationMethod)
+            {
+                case InterpolationMethod.Linear:
+                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * delta);
+                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * delta);
+                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * delta);
+                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * delta);
+                    break;
+
+                case InterpolationMethod.Cubic:
+                    // Smoothstep easing. For example 0.25 becomes 0.0625 * 2.5 = 0.15625, 0.5
+                    // stays 0.5, and 0 and 1 are unchanged.
+                    delta = delta * delta * (3 - 2 * delta);
+                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * delta);
+                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * delta);
+                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * delta);
+                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * delta);
+                    break;
+
+                case InterpolationMethod.CubicToLinear:
+                    // Hermite with a zero start tangent and an end tangent equal to the end
+                    // channel value, so the change starts flat.
+                    tempA = MathHelper.Hermite(tempValue_1A, 0, tempValue_2A, tempValue_2A, delta);
+                    tempR = MathHelper.Hermite(tempValue_1R, 0, tempValue_2R, tempValue_2R, delta);
+                    tempG = MathHelper.Hermite(tempValue_1G, 0, tempValue_2G, tempValue_2G, delta);
+                    tempB = MathHelper.Hermite(tempValue_1B, 0, tempValue_2B, tempValue_2B, delta);
+                    break;
+
+                case InterpolationMethod.LinearToCubic:
+                    // Hermite with a start tangent equal to the end channel value and a zero end
+                    // tangent, so the change ends flat.
+                    tempA = MathHelper.Hermite(tempValue_1A, tempValue_2A, tempValue_2A, 0, delta);
+                    tempR = MathHelper.Hermite(tempValue_1R, tempValue_2R, tempValue_2R, 0, delta);
+                    tempG = MathHelper.Hermite(tempValue_1G, tempValue_2G, tempValue_2G, 0, delta);
+                    tempB = MathHelper.Hermite(tempValue_1B, tempValue_2B, tempValue_2B, 0, delta);
+                    break;
+
+                default:
+                    // An unrecognised method gives opaque black (red, green and blue 0, alpha 1)
+                    // instead of throwing.
+                    tempA = 0;
+                    tempR = 0;
+                    tempG = 0;
+                    tempB = 1;
+                    break;
+            }
+
+            return new Microsoft.Xna.Framework.Color(tempA, tempR, tempG, tempB);
+        }
+
+        /// <summary>
+        /// Same blending as the time-based overload, but amount is already a 0..1 fraction. Values
+        /// outside that range are clamped.
+        /// </summary>
+        public Color Interpolate(Single amount)
+        {
+            amount = (amount > 1) ? 1 : amount;
+            amount = (amount < 0) ? 0 : amount;
+
+            Single tempValue_1A = (Single)memberStart.R / 255.0f;
+            Single tempValue_1R = (Single)memberStart.G / 255.0f;
+            Single tempValue_1G = (Single)memberStart.B / 255.0f;
+            Single tempValue_1B = (Single)memberStart.A / 255.0f;
+
+            Single tempValue_2A = (Single)memberEnd.R / 255.0f;
+            Single tempValue_2R = (Single)memberEnd.G / 255.0f;
+            Single tempValue_2G = (Single)memberEnd.B / 255.0f;
+            Single tempValue_2B = (Single)memberEnd.A / 255.0f;
+
+            Single tempA, tempR, tempG, tempB;
+
+            switch (memberInterpolationMethod)
+            {
+                case InterpolationMethod.Linear:
+                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * amount);
+                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * amount);
+                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * amount);
+                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * amount);
+                    break;
+
+                case InterpolationMethod.Cubic:
+                    amount = amount * amount * (3 - 2 * amount);
+                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * amount);
+                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * amount);
+                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * amount);
+                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * amount);
+                    break;
+
+                case InterpolationMethod.CubicToLinear:
+                    tempA = MathHelper.Hermite(tempValue_1A, 0, tempValue_2A, tempValue_2A, amount);
+                    tempR = MathHelper.Hermite(tempValue_1R, 0, tempValue_2R, tempValue_2R, amount);
+                    tempG = MathHelper.Hermite(tempValue_1G, 0, tempValue_2G, tempValue_2G, amount);
+                    tempB = MathHelper.Hermite(tempValue_1B, 0, tempValue_2B, tempValue_2B, amount);
+                    break;
+
+                case InterpolationMethod.LinearToCubic:
+                    tempA = MathHelper.Hermite(tempValue_1A, tempValue_2A, tempValue_2A, 0, amount);
+                    tempR = MathHelper.Hermite(tempValue_1R, tempValue_2R, tempValue_2R, 0, amount);
+                    tempG = MathHelper.Hermite(tempValue_1G, tempValue_2G, tempValue_2G, 0, amount);
+                    tempB = MathHelper.Hermite(tempValue_1B, tempValue_2B, tempValue_2B, 0, amount);
+                    break;
+
+                default:
+                    tempA = 0;
+                    tempR = 0;
+                    tempG = 0;
+                    tempB = 1;
+                    break;
+            }
+
+            return new Microsoft.Xna.Framework.Color(tempA, tempR, tempG, tempB);
+        }
+
+        /// <summary>
+        /// Color is a struct, so the copy shares no state with this instance.
+        /// </summary>
+        public ColorRange Copy()
+        {
+            return new ColorRange(memberStart, memberEnd, memberInterpolationMethod);
+        }
+
+        public Color Random()
+        {
+            return Mathematics.RandomColor(ref this.memberStart, ref this.memberEnd);
+        }
+
+        #endregion
+
+        #region Overrides
+
+        public override string ToString()
+        {
+            return "Color Range";
+        }
+
+        #endregion
+
+        #region Members
+
+        internal Color memberStart;
+        internal Color memberEnd;
+        internal InterpolationMethod memberInterpolationMethod;
+
+        #endregion
+    }
+}

@@ -1,0 +1,77 @@
+using Microsoft.Xna.Framework;
+using System;
+
+namespace Evnelin
+{
+    /// <summary>
+    /// Turns elapsed time into a whole number of events at a rate of Amount per Interval.
+    /// </summary>
+    public class IntervalCounter
+    {
+        private TimeSpan elapsed;
+        private int memberAmount;
+        private TimeSpan memberInterval;
+
+        public IntervalCounter(int amount, TimeSpan interval)
+        {
+            this.memberAmount = amount;
+            this.memberInterval = interval;
+        }
+
+
+        public int Amount
+        {
+            get
+            {
+                return this.memberAmount;
+            }
+            set
+            {
+                this.memberAmount = value;
+            }
+        }
+
+        public TimeSpan Interval
+        {
+            get
+            {
+                return this.memberInterval;
+            }
+            set
+            {
+                this.memberInterval = value;
+            }
+        }
+
+
+        public void Update(GameTime gameTime)
+        {
+            this.elapsed += gameTime.ElapsedGameTime;
+        }
+
+        public void Update(TimeSpan time)
+        {
+            this.elapsed += time;
+        }
+
+        /// <summary>
+        /// Division is integer division in milliseconds, so only whole intervals count. For
+        /// example, 2500 ms elapsed, a 1000 ms interval and Amount 3 give 2 * 3 = 6. Elapsed time
+        /// resets only when the count is at least 1, and leftover time is discarded. An Interval
+        /// under 1 ms makes the divisor 0.
+        /// </summary>
+        public int GetCount()
+        {
+            int elapsed = (int)this.elapsed.TotalMilliseconds;
+            int interval = (int)this.Interval.TotalMilliseconds;
+            double lifePart = elapsed / interval;
+            double count = this.memberAmount * lifePart;
+            if (count >= 1.0)
+            {
+                this.elapsed = new TimeSpan();
+                return (int)count;
+            }
+            return 0;
+        }
+    }
+}

@@ -342,6 +342,7 @@ namespace Elvito.Lapis
             this.socket.NoDelay = true;
             // The ping interval is measured from the start of this connection.
             this.pingStartTime = Environment.TickCount;
+            this.hasPinged = false;
 
             // A threading invoker connects asynchronously. Otherwise the connect blocks the
             // caller's thread.
@@ -486,11 +487,11 @@ namespace Elvito.Lapis
                             if (this.memberMessageHandlers.Count > 0)
                             {
                                 MessageHandler handler;
-                                if (this.memberMessageHandlers.TryGetValue(messageData.GetType().Name, out handler))
+                                if (parsedMessage != null && this.memberMessageHandlers.TryGetValue(parsedMessage.GetType().Name, out handler))
                                 {
                                     try
                                     {
-                                        handler(this, messageData);
+                                        handler(this, parsedMessage);
                                     }
                                     catch (Exception exception)
                                     {
@@ -517,7 +518,7 @@ namespace Elvito.Lapis
                                     {
                                         try
                                         {
-                                            handler(this, messages);
+                                            handler(this, parsedMessages);
                                         }
                                         catch (Exception exception)
                                         {

@@ -4,7 +4,7 @@ using System;
 
 namespace Microsoft.Xna.Framework
 {
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         byte r, g, b, a;
 
@@ -43,10 +43,7 @@ namespace Microsoft.Xna.Framework
 
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
-
-        public bool Equals(Color other) { return this == other; }
         public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
         public override int GetHashCode() { return r | (g << 8) | (b << 16) | (a << 24); }
-        public override string ToString() { return "{R:" + r + " G:" + g + " B:" + b + " A:" + a + "}"; }
     }
 }

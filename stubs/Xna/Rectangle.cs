@@ -3,7 +3,7 @@ using System;
 
 namespace Microsoft.Xna.Framework
 {
-    public struct Rectangle : IEquatable<Rectangle>
+    public struct Rectangle
     {
         public int X;
         public int Y;
@@ -42,8 +42,6 @@ namespace Microsoft.Xna.Framework
         }
 
         public static bool operator !=(Rectangle a, Rectangle b) { return !(a == b); }
-
-        public bool Equals(Rectangle other) { return this == other; }
         public override bool Equals(object obj) { return obj is Rectangle && this == (Rectangle)obj; }
         public override int GetHashCode() { return X ^ (Y << 8) ^ (Width << 16) ^ (Height << 24); }
     }

@@ -1,9 +1,8 @@
 // Stand-in for XNA 4.0's Vector2: a 2D vector with XNA's row-vector transform (real maths).
-using System;
 
 namespace Microsoft.Xna.Framework
 {
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float X;
         public float Y;
@@ -46,8 +45,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator *(Vector2 a, float scale) { return new Vector2(a.X * scale, a.Y * scale); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-
-        public bool Equals(Vector2 other) { return this == other; }
         public override bool Equals(object obj) { return obj is Vector2 && this == (Vector2)obj; }
         public override int GetHashCode() { return X.GetHashCode() ^ (Y.GetHashCode() * 397); }
     }

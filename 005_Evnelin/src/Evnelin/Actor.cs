@@ -8,7 +8,6 @@ namespace Evnelin
     using System.Drawing.Design;
     using System.IO;
     using System.Xml;
-    using EvnelinXnaExtenders;
 
     /// <summary>
     /// An actor represents an individual 'entity' within a scene. Actors can be updated and drawn to the screen.

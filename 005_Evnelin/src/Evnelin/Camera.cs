@@ -392,7 +392,7 @@ namespace Evnelin
             // only if modified is true.
             return new Camera()
             {
-                memberAttributes = this.memberAttributes.Copy(),
+                memberAttributes = this.memberAttributes != null ? this.memberAttributes.Copy() : null,
                 memberCustomViewPort = this.memberCustomViewPort,
                 memberLocation = this.memberLocation,
                 memberName = this.memberName,

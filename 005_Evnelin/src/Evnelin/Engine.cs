@@ -138,6 +138,7 @@ namespace Evnelin
 
             memberLayerPrimitiveTypes.Add(typeof(LayerLine));
             memberLayerPrimitiveTypes.Add(typeof(LayerRectangle));
+            memberLayerPrimitiveTypes.Add(typeof(LayerCircle));
         }
 
         #endregion
@@ -156,6 +157,8 @@ namespace Evnelin
                     return new LayerLine();
                 case "LayerRectangle":
                     return new LayerRectangle();
+                case "LayerCircle":
+                    return new LayerCircle();
             }
             return null;
         }

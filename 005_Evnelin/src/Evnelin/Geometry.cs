@@ -5,9 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using Microsoft.Xna.Framework;
-using Elvito.Onyx.Serialization;
 using System.Xml.Serialization;
-using WellaTo.Serialization;
 
 namespace Evnelin
 {

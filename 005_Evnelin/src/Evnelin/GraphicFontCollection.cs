@@ -2,7 +2,6 @@
 
 using System;
 
-using Elvito.Diamond;
 
 #endregion
 
@@ -12,7 +11,7 @@ namespace Evnelin
 	/// Defines a filterable, typesafe collection of Evnelin.GraphicFont objects.
 	/// </summary>
 	[Serializable]
-	public class GraphicFontCollection : global::WellaTo.Collections.BaseEntityCollection<GraphicFont, Module>
+	public class GraphicFontCollection : BaseEntityCollection<GraphicFont, Module>
 	{
 		/// <summary>
 		/// Initializes a new instance of the GraphicFontCollection class.

@@ -55,16 +55,16 @@ namespace Evnelin
         }
 
         /// <summary>
-        /// Division is integer division in milliseconds, so only whole intervals count. For
-        /// example, 2500 ms elapsed, a 1000 ms interval and Amount 3 give 2 * 3 = 6. Elapsed time
-        /// resets only when the count is at least 1, and leftover time is discarded. An Interval
-        /// under 1 ms makes the divisor 0.
+        /// Elapsed and interval are whole milliseconds; the fraction of intervals passed is scaled
+        /// by Amount and truncated. For example, 2500 ms elapsed, a 1000 ms interval and Amount 3
+        /// give 2.5 * 3 = 7. Elapsed time resets only when the count is at least 1, and leftover
+        /// time is discarded. An Interval under 1 ms makes the divisor 0.
         /// </summary>
         public int GetCount()
         {
             int elapsed = (int)this.elapsed.TotalMilliseconds;
             int interval = (int)this.Interval.TotalMilliseconds;
-            double lifePart = elapsed / interval;
+            double lifePart = (double)elapsed / interval;
             double count = this.memberAmount * lifePart;
             if (count >= 1.0)
             {

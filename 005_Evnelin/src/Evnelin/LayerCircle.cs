@@ -84,7 +84,7 @@ namespace Evnelin
                 if (requiresRectUpdate)
                 {
                     Vector2 loc = memberLocation;
-                    cachedRectangle = new RectangleF(loc.X - memberRadius, loc.Y - memberRadius, loc.X + memberRadius * 2, loc.Y + memberRadius * 2);
+                    cachedRectangle = new RectangleF(loc.X - memberRadius, loc.Y - memberRadius, memberRadius * 2, memberRadius * 2);
                     requiresRectUpdate = false;
                 }
                 return cachedRectangle;

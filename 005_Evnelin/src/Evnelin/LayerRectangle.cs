@@ -8,13 +8,8 @@ using System.Windows.Forms;
 
 using Microsoft.Xna.Framework;
 
-using Evnelin.Design;
 
-using Elvito.Diamond;
-using Elvito.Emerald;
 
-using WellaTo.Support.Serialization;
-using WellaTo.Support.Xml;
 
 #endregion
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Collections;
 using System.Globalization;
-using wellato.Xna.ComponentModel;
 
 namespace Evnelin
 {
@@ -468,20 +467,5 @@ namespace Evnelin
         }
 
         #endregion
-    }
-
-    public class NameChangedEventArgs : EventArgs
-    {
-        private string memberOldName;
-
-        public NameChangedEventArgs(string oldName)
-        {
-            memberOldName = oldName;
-        }
-
-        public string OldName
-        {
-            get { return memberOldName; }
-        }
     }
 }

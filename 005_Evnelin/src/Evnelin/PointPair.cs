@@ -66,7 +66,7 @@ namespace Evnelin
         /// <returns>The calculated point.</returns>
         public Point ComputePointAlongLineAt(int distance) 
         {
-            var degrees = this.Degrees;
+            var degrees = this.DegreesEastClockwise;
             var x = (int)(memberPoint1.X + Mathematics.Cos(degrees) * distance);
             var y = (int)(memberPoint1.Y + Mathematics.Sin(degrees) * distance);
             return new Point(x, y);

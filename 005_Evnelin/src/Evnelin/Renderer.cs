@@ -4,15 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
-using Elvito.Lapis;
 using Evnelin.Transitions;
-using Microsoft.Xna.Framework.Graphics.PackedVector;
 using Evnelin.Effects;
 #endregion
 

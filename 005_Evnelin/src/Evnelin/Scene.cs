@@ -427,10 +427,10 @@ namespace Evnelin {
 
                     for(int i = 0; i < memberCameras.Count; i++) {
                         if(memberCameras[i].memberVisible) {
-                            // The scissor is set only in Standard compositing when the camera
+                            // The scissor is set only in Simple compositing when the camera
                             // clear colour is not fully transparent. In other modes, or with a
                             // transparent clear colour, the camera draws without it.
-                            if((memberCompositingMode == CompositingMode.Standard) && (memberCameras[i].memberClearColor.A > 0)) {
+                            if((memberCompositingMode == CompositingMode.Simple) && (memberCameras[i].memberClearColor.A > 0)) {
                                 memberCameras[i].SetScissor(state.memberGame);
                             }
 

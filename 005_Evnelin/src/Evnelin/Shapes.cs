@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using PixelArtWhiteboard;
 using System.Xml.Serialization;
 using System.Xml;
 using System.ComponentModel;

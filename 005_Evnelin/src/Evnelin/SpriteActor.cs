@@ -8,8 +8,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-using Elvito.Lapis.Xml;
-using WellaTo.Lib.Xml.Primitives;
 
 namespace Evnelin
 {
@@ -629,7 +627,7 @@ namespace Evnelin
 			base.BinarySerialize(writer);
 			writer.Write(this.Color);
 			writer.Write(this.FrameIndex);
-			writer.Write(this.GraphicName);
+			writer.Write(this.GraphicName ?? "");
 			writer.Write(this.SpriteEffects);
 			writer.Write(this.Mode);
 			writer.Write(this.Crop);

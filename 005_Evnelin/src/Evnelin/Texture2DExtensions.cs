@@ -265,7 +265,13 @@ namespace Evnelin {
 			#endregion
 		}
 
+		/// <summary>
+		/// A seed outside the texture does nothing.
+		/// </summary>
 		public static void FloodFill(this Texture2D texture, Point from, Color fillColor) {
+			if(from.X < 0 || from.Y < 0 || from.X >= texture.Width || from.Y >= texture.Height)
+				return;
+
 			var flooder = new Flooder { FillColor = fillColor, Texture = texture };
 
 			flooder.FloodFill(from.X, from.Y);
@@ -305,7 +311,7 @@ namespace Evnelin {
 				ref int x, ref int y, 
 				ref Color color
 			) {
-				if(x < 0 || y < 0 || y > height || x > width)
+				if(x < 0 || y < 0 || y >= height || x >= width)
 					return;
 
                 pixels[width * y + x] = color;

@@ -71,7 +71,7 @@ namespace Evnelin
 
         public TimeSpan ElapsedRealTime
         {
-            get { return this.memberGameTime != null ? this.memberGameTime.TotalGameTime : TimeSpan.Zero; }
+            get { return this.memberGameTime != null ? this.memberGameTime.ElapsedGameTime : TimeSpan.Zero; }
         }
 
         public bool IsRunningSlowly

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using wellato.Xna.ComponentModel;
 
 namespace Evnelin
 {

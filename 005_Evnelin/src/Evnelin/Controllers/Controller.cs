@@ -6,15 +6,11 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
-using Evnelin.Design;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 
-using Elvito.Diamond;
 
-using WellaTo.Support.Serialization;
-using WellaTo.Support.Xml;
 
 #endregion
 

@@ -1,0 +1,275 @@
+using System;
+using System.IO;
+using Evnelin;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace PixelArtWhiteboard.Tests
+{
+	public class EvnelinTests
+	{
+		// The game, module and art scene are built the way Hub.MainForm_Load and Art.Open do.
+		static EvnelinGame NewGame()
+		{
+			var device = new GraphicsDevice(GraphicsAdapter.DefaultAdapter, GraphicsProfile.Reach, new PresentationParameters { BackBufferWidth = 64, BackBufferHeight = 48 });
+			Engine.SetupDesigner(device);
+			var game = new EvnelinGame(Engine.DesignerGraphicsDevice, new NoneTrackingContentManager(null, "Content"));
+			game.SetProject(new EvnelinProject());
+			game.Project.ClearColor = Color.Black;
+			game.SetupRenderer();
+			var module = new Module("Main", 1);
+			game.Modules.Add(module);
+			module.Reference(game);
+			return game;
+		}
+
+		static Scene NewArtScene(EvnelinGame game, Actor sprite)
+		{
+			var scene = new Scene(game.Modules[0]) { CompositingMode = CompositingMode.Simple, Name = "Art" };
+			game.Modules[0].Scenes.Add(scene);
+			scene.Layers.Add(new Layer(scene) { Name = "Checkers" });
+			scene.Layers.Add(new Layer(scene) { Name = "Background", ActorBlender = new Blender(Blend.SourceAlpha, Blend.InverseSourceAlpha, BlendFunction.Add, true) });
+			scene["Background"].Actors.Add(sprite);
+			return scene;
+		}
+
+		static Color[] Read(Texture2D texture)
+		{
+			var pixels = new Color[texture.Width * texture.Height];
+			texture.GetData(0, null, pixels, 0, pixels.Length);
+			return pixels;
+		}
+
+		[Fact]
+		public void SceneUpdatesMoveActorsFinishFadesAndCleanUpRemovesQueuedActors()
+		{
+			var game = NewGame();
+			var sprite = SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4));
+			var scene = NewArtScene(game, sprite);
+			sprite.Velocity = new Vector2(3, -1);
+			scene.FadeOut(InterpolationMethod.Linear, TimeSpan.FromMilliseconds(100));
+
+			scene.Advance(2);
+			Assert.Equal(6f, sprite.Location.X, 3);
+			Assert.Equal(-2f, sprite.Location.Y, 3);
+			Assert.True(scene.IsFading);
+			scene.Advance(6);
+			Assert.False(scene.IsFading);
+			Assert.Equal(Color.Transparent, scene.Color);
+
+			sprite.Remove();
+			Assert.Single(scene["Background"].Actors);
+			game.CleanUp();
+			Assert.Empty(scene["Background"].Actors);
+		}
+
+		[Fact]
+		public void RendererDrawsAFrameOnTheStandInDevice()
+		{
+			var game = NewGame();
+			var scene = NewArtScene(game, SpriteActor.Create(new Texture2D(game.GraphicsDevice, 8, 8)));
+			scene["Checkers"].Actors.Add(new SpriteActor() { Mode = SpriteActorMode.Tiled, Scale = new Vector2(2, 2) });
+			scene["Checkers"].Primitives.Add(new LayerCircle(new Vector2(5, 5), 3));
+			scene.Layers.Add(new Layer(scene) { CompositingMode = CompositingMode.ExtraCompositing, ClearColor = Color.White });
+			scene.Cameras[0].Scale = new Vector2(4, 4);
+
+			game.Renderer.BeginRendering();
+			scene.Draw(UpdateState.CreateRealTimeUpdateState(game), false);
+			game.Renderer.EndRendering();
+		}
+
+		[Fact]
+		public void PixelToolsChangeTheRightPixels()
+		{
+			var red = new Color(255, 0, 0, 255);
+			var texture = new Texture2D(null, 16, 16);
+			texture.DrawLine(new Point(-2, -2), new Point(3, 3), red);
+			texture.DrawFilledRectangle(new Rectangle(14, 13, 5, 5), red);
+			var pixels = Read(texture);
+			for (int i = 0; i < pixels.Length; i++)
+			{
+				int x = i % 16, y = i / 16;
+				Assert.Equal((x == y && x <= 3) || (x >= 14 && y >= 13) ? red : Color.Transparent, pixels[i]);
+			}
+
+			// A closed square outline: the fill stays inside it, a seed off the texture does nothing.
+			texture = new Texture2D(null, 16, 16);
+			texture.DrawLine(new Point(2, 2), new Point(8, 2), red);
+			texture.DrawLine(new Point(8, 2), new Point(8, 8), red);
+			texture.DrawLine(new Point(8, 8), new Point(2, 8), red);
+			texture.DrawLine(new Point(2, 8), new Point(2, 2), red);
+			texture.FloodFill(new Point(5, 5), Color.White);
+			texture.FloodFill(new Point(16, 0), Color.White);
+			texture.FloodFill(new Point(-1, 5), Color.White);
+			pixels = Read(texture);
+			Assert.Equal(Color.White, pixels[3 * 16 + 3]);
+			Assert.Equal(Color.White, pixels[7 * 16 + 7]);
+			Assert.Equal(red, pixels[8 * 16 + 5]);
+			Assert.Equal(Color.Transparent, pixels[9 * 16 + 5]);
+			Assert.Equal(Color.Transparent, pixels[0]);
+		}
+
+		[Fact]
+		public void OvalsStayInTheirRectangleAndFillOnlyWhenAsked()
+		{
+			var red = new Color(255, 0, 0, 255);
+			var outline = new Texture2D(null, 16, 16);
+			outline.DrawOval(new Rectangle(2, 2, 10, 8), red, false);
+			var filled = new Texture2D(null, 16, 16);
+			filled.DrawOval(new Rectangle(2, 2, 10, 8), red, true);
+			// Crossing the right edge must not wrap onto the next row's first column.
+			var clipped = new Texture2D(null, 16, 16);
+			clipped.DrawOval(new Rectangle(10, 2, 14, 8), red, true);
+
+			var o = Read(outline);
+			var f = Read(filled);
+			var c = Read(clipped);
+			Assert.Equal(Color.Transparent, o[6 * 16 + 7]);
+			Assert.Equal(red, f[6 * 16 + 7]);
+			for (int i = 0; i < o.Length; i++)
+			{
+				int x = i % 16, y = i / 16;
+				bool inside = x >= 2 && x < 12 && y >= 2 && y < 10;
+				if (o[i] == red)
+					Assert.Equal(red, f[i]);
+				Assert.True(inside || f[i] == Color.Transparent, "filled oval outside its rectangle at " + x + "," + y);
+				Assert.True(x >= 10 || c[i] == Color.Transparent, "clipped oval wrapped to " + x + "," + y);
+			}
+			Assert.Equal(red, o[2 * 16 + 7]);
+			Assert.Equal(red, o[6 * 16 + 2]);
+			Assert.Equal(red, c[6 * 16 + 15]);
+		}
+
+		[Fact]
+		public void ProjectModuleAndSceneRoundTripThroughXmlAndBinary()
+		{
+			var game = NewGame();
+			var module = game.Modules[0];
+			var graphic = new Graphic(module) { Name = "Tiles" };
+			graphic.Frames.Add(new GraphicFrame(new Rectangle(0, 0, 8, 4)));
+			module.Graphics.Add(graphic);
+			var sprite = SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4));
+			sprite.Name = "Frame";
+			sprite.Location = new Vector2(1.5f, -2);
+			sprite.Color = new Color(10, 20, 30, 40);
+			sprite.SetAttribute("a=b;c", "d\\e");
+			var scene = NewArtScene(game, sprite);
+			scene["Checkers"].Primitives.Add(new LayerCircle(new Vector2(5, 6), 3));
+			scene.Cameras.Add(scene.Cameras[0].Copy());
+			game.Project.Name = "Board";
+			game.Project.RenderResolution = new Evnelin.Size(320, 200);
+			string path = Path.GetTempFileName();
+			try
+			{
+				game.Project.Save(path);
+				var project = EvnelinProject.Load(path, game);
+				module.Save(path);
+				var loaded = Module.Load(path);
+				Assert.Equal("Board", project.Name);
+				Assert.Equal(Color.Black, project.ClearColor);
+				Assert.Equal(200, project.RenderResolution.Height);
+				Assert.Equal(new Rectangle(0, 0, 8, 4), loaded.Graphics["Tiles"].Frames[0].Rectangle);
+				AssertSameScene(scene, loaded.Scenes[0]);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			game.Project.BinarySerialize(writer);
+			module.BinarySerialize(writer);
+			scene.BinarySerialize(writer);
+			stream.Position = 0;
+			var reader = new BinaryReader(stream);
+			var binaryProject = new EvnelinProject();
+			binaryProject.BinaryDeserialize(reader);
+			var binaryModule = new Module();
+			binaryModule.BinaryDeserialize(reader);
+			var binaryScene = new Scene();
+			binaryScene.BinaryDeserialize(reader);
+			Assert.Equal(320, binaryProject.RenderResolution.Width);
+			Assert.Equal(Color.Black, binaryProject.ClearColor);
+			Assert.Equal("Main", binaryModule.Name);
+			Assert.Equal(2, binaryModule.Revision);
+			AssertSameScene(scene, binaryScene);
+		}
+
+		static void AssertSameScene(Scene expected, Scene actual)
+		{
+			Assert.Equal(expected.Name, actual.Name);
+			Assert.Equal(2, actual.Cameras.Count);
+			Assert.Equal(new[] { "Checkers", "Background" }, new[] { actual[0].Name, actual[1].Name });
+			Assert.Equal(new Evnelin.Size(6, 6), ((LayerCircle)actual["Checkers"].Primitives[0]).Size);
+			var sprite = (SpriteActor)actual["Background"]["Frame"];
+			Assert.Equal(new Vector2(1.5f, -2), sprite.Location);
+			Assert.Equal(new Color(10, 20, 30, 40), sprite.Color);
+			Assert.Equal("d\\e", sprite.GetAttribute("a=b;c"));
+			Assert.Equal(expected["Background"].ActorBlender.BlendState.ColorSourceBlend, actual["Background"].ActorBlender.BlendState.ColorSourceBlend);
+			Assert.Equal(Blend.One, actual["Checkers"].ActorBlender.BlendState.ColorSourceBlend);
+		}
+
+		[Fact]
+		public void RectangleColliderPushesOutAlongTheAxisMoved()
+		{
+			var collider = new RectangleCollider();
+			collider.AddRectangle(10, 0, 10, 10);
+			collider.AddRectangle(0, 10, 20, 10);
+			Assert.Equal(new Vector2(-3, 0), collider.Collide(new RectangleF(0, 0, 5, 5), new RectangleF(8, 0, 5, 5)));
+			Assert.Equal(new Vector2(0, -3), collider.Collide(new RectangleF(0, 0, 5, 5), new RectangleF(0, 8, 5, 5)));
+			Assert.Equal(Vector2.Zero, collider.Collide(new RectangleF(0, 0, 5, 5), new RectangleF(2, 0, 5, 5)));
+			Assert.True(collider.Intersects(new RectangleF(20, 0, 0, 0)));
+		}
+
+		[Fact]
+		public void RangesInterpolatorsAndCurvesGiveTheExpectedValues()
+		{
+			Assert.Equal(5f, new FloatRange(0, 10, InterpolationMethod.Linear).Interpolate(0.5f));
+			Assert.Equal(1.5625f, new FloatRange(0, 10, InterpolationMethod.Cubic).Interpolate(0.25f));
+			Assert.Equal(3.75f, new FloatRange(0, 10, InterpolationMethod.CubicToLinear).Interpolate(0.5f));
+			Assert.Equal(new Color(0, 128, 255, 255), new ColorRange(new Color(0, 0, 255, 255), new Color(0, 255, 255, 255)).Interpolate(0.5f));
+
+			var game = NewGame();
+			game.IsFixedTimeStep = true;
+			var frame = UpdateState.CreateRealTimeUpdateState(game);
+			var bounce = new BounceInterpolator(InterpolationMethod.Linear, 0, 10, 0.75f);
+			bounce.Update(frame);
+			bounce.Update(frame);
+			Assert.Equal(10f, bounce.Value);
+			bounce.Update(frame);
+			Assert.Equal(2.5f, bounce.Value);
+
+			var timeline = new CurveTimeline { Mode = CurveTimelineMode.Linear };
+			timeline.AddPoint(50, 100);
+			Assert.Equal(50, timeline.Evaluate(25));
+			Assert.Equal(50, timeline.Evaluate(75));
+			Assert.Equal(0, timeline.Evaluate(150));
+			timeline.Mode = CurveTimelineMode.Cubic;
+			Assert.Equal(100, timeline.Evaluate(50));
+			Assert.InRange(timeline.Evaluate(25), 51, 99);
+
+			Assert.Equal(new Point(0, 5), new PointPair(0, 0, 0, 10).ComputePointAlongLineAt(5));
+		}
+
+		[Fact]
+		public void GraphicFontMeasuresAString()
+		{
+			var game = NewGame();
+			var module = game.Modules[0];
+			var graphic = new Graphic(module) { Name = "Letters", Texture = new Texture2D(game.GraphicsDevice, 12, 10) };
+			graphic.Frames.Add(new GraphicFrame(new Rectangle(0, 0, 5, 10)));
+			graphic.Frames.Add(new GraphicFrame(new Rectangle(5, 0, 7, 8)));
+			module.Graphics.Add(graphic);
+			var font = new GraphicFont { Name = "Font" };
+			font.Glyphs.Add('a', new Glyph(font, 'a', @"@Main\Letters", 0));
+			font.Glyphs.Add('b', new Glyph(font, 'b', @"@Main\Letters", 1));
+			module.Fonts.Add(font);
+			module.Reference(game);
+
+			Assert.Equal(new Evnelin.Size(13, 10), font.MeasureString("ab"));
+			Assert.Equal(new Evnelin.Size(20, 21), font.MeasureString("abz\nb"));
+		}
+	}
+}

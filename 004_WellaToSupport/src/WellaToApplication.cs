@@ -2,6 +2,7 @@ namespace WellaTo.Support
 {
     using System;
     using System.Collections.Generic;
+    using System.Configuration;
     using System.Diagnostics;
     using System.Drawing;
     using System.IO;
@@ -33,6 +34,8 @@ namespace WellaTo.Support
         private static List<string> memberRegistrationFeatures = new List<string>();
         private static string memberPurchaseUrl = "";
         private static string memberPurchaseCost = "0 GBP";
+        private static string memberServerBrowserAddress = ConfigurationManager.AppSettings["WellaTo.ServerBrowserUrl"] ?? "http://www.gamedirectory.example/";
+        private static string memberUpdateCheckAddress = ConfigurationManager.AppSettings["WellaTo.UpdateCheckUrl"] ?? "http://www.wellato.com/FileServe/GetLatestVersion/";
         public static event EventHandler IsApplicationLicensedChanged;
         /// <summary>
         /// Null means no valid licence is loaded; LoadLicenceFile is the only writer.
@@ -115,6 +118,26 @@ namespace WellaTo.Support
         {
             get { return memberPurchaseCost; }
             set { memberPurchaseCost = value; }
+        }
+
+        /// <summary>
+        /// Base address of the server directory; it must end with "/". Read from the appSettings key
+        /// WellaTo.ServerBrowserUrl of the program's configuration when present.
+        /// </summary>
+        public static string ServerBrowserAddress
+        {
+            get { return memberServerBrowserAddress; }
+            set { memberServerBrowserAddress = value; }
+        }
+
+        /// <summary>
+        /// Address the SiteUpdateIdentifier is appended to for the update check. Read from the
+        /// appSettings key WellaTo.UpdateCheckUrl of the program's configuration when present.
+        /// </summary>
+        public static string UpdateCheckAddress
+        {
+            get { return memberUpdateCheckAddress; }
+            set { memberUpdateCheckAddress = value; }
         }
 
         public static LicenceFile Licence
@@ -242,7 +265,7 @@ namespace WellaTo.Support
         {
             Thread t = new Thread(() =>
                 {
-                    string url = "http://www.wellato.com/FileServe/GetLatestVersion/" + WellaToApplication.SiteUpdateIdentifier;
+                    string url = WellaToApplication.UpdateCheckAddress + WellaToApplication.SiteUpdateIdentifier;
                     WebClient webClient = new WebClient();
                     try
                     {

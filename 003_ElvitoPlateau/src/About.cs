@@ -1,6 +1,4 @@
-using Elvito.Emerald.UserInterface;
 using Elvito.Plateau;
-using SandBar;
 using System.Windows.Forms;
 using System.Drawing;
 using Elvito.Emerald;

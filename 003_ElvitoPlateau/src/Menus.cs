@@ -60,6 +60,9 @@ namespace Elvito.Plateau
             this.Register(this.Configuration.Window.MainForm.menuPaste, InternalMenuItem.Paste, MenuItemLocation.EditClipboardSectionTop);
             this.Register(this.Configuration.Window.MainForm.menuDelete, InternalMenuItem.Delete, MenuItemLocation.EditClipboardSectionTop);
             this.Register(this.Configuration.Window.MainForm.menuSelectAll, InternalMenuItem.SelectAll, MenuItemLocation.EditSelectionSectionTop);
+            // Stands for the built-in edit commands above, Undo to Select All: it sits on no menu,
+            // and hiding it hides them in Setup.
+            this.Register(new ToolStripMenuItem(), InternalMenuItem.Edit, MenuItemLocation.None).AllowUserShortcutModification = false;
 
             /* View */
             this.Register(this.Configuration.Window.MainForm.menuToolbars, InternalMenuItem.Toolbars, MenuItemLocation.ViewToolbarsSectionTop).AllowUserShortcutModification = false;
@@ -233,6 +236,8 @@ namespace Elvito.Plateau
             this.itemCount++;
 
             ToolStripMenuItem item = new ToolStripMenuItem(text, image, clickHandler, shortcut);
+            // Mono's four-argument constructor drops the shortcut, so it is set again here.
+            item.ShortcutKeys = shortcut;
             item.Name = name;
             // Items added straight to a root menu get a location cast from a counter starting at
             // 10000, one per call. None of the switch cases in PushToMainForm or the section
@@ -583,6 +588,21 @@ namespace Elvito.Plateau
             // before the user file is loaded, so they hold the built-in defaults. Separators are
             // refreshed last, after the Keyboard Shortcuts item may have been hidden.
             PushToMainForm();
+            if (!this[InternalMenuItem.Edit].Visible)
+            {
+                foreach (InternalMenuItem item in new InternalMenuItem[] { InternalMenuItem.Undo, InternalMenuItem.Redo,
+                    InternalMenuItem.Cut, InternalMenuItem.Copy, InternalMenuItem.Paste, InternalMenuItem.Delete, InternalMenuItem.SelectAll })
+                {
+                    this[item].AllowUserShortcutModification = false;
+                    this[item].Visible = false;
+                }
+                // Without them the separator after the top section would end the menu.
+                if (CountVisibleMenus(MenuItemLocation.EditClipboardSectionTop, MenuItemLocation.EditClipboardSectionBottom,
+                    MenuItemLocation.EditSelectionSectionTop, MenuItemLocation.EditSelectionSectionBottom) == 0)
+                {
+                    this.Configuration.Window.MainForm.separatorUndoRedo.Visible = false;
+                }
+            }
             PopulateOriginalShortcuts();
             LoadShortcuts(this.Configuration.GetPath(ApplicationLocations.Shortcuts));
 

@@ -1,4 +1,3 @@
-using SandBar;
 using System.Windows.Forms;
 using System.Drawing;
 using Elvito.Jade;

@@ -109,7 +109,9 @@ namespace PixelArtWhiteboard
                 Scene.Layers.Add(checkers);
                 Scene.Layers.Add(background);
 
-                AttachFrameSprite(0);
+                // The new scene holds no sprite yet; the frame shown is the one strokes go to.
+                previousIndex = -1;
+                AttachFrameSprite(CurrentFrameIndex);
 
                 var sceneControl = new SceneControl();
                 sceneControl.Art = this;
@@ -163,7 +165,8 @@ namespace PixelArtWhiteboard
         }
 
         /// <summary>
-        /// Frames start marked modified, so the first GeneratePreviews builds their previews.
+        /// Frames start marked modified, so the first GeneratePreviews builds their previews, and
+        /// the art is marked modified, so the first Save writes it.
         /// </summary>
         public static Art FromFrameCount(int count, int width, int height)
         {
@@ -176,6 +179,7 @@ namespace PixelArtWhiteboard
                 result.Frames.Add(artFrame);
             }
             result.DataLoaded = true;
+            result.Modified = true;
             return result;
         }
 

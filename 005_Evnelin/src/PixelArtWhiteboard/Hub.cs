@@ -18,6 +18,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Color = System.Drawing.Color;
 using Rectangle = System.Drawing.Rectangle;
+using Size = System.Drawing.Size;
 using Timer = System.Windows.Forms.Timer;
 using MenuItem = Elvito.Plateau.MenuItem;
 using ToolBar = Elvito.Plateau.ToolBar;
@@ -337,11 +338,11 @@ namespace PixelArtWhiteboard
             {
                 pencilMenu.Enabled = lineMenu.Enabled = rectMenu.Enabled = filledRectMenu.Enabled = ovalMenu.Enabled = filledOvalMenu.Enabled = fileMenu.Enabled = selectMenu.Enabled = stampMenu.Enabled = true;
             };
-            Configuration.Menus[InternalMenuItem.FileExit].ClickHandler = delegate(object sender, EventArgs e)
+            Configuration.Menus[InternalMenuItem.About].ClickHandler = delegate(object sender, EventArgs e)
             {
                 WellaToApplication.ShowAboutDialog();
             };
-            Configuration.Menus[InternalMenuItem.ContentsAndIndex].Shortcut = Keys.None;
+            Configuration.Menus[InternalMenuItem.Help].Shortcut = Keys.None;
 
 
 
@@ -602,7 +603,7 @@ namespace PixelArtWhiteboard
 
         public static void HandleServerList(object sender, EventArgs e)
         {
-            ServerItem server = WellaToApplication.ShowServerBrowser(1.ToString(), new string[] { "Creative" }, ClientType.Client);
+            ServerItem server = WellaToApplication.ShowServerBrowser(1.ToString(), new string[] { "Creative" }, ClientType.Clients);
             if (server != null)
             {
                 // The dialog edits a copy, so cancelling leaves Settings.LoginWindow unchanged.
@@ -919,7 +920,7 @@ namespace PixelArtWhiteboard
 
 
             // EnableToolBars
-            ScenePencil.Enabled = SceneLine.Enabled = SceneFill.Enabled = SceneRectangle.Enabled = SceneRectangleFilled.Enabled = SceneSelect.Enabled = SceneStamp.Enabled = SceneClear.Enabled = SceneColorPicker.Enabled = loggedIn;
+            ScenePencil.Enabled = SceneLine.Enabled = SceneFill.Enabled = SceneRectangle.Enabled = SceneRectangleFilled.Enabled = SceneOval.Enabled = SceneOvalFilled.Enabled = SceneSelect.Enabled = SceneStamp.Enabled = SceneClear.Enabled = SceneColorPicker.Enabled = loggedIn;
 
             SceneToggleCheckers.Enabled = connected;
             SceneResetCamera.Enabled = connected;
@@ -1057,6 +1058,7 @@ namespace PixelArtWhiteboard
         public static void Tick()
         {
             memberGame.CleanUp();
+            Update();
         }
 
         public static void Update()

@@ -27,6 +27,8 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
                 art.Frames[message.Frame].Sprite.Texture.FloodFill(new Point(message.From.X, message.From.Y), new Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A));
                 art.Frames[message.Frame].Modified = true;
                 art.Modified = true;
+                if (art.Document != null && art.Document.SceneControl != null)
+                    art.Document.SceneControl.Invalidate();
             }
         }
     }

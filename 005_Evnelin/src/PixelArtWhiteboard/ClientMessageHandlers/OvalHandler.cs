@@ -21,6 +21,8 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
                 art.Frames[message.Frame].Sprite.Texture.DrawOval(new Rectangle(message.Area.X, message.Area.Y, message.Area.Width, message.Area.Height), new Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A), message.Filled);
                 art.Frames[message.Frame].Modified = true;
                 art.Modified = true;
+                if (art.Document != null && art.Document.SceneControl != null)
+                    art.Document.SceneControl.Invalidate();
             }
         }
     }

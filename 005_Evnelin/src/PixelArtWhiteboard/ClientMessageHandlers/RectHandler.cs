@@ -17,14 +17,17 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
 
             if (message.Frame > -1 && message.Frame < art.FrameCount)
             {
-                // Only filled rectangles are drawn; for an unfilled one only the art is flagged
-                // modified and no pixels change.
+                // A filled rectangle is drawn as one block, an unfilled one as its four edges, as
+                // the server draws them.
+                Color color = new Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A);
                 if (message.Filled)
-                {
-                    art.Frames[message.Frame].Sprite.Texture.DrawFilledRectangle(new Rectangle(message.Area.X, message.Area.Y, message.Area.Width, message.Area.Height), new Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A));
-                    art.Frames[message.Frame].Modified = true;
-                }
+                    art.Frames[message.Frame].Sprite.Texture.DrawFilledRectangle(new Rectangle(message.Area.X, message.Area.Y, message.Area.Width, message.Area.Height), color);
+                else
+                    ServerMessageHandlers.RectHandler.DrawOutline(art.Frames[message.Frame].Sprite.Texture, message.Area, color);
+                art.Frames[message.Frame].Modified = true;
                 art.Modified = true;
+                if (art.Document != null && art.Document.SceneControl != null)
+                    art.Document.SceneControl.Invalidate();
             }
         }
     }

@@ -27,21 +27,38 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
                 return;
             }
 
-            // Only filled rectangles are drawn here. Unfilled ones still mark the art modified and
-            // are rebroadcast to subscribers.
+            // A filled rectangle is drawn as one block, an unfilled one as its four edges.
             if (message.Frame > -1 && message.Frame < art.FrameCount)
             {
+                var color = new Microsoft.Xna.Framework.Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A);
                 if (message.Filled == true)
                 {
                     art.Frames[message.Frame].Sprite.Texture.DrawFilledRectangle(
                         new Microsoft.Xna.Framework.Rectangle(message.Area.X, message.Area.Y, message.Area.Width, message.Area.Height),
-                        new Microsoft.Xna.Framework.Color(message.Color.R, message.Color.G, message.Color.B, message.Color.A));
+                        color);
                 }
+                else
+                    DrawOutline(art.Frames[message.Frame].Sprite.Texture, message.Area, color);
 
                 art.Modified = true;
 
                 Hub.Server.BroadcastToSubscribers(message, art);
             }
+        }
+
+        /// <summary>
+        /// Draws the edges of the area, corners included.
+        /// </summary>
+        public static void DrawOutline(Microsoft.Xna.Framework.Graphics.Texture2D texture, System.Drawing.Rectangle area, Microsoft.Xna.Framework.Color color)
+        {
+            var topLeft = new Microsoft.Xna.Framework.Point(area.Left, area.Top);
+            var topRight = new Microsoft.Xna.Framework.Point(area.Right - 1, area.Top);
+            var bottomRight = new Microsoft.Xna.Framework.Point(area.Right - 1, area.Bottom - 1);
+            var bottomLeft = new Microsoft.Xna.Framework.Point(area.Left, area.Bottom - 1);
+            texture.DrawLine(topLeft, topRight, color);
+            texture.DrawLine(topRight, bottomRight, color);
+            texture.DrawLine(bottomRight, bottomLeft, color);
+            texture.DrawLine(bottomLeft, topLeft, color);
         }
     }
 }

@@ -1,0 +1,12 @@
+namespace PixelArtWhiteboard
+{
+    public enum LogType
+    {
+        Text,
+        System,
+        Client,
+        Server,
+        Error,
+        MOTD
+    }
+}

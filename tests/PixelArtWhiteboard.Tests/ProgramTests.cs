@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Elvito.Plateau;
@@ -31,8 +33,54 @@ namespace PixelArtWhiteboard.Tests
 			Thread.SetApartmentState(ApartmentState.STA);
 			Thread.IsBackground = true;
 			Thread.Start();
-			Wait(() => Hub.Game != null && Hub.Configuration.Window.MainForm.IsHandleCreated, 30);
+			// Mono marshals calls to the window's thread only once the window has loaded.
+			Wait(() => Hub.Game != null && Hub.Configuration.Window.MainForm.InvokeRequired, 30);
 			MainForm = Hub.Configuration.Window.MainForm;
+
+			// The program's own server on a free port (its setting is a short), and its client
+			// logged in to it as an account that may edit and administer art.
+			Port = FreePort();
+			Run(() =>
+			{
+				Hub.Settings.ListenWindow.Port = (short)Port;
+				Hub.Settings.ListenWindow.Publish = false;
+				Hub.Settings.ListenWindow.AllowGuests = true;
+				Hub.Settings.ListenWindow.GuestsCanEdit = true;
+				Hub.Settings.Accounts.Add(new Account { Username = "Host", Password = "hostpass", CanEdit = true, CanAdministerArt = true });
+				Hub.Settings.LoginWindow.ServerPort = (short)Port;
+				Hub.Settings.LoginWindow.Username = "Host";
+				Hub.Settings.LoginWindow.Password = "hostpass";
+			});
+			ListenAndConnect();
+		}
+
+		public int Port;
+
+		public static int FreePort()
+		{
+			for (int port = new Random().Next(20000, 30000); ; port++)
+			{
+				try
+				{
+					TcpListener probe = new TcpListener(IPAddress.Any, port);
+					probe.Start();
+					probe.Stop();
+					return port;
+				}
+				catch (SocketException)
+				{
+				}
+			}
+		}
+
+		public void ListenAndConnect()
+		{
+			Run(() =>
+			{
+				Hub.Listen();
+				Hub.Connect();
+			});
+			WaitFor(() => Hub.Client.LoggedIn);
 		}
 
 		public static void Wait(Func<bool> done, int seconds = 10)

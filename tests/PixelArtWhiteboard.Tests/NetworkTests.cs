@@ -219,10 +219,12 @@ namespace PixelArtWhiteboard.Tests
 		{
 			hub.Run(() => Hub.Disconnect(true));
 			hub.WaitFor(() => !Hub.Client.IsConnected);
+			bool toolsEnabled = hub.Get(() => Hub.ScenePencil.Enabled || Hub.SceneOval.Enabled || Hub.SceneOvalFilled.Enabled);
 			hub.Run(() => Hub.StopListening());
 			Assert.False(hub.Get(() => Hub.Server.IsListening));
 			whileStopped();
 			hub.ListenAndConnect();
+			Assert.False(toolsEnabled);
 		}
 
 		[Fact]

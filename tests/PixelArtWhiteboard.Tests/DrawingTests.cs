@@ -141,6 +141,20 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void TheCheckerboardToggleTakesTheCheckersOutOfTheSceneAndPutsThemBack()
+		{
+			Art art = OpenNewArt("Checkered");
+			hub.Run(() =>
+			{
+				Assert.Single(art.Scene["Checkers"].Actors);
+				Hub.HandleToggleCheckers(null, EventArgs.Empty);
+				Assert.Empty(art.Scene["Checkers"].Actors);
+				Hub.HandleToggleCheckers(null, EventArgs.Empty);
+				Assert.Single(art.Scene["Checkers"].Actors);
+			});
+		}
+
+		[Fact]
 		public void FrameNavigationClampsAtBothEndsAndJumpIgnoresAFramePastTheEnd()
 		{
 			Art art = OpenNewArt("Frames");

@@ -66,8 +66,9 @@ namespace PixelArtWhiteboard
         /// </summary>
         public void SaveAll()
         {
+            string folder = GetFolder();
             foreach (Art art in AllArt)
-                art.Save(GetFolder(), false);
+                art.Save(folder, false);
         }
     }
 }

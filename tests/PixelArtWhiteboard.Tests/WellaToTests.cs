@@ -75,7 +75,37 @@ namespace PixelArtWhiteboard.Tests
 
 		// Opens the server browser as the program does, waits until the list has left the busy
 		// state, keeps its rows and picks the first one when pick is set.
+		// Posts to the thread that made its control, as the program's UI thread context does.
+		class ThisThreadContext : SynchronizationContext
+		{
+			readonly Control control;
+			public ThisThreadContext(Control control) { this.control = control; }
+			public override void Post(SendOrPostCallback d, object state) { control.BeginInvoke(d, state); }
+		}
+
 		static ServerItem Browse(List<string> rows, bool pick)
+		{
+			// Mono's WindowsFormsSynchronizationContext posts to the first thread that made a control,
+			// which need not be this test's thread; the replies must come back to this one.
+			SynchronizationContext context = SynchronizationContext.Current;
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			using (Control control = new Control())
+			{
+				control.CreateControl();
+				SynchronizationContext.SetSynchronizationContext(new ThisThreadContext(control));
+				try
+				{
+					return BrowseOnce(rows, pick);
+				}
+				finally
+				{
+					SynchronizationContext.SetSynchronizationContext(context);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+				}
+			}
+		}
+
+		static ServerItem BrowseOnce(List<string> rows, bool pick)
 		{
 			ServerItem chosen = null;
 			WhileShown(() => chosen = WellaToApplication.ShowServerBrowser("1", new[] { "Creative" }, ClientType.Clients), form =>

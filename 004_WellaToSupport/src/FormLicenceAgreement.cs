@@ -1,30 +1,22 @@
-using System;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
 namespace WellaTo.Support
 {
     /// <summary>
-    /// Shows a licence read from an RTF resource, with a box the user ticks to accept it.
+    /// Shows a licence read from an RTF resource, with a box the user ticks to accept it: the
+    /// notice form, whose box is the acceptance.
     /// </summary>
-    internal partial class FormLicenceAgreement : Form
+    internal class FormLicenceAgreement : FormNotice
     {
         public FormLicenceAgreement(Assembly rtfAssembly, string rtfNamespacePath)
+            : base(rtfAssembly, rtfNamespacePath)
         {
-            InitializeComponent();
-
-            // A missing resource leaves the box empty.
-            MemoryStream rtf = AssemblyExtensions.GetEmbeddedResource(rtfAssembly, rtfNamespacePath);
-            if (rtf != null)
-            {
-                using (rtf) this.licence.LoadFile(rtf, RichTextBoxStreamType.RichText);
-            }
         }
 
-        private void footer_OkClicked(object sender, EventArgs e)
+        internal CheckBox accept
         {
-            this.Close();
+            get { return doNotDisplay; }
         }
     }
 }

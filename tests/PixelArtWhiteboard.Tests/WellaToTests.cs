@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
@@ -29,19 +28,10 @@ namespace PixelArtWhiteboard.Tests
 			WellaToApplication.SiteUpdateIdentifier = "PixelArtWhiteboard";
 		}
 
-		static int FreePort()
-		{
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
-		}
-
 		// Starts the directory stand-in on a free loopback port and points both addresses at it.
 		static GameDirectoryServer StandIn(string version)
 		{
-			int port = FreePort();
+			int port = HubFixture.FreePort();
 			GameDirectoryServer server = new GameDirectoryServer(port, version);
 			server.Start();
 			WellaToApplication.ServerBrowserAddress = "http://127.0.0.1:" + port + "/";
@@ -175,7 +165,7 @@ namespace PixelArtWhiteboard.Tests
 		[Fact]
 		public void UnreachableDirectoryShowsTheErrorRowAndPublishingStaysQuiet()
 		{
-			WellaToApplication.ServerBrowserAddress = "http://127.0.0.1:" + FreePort() + "/";
+			WellaToApplication.ServerBrowserAddress = "http://127.0.0.1:" + HubFixture.FreePort() + "/";
 			List<string> rows = new List<string>();
 			using (ServerBrowserService publisher = new ServerBrowserService("1"))
 			{

@@ -88,6 +88,24 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void OvalsInAnOddHeightBoxStayInsideItAndTheOutlineIsClosed()
+		{
+			Art art = OpenNewArt("Ovals");
+			DrawnOnBothSides(art, () => Stroke(art, DrawingTool.Oval, new Point(1, 1), new Point(9, 11)));
+			DrawnOnBothSides(art, () => Stroke(art, DrawingTool.FilledOval, new Point(12, 1), new Point(20, 11)));
+			hub.Run(() =>
+			{
+				for (int y = 0; y < art.Height; y++)
+					for (int x = 0; x < art.Width; x++)
+						Assert.True(At(art, x, y) == XnaColor.Transparent || (y >= 1 && y <= 11 && (x >= 1 && x <= 9 || x >= 12 && x <= 20)), "pixel (" + x + ", " + y + ") is set");
+			});
+
+			// A fill around the outline does not leak into it.
+			DrawnOnBothSides(art, () => Stroke(art, DrawingTool.FloodFill, new Point(31, 31), new Point(31, 31)));
+			hub.Run(() => Assert.Equal(XnaColor.Transparent, At(art, 5, 6)));
+		}
+
+		[Fact]
 		public void AFillSeededOutsideTheArtChangesNothingAndTheServerKeepsRunning()
 		{
 			Art art = OpenNewArt("Outside");

@@ -340,7 +340,7 @@ namespace Evnelin {
 					var arg = GetEllipsePointFromX(x - a, a, b);
 					// Adding b turns the centre-relative y into a row counted from the top of the
 					// area.
-					int yarg = (int)Math.Floor(arg.Y + (int)b);
+					int yarg = (int)Math.Floor(arg.Y + b);
 					int rely = yarg + top;
 					// rejy mirrors rely vertically inside the area.
 					int rejy = (int)h - yarg - 1 + top;
@@ -360,7 +360,7 @@ namespace Evnelin {
 
 					// Fills the rows between the previous column's edge and this one, so steep
 					// parts of the outline have no gaps. This is skipped for the first column.
-					for(int ly = lastY - 1; !skipFirst && ly > yarg - 1 && yarg > 0; ly--) {
+					for(int ly = lastY - 1; !skipFirst && ly > yarg - 1 && yarg >= 0; ly--) {
 						int rely_1 = ly + top;
 						int rejy_1 = (int)h - ly - 1 + top;
 						if(rely_1 != rejy_1 - 1) {

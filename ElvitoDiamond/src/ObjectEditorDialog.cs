@@ -283,7 +283,7 @@ namespace Elvito.Diamond
 
 		private static NumericUpDown CreateNumber(decimal minimum, decimal maximum, object value)
 		{
-			NumericUpDown number = new NumericUpDown();
+			NumericUpDown number = new EnteredNumber();
 			number.Minimum = minimum;
 			number.Maximum = maximum;
 			number.Value = Math.Max(minimum, Math.Min(maximum, Convert.ToDecimal(value)));
@@ -325,6 +325,27 @@ namespace Elvito.Diamond
 			public string Text;
 			public Control Editor;
 			public NumericUpDown Second;
+		}
+
+		/// <summary>
+		/// A NumericUpDown that leaves a typed number outside its range as it is, for Check to refuse,
+		/// instead of correcting it. UpdateEditText clears ChangingText, which Mono leaves set when the
+		/// text it writes is unchanged, so that the next key typed counts as an edit and reaches Value.
+		/// </summary>
+		private class EnteredNumber : NumericUpDown
+		{
+			protected override void ValidateEditText()
+			{
+				if (InRange(this))
+					base.ValidateEditText();
+			}
+
+			protected override void UpdateEditText()
+			{
+				if (!this.UserEdit || InRange(this))
+					base.UpdateEditText();
+				this.ChangingText = false;
+			}
 		}
 	}
 }

@@ -127,6 +127,14 @@ namespace PixelArtWhiteboard.Tests
             (editor.Controls.OfType<TextBox>().FirstOrDefault() ?? editor).Text = text;
         }
 
+        // Enter in a box goes to the form, which moves the focus to the OK button and presses it.
+        private static void TypeAndEnter(Form dialog, string editor, string text)
+        {
+            Editor<Control>(dialog, editor).Focus();
+            Type(Editor<Control>(dialog, editor), text);
+            typeof(Form).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { Keys.Enter });
+        }
+
         private static void PressOk(Form dialog)
         {
             dialog.Controls.OfType<Footer>().Single().OKButton.PerformClick();
@@ -187,6 +195,27 @@ namespace PixelArtWhiteboard.Tests
             Assert.Equal(new Size(64, 16), art.Size);
             Assert.Equal((byte)3, art.FrameCount);
             Assert.Equal("Cat", art.Name);
+        }
+
+        // A number typed into a NumericRange box and confirmed with Enter is kept as typed: stored
+        // when in range, refused (not corrected to the maximum) when out of it.
+        [Fact]
+        public void ANumberTypedAndEnteredIsStoredOrRefusedAsTyped()
+        {
+            EditArtWindow art = new EditArtWindow();
+            DialogResult result = Show(art, null, dialog => TypeAndEnter(dialog, "FrameCount", "3"));
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal((byte)3, art.FrameCount);
+
+            bool warned = false;
+            result = Show(art, null, dialog =>
+            {
+                When(f => !(f is ObjectEditorDialog), box => { warned = true; box.Close(); dialog.Close(); });
+                TypeAndEnter(dialog, "FrameCount", "200");
+            });
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.True(warned);
+            Assert.Equal((byte)3, art.FrameCount);
         }
 
         [Theory]

@@ -76,6 +76,9 @@ namespace TD.SandDock
         {
             TabPage page = (TabPage)control.Parent;
             memberTabs.TabPages.Remove(page);
+            // Mono keeps the selected index but leaves the page that moves into it hidden.
+            if (memberTabs.SelectedTab != null)
+                memberTabs.SelectedTab.Show();
             page.Controls.Remove(control);
             page.Dispose();
             ShowArea(memberTabs.TabCount > 0);

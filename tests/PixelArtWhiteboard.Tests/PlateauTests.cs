@@ -178,6 +178,27 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void ClosingTheSelectedDocumentShowsTheOneThatTakesItsPlace()
+		{
+			PlateauConfiguration configuration = Configure();
+			Launch(configuration, form =>
+			{
+				DocumentControl alpha = configuration.Documents.AddStaticDocument(typeof(TestDocument), Guid.NewGuid(), "Alpha", true, null, false);
+				DocumentControl beta = configuration.Documents.AddStaticDocument(typeof(TestDocument), Guid.NewGuid(), "Beta", true, null, false);
+				alpha.Open();
+				beta.Open();
+				alpha.Activate();
+				Application.DoEvents();
+				Assert.Same(alpha, configuration.Documents.ActiveDocument);
+
+				alpha.Close();
+				Application.DoEvents();
+				Assert.Same(beta, configuration.Documents.ActiveDocument);
+				Assert.True(beta.Visible);
+			});
+		}
+
+		[Fact]
 		public void ChangedShortcutsAreLoadedAgainWithoutDuplicates()
 		{
 			string saved = null;

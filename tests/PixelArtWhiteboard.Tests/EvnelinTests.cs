@@ -212,6 +212,65 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void RotatedCameraMapsAScreenPointBackToItsScenePoint()
+		{
+			var game = NewGame();
+			var camera = NewArtScene(game, SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4))).Cameras[0];
+			camera.Location = new Vector2(100, 20);
+			camera.PivotPoint = new Vector2(400, 300);
+			camera.RotationDegrees = 90;
+			camera.GetMatrix();
+			var screen = camera.TransformVector2(new Vector2(110, 50));
+			var back = camera.ScreenPointToCamera(screen);
+			Assert.Equal(110f, back.X, 3);
+			Assert.Equal(50f, back.Y, 3);
+		}
+
+		[Fact]
+		public void UnnamedActorAndExactVectorsRoundTripThroughXml()
+		{
+			var game = NewGame();
+			var sprite = SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4));
+			sprite.Location = new Vector2(1f / 3, 2f / 3);
+			NewArtScene(game, sprite);
+			string path = Path.GetTempFileName();
+			try
+			{
+				game.Modules[0].Save(path);
+				var loaded = Module.Load(path).Scenes[0]["Background"].Actors[0];
+				Assert.Equal(new Vector2(1f / 3, 2f / 3), loaded.Location);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void ActorScaleAndPivotAndCurveTimelineRoundTripThroughBinary()
+		{
+			var game = NewGame();
+			var sprite = SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4));
+			sprite.Scale = new Vector2(2, 3);
+			sprite.PivotPoint = new Vector2(4, 5);
+			var timeline = new CurveTimeline { Mode = CurveTimelineMode.Linear };
+			timeline.AddPoint(50, 100);
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			sprite.BinarySerialize(writer);
+			timeline.BinarySerialize(writer);
+			stream.Position = 0;
+			var reader = new BinaryReader(stream);
+			var binarySprite = new SpriteActor();
+			binarySprite.BinaryDeserialize(reader);
+			var binaryTimeline = new CurveTimeline();
+			binaryTimeline.BinaryDeserialize(reader);
+			Assert.Equal(new Vector2(2, 3), binarySprite.Scale);
+			Assert.Equal(new Vector2(4, 5), binarySprite.PivotPoint);
+			Assert.Equal(timeline.Evaluate(10), binaryTimeline.Evaluate(10));
+		}
+
+		[Fact]
 		public void RectangleColliderPushesOutAlongTheAxisMoved()
 		{
 			var collider = new RectangleCollider();

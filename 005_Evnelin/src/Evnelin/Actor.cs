@@ -2218,17 +2218,15 @@ namespace Evnelin
             this.Velocity = reader.ReadVector2();
             this.Speed = reader.ReadSingle();
             this.TimeToLive = reader.ReadInt32();
-            // Each value must be read to keep the stream position correct, even those this method
-            // does not store.
             var hs = reader.ReadVector2();
             this.HotSpot = hs;
-            var pp = reader.ReadVector2();
+            this.memberPivotPoint = reader.ReadVector2();
             var rr = reader.ReadSingle();
             var rrv = reader.ReadSingle();
-            var scale = reader.ReadVector2();
-            var scalev = reader.ReadVector2();
-            // Rotation is assigned directly, with no metrics rebuild or geometry notification.
-            // Reference rebuilds the metrics when the actor is attached to a layer.
+            this.memberScale = reader.ReadVector2();
+            this.memberScaleVelocity = reader.ReadVector2();
+            // Pivot, scale and rotation are assigned directly, with no metrics rebuild or geometry
+            // notification. Reference rebuilds the metrics when the actor is attached to a layer.
             this.memberRotationRadians = rr;
             this.memberRotationVelocityRadians = rrv;
             this.shallowHookupName = reader.ReadStringNullAware();

@@ -339,14 +339,14 @@ namespace Evnelin
                     * Matrix.CreateTranslation(
                     new Vector3(this.memberPivotPoint.X, this.memberPivotPoint.Y, 0));
 
-                // This matrix runs the steps in reverse order with reciprocal scale, and is used
-                // to map screen points back into the scene. A scale component of zero makes these
-                // entries infinite.
+                // This matrix runs the steps in reverse order with the opposite rotation and
+                // reciprocal scale, and is used to map screen points back into the scene. A scale
+                // component of zero makes these entries infinite.
                 var radiansMatrix = Matrix.CreateTranslation(
                     -this.memberPivotPoint.X,
                     -this.memberPivotPoint.Y,
                     0);
-                var rotation = Matrix.CreateRotationZ(this.memberRotationRadians);
+                var rotation = Matrix.CreateRotationZ(-this.memberRotationRadians);
                 var scale = Matrix.CreateScale(1f / this.memberScale.X, 1f / this.memberScale.Y, 0);
                 var location = Matrix.CreateTranslation(temp.X + vpAdjust.X, temp.Y + vpAdjust.Y, 0);
                 // Both matrices are rebuilt together. The flag is cleared only after both are

@@ -253,8 +253,6 @@ namespace Evnelin
 			memberTimeMilliseconds = reader.ReadInt32();
 			memberMode = (CurveTimelineMode)reader.ReadInt32();
 
-			// Keys are added without Sort, so tangents keep their defaults and the order stays as
-			// it was written.
 			curve.Keys.Clear();
 
 			var pointCount = reader.ReadInt32();
@@ -265,6 +263,9 @@ namespace Evnelin
 
 				curve.Keys.Add(new CurveKey(time, value));
 			}
+
+			// Sorts once after all keys are read, as ReadXml does, so tangents are set.
+			Sort();
 		}
 
 		#endregion

@@ -249,9 +249,9 @@ namespace Evnelin
         {
             System.Xml.XmlDocument doc = element.OwnerDocument;
 
-            // Goes through the Name setter, so an empty or invalid name in the XML throws here,
-            // and a changed name raises NameChanged.
-            this.Name = element.GetAttribute("Name");
+            // Assigns the field directly, skipping name validation and NameChanged, as
+            // BinaryDeserialize does, so an unnamed entity loads again.
+            this.memberName = element.GetAttribute("Name");
             for (System.Xml.XmlNode node = element.FirstChild; node != null; node = node.NextSibling)
             {
                 if (node.NodeType == System.Xml.XmlNodeType.Element)

@@ -91,7 +91,7 @@ namespace Evnelin
 
         static string Join(params object[] values)
         {
-            return string.Join(",", Array.ConvertAll(values, value => Convert.ToString(value, CultureInfo.InvariantCulture)));
+            return string.Join(",", Array.ConvertAll(values, value => value is float ? ((float)value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture)));
         }
 
         #endregion

@@ -205,13 +205,12 @@ namespace Elvito.Plateau
 		
 		private void footer_OkClicked(object sender, EventArgs e)
 		{
-			// ApplyAll clears the modified flags, so the Close below passes FormClosing without a
-			// prompt.
-			DialogResult = DialogResult.OK;
-			
+			// ApplyAll clears the modified flags, so the close below passes FormClosing without a
+			// prompt. It must come first: on Mono, setting DialogResult closes the form at once.
 			ApplyAll();
 			
 			Configuration.Settings.Save();
+			DialogResult = DialogResult.OK;
             Close();
 		}
 		

@@ -520,6 +520,11 @@ namespace Elvito.Plateau
                     if (!hashSet.Contains(key))
                     {
                         item.Shortcut = key;
+                        // Mono registers a shortcut only when the item is added to its menu with
+                        // it, or set once that menu is laid out, which at startup it is not yet:
+                        // so the item is put in its place again.
+                        ToolStrip menu = item.MenuStripItem.Owner;
+                        menu.Items.Insert(menu.Items.IndexOf(item.MenuStripItem), item.MenuStripItem);
                         hashSet.Add(key);
                     }
                 }

@@ -224,6 +224,28 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void ShortcutGivenToAnItemWithoutOneFiresAfterARestart()
+		{
+			string saved = null;
+			PlateauConfiguration first = Configure();
+			Launch(first, form =>
+			{
+				first.Menus["ConnectTo"].Shortcut = Keys.Control | Keys.Shift | Keys.C;
+				first.Menus.SaveShortcuts(first.GetPath(ApplicationLocations.Shortcuts));
+				saved = File.ReadAllText(first.GetPath(ApplicationLocations.Shortcuts));
+			});
+
+			PlateauConfiguration second = Configure();
+			File.WriteAllText(second.GetPath(ApplicationLocations.Shortcuts), saved);
+			Launch(second, form =>
+			{
+				clicks = 0;
+				Assert.True(Press(form, Keys.Control | Keys.Shift | Keys.C));
+				Assert.Equal(1, clicks);
+			});
+		}
+
+		[Fact]
 		public void KeyboardShortcutsOpenTheOptionsOnTheKeyboardPage()
 		{
 			PlateauConfiguration configuration = Configure();

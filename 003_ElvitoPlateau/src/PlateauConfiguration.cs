@@ -223,8 +223,14 @@ namespace Elvito.Plateau
 			}
 		}
 
+		/// <summary>
+		/// The dock windows and toolbars keep their layout in the settings, which Launch loads
+		/// before it sets them up.
+		/// </summary>
 		internal void SaveLayout()
 		{
+			this.DockWindows.SaveLayout();
+			this.ToolBars.SaveLayout();
 			this.Settings.Save();
 		}
 

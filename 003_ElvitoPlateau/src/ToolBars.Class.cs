@@ -31,15 +31,24 @@ namespace Elvito.Plateau
 			return toolBar;
 		}
 
+		/// <summary>
+		/// A toolbar that SaveLayout kept as hidden in its dock is hidden again, with its View entry
+		/// unchecked.
+		/// </summary>
 		internal void Setup()
 		{
 			foreach (ToolBar toolBar in this.memberItems.OrderBy(each => each.DockLine).ThenBy(each => each.DockOffset))
 			{
 				toolBar.ShowStart();
+				if (this.Configuration.Settings["Layout/" + ((TD.SandBar.ToolBarContainer)toolBar.SandBarToolBar.Parent).Guid]
+					.Contains(toolBar.Identifier.ToString()))
+				{
+					toolBar.Hide();
+				}
 				if (toolBar.CreateViewMenuItem)
 				{
 					ToolBar shown = toolBar;
-					ToolStripMenuItem item = new ToolStripMenuItem(toolBar.Title) { Checked = true, CheckOnClick = true };
+					ToolStripMenuItem item = new ToolStripMenuItem(toolBar.Title) { Checked = toolBar.SandBarToolBar.Shown, CheckOnClick = true };
 					item.CheckedChanged += delegate
 					{
 						if (item.Checked)
@@ -53,6 +62,21 @@ namespace Elvito.Plateau
 					};
 					this.Configuration.Window.MainForm.menuToolbars.DropDownItems.Add(item);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Keeps in the settings, under each toolbar dock's Guid, the Guids of the toolbars hidden
+		/// in it.
+		/// </summary>
+		internal void SaveLayout()
+		{
+			PlateauMainForm form = this.Configuration.Window.MainForm;
+			foreach (TD.SandBar.ToolBarContainer dock in new TD.SandBar.ToolBarContainer[] {
+				form.topSandBarDock, form.bottomSandBarDock, form.leftSandBarDock, form.rightSandBarDock })
+			{
+				this.Configuration.Settings["Layout/" + dock.Guid] = string.Join(",",
+					dock.Controls.Cast<TD.SandBar.ToolBar>().Where(each => !each.Shown).Select(each => each.Guid.ToString()));
 			}
 		}
 	}

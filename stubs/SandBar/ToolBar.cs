@@ -71,7 +71,7 @@ namespace TD.SandBar
         public SandBarManager Manager { get; internal set; }
 
         // Whether the toolbar is meant to show; Visible also reads false while the form is hidden.
-        internal bool Shown
+        public bool Shown
         {
             get { return memberShown; }
         }

@@ -55,6 +55,26 @@ namespace TD.SandDock
             get { return memberTabs.SelectedTab == null ? null : (DockControl)memberTabs.SelectedTab.Tag; }
         }
 
+        /// <summary>
+        /// The panel's width in a left or right area, its height in a top or bottom one.
+        /// </summary>
+        public int Size
+        {
+            get { return Vertical ? memberPanel.Width : memberPanel.Height; }
+            set
+            {
+                if (Vertical)
+                    memberPanel.Width = value;
+                else
+                    memberPanel.Height = value;
+            }
+        }
+
+        private bool Vertical
+        {
+            get { return memberPanel.Dock == DockStyle.Left || memberPanel.Dock == DockStyle.Right; }
+        }
+
         public void Add(DockControl control)
         {
             TabPage page = new TabPage { Tag = control };

@@ -48,6 +48,22 @@ namespace TD.SandDock
         public Point FloatingLocation { get; set; }
 
         /// <summary>
+        /// True while the control shows, in an area or floating.
+        /// </summary>
+        public bool IsOpen
+        {
+            get { return Parent != null; }
+        }
+
+        /// <summary>
+        /// The area the control shows in, or showed in last when it floats or is closed.
+        /// </summary>
+        public ContainerDockLocation DockLocation
+        {
+            get { return memberLocation; }
+        }
+
+        /// <summary>
         /// What Close does after the tab is gone: keep the control for a later Open, or dispose it.
         /// </summary>
         public DockControlCloseAction CloseAction { get; set; }

@@ -35,6 +35,20 @@ namespace TD.SandDock
             get { return memberActiveTabbedDocument; }
         }
 
+        /// <summary>
+        /// The width of the left or right area, or the height of the top or bottom one: the size
+        /// its splitter changes.
+        /// </summary>
+        public int GetDockSize(ContainerDockLocation location)
+        {
+            return GetArea(location).Size;
+        }
+
+        public void SetDockSize(ContainerDockLocation location, int size)
+        {
+            GetArea(location).Size = size;
+        }
+
         internal DockArea GetArea(ContainerDockLocation location)
         {
             if (memberAreas == null)

@@ -44,8 +44,8 @@ namespace PixelArtWhiteboard.Tests
 			configuration.Menus.Register("Pencil", "Pencil Tool", MenuItemLocation.Edit, null, Keys.F1, click);
 			configuration.Menus.Register("Line", "Line Tool", MenuItemLocation.Edit, null, Keys.F2, click);
 			configuration.Menus[InternalMenuItem.Help].Shortcut = Keys.None;
-			configuration.DockWindows.Register("Chat", Guid.NewGuid(), null, new DockWindowControl(), DockLocation.Bottom);
-			configuration.ToolBars.Register("Connection", Guid.NewGuid(), DockLocation.Top).RegisterButton("Connect", null, false, click);
+			configuration.DockWindows.Register("Chat", new Guid("916918f4-8b72-4d86-a624-9c8ac9a48433"), null, new DockWindowControl(), DockLocation.Bottom);
+			configuration.ToolBars.Register("Connection", new Guid("099ad5de-00f4-45c9-bbcc-48186b5a5bf6"), DockLocation.Top).RegisterButton("Connect", null, false, click);
 			return configuration;
 		}
 
@@ -242,6 +242,30 @@ namespace PixelArtWhiteboard.Tests
 				clicks = 0;
 				Assert.True(Press(form, Keys.Control | Keys.Shift | Keys.C));
 				Assert.Equal(1, clicks);
+			});
+		}
+
+		[Fact]
+		public void ClosedDockHiddenToolbarAndDockAreaSizeAreKeptAfterARestart()
+		{
+			string saved = null;
+			PlateauConfiguration first = Configure();
+			Launch(first, form =>
+			{
+				form.Controls.OfType<Panel>().Single(area => area.Dock == DockStyle.Bottom).Height = 230;
+				first.DockWindows.HideAll();
+				((ToolStripMenuItem)Root(form, "&View").DropDownItems[0]).DropDownItems[0].PerformClick();
+				form.FormClosed += delegate { saved = File.ReadAllText(first.GetPath(ApplicationLocations.GeneralSettings)); };
+			});
+
+			PlateauConfiguration second = Configure();
+			File.WriteAllText(second.GetPath(ApplicationLocations.GeneralSettings), saved);
+			Launch(second, form =>
+			{
+				Assert.Null(Find<DockWindowControl>(form));
+				Assert.Equal(230, form.Controls.OfType<Panel>().Single(area => area.Dock == DockStyle.Bottom).Height);
+				Assert.False(form.Controls.OfType<TD.SandBar.ToolBarContainer>().Single(dock => dock.Dock == DockStyle.Top).Controls[0].Visible);
+				Assert.False(((ToolStripMenuItem)((ToolStripMenuItem)Root(form, "&View").DropDownItems[0]).DropDownItems[0]).Checked);
 			});
 		}
 

@@ -644,12 +644,20 @@ namespace Elvito.Lapis
             catch (InvalidOperationException)
             {
             }
-            catch
+            catch (Exception exception)
             {
-                // Any other exception also ends the polling loop. When a debugger is attached, it
+                // Any other exception, from reading a message or from a handler, also ends the
+                // polling loop; it is reported through Error and the client is closed. This thread
+                // ends by itself, so Close must not abort it. When a debugger is attached, it
                 // breaks here first.
                 if (System.Diagnostics.Debugger.IsAttached)
                     System.Diagnostics.Debugger.Break();
+                this.updater = null;
+                this.invoker.Invoke(() =>
+                {
+                    this.OnError(exception, SocketErrorOperation.Receive);
+                    this.Close(ClosureReason.ReadFailure);
+                });
             }
         }
 

@@ -30,9 +30,9 @@ namespace Elvito.Lapis
 		/// <param name="action">The action to invoke.</param>
 		public override void Invoke(Action action)
 		{
-			// Refuse to marshal onto a window that has already been disposed. Its handle is gone,
+			// Refuse to marshal onto a control that has already been disposed. Its handle is gone,
 			// so Invoke could not deliver the call.
-			if (form != null && (form as Form).IsDisposed)
+			if (form is Control && (form as Control).IsDisposed)
 				throw new InvalidOperationException("Form was disposed.");
 
 			// InvokeRequired is true when the caller is not on the thread that created the form's

@@ -168,6 +168,27 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void ControlInvokerRunsTheActionAndAThreadedClientReportsAHandlerErrorAndCloses()
+		{
+			bool ran = false;
+			using (System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel())
+				new MultiThreadedInvoker(panel).Invoke(() => ran = true);
+			Assert.True(ran);
+
+			Client threaded = new Client(new SingleThreadedInvoker());
+			threaded.RegisterMessageTypes(typeof(Sample).Assembly, "PixelArtWhiteboard.Tests.LapisMessages");
+			threaded.UpdateMethod = UpdateMethod.Threaded;
+			threaded.MessageReceived += (s, e) => { throw new FormatException("handler failed"); };
+			Exception error = null;
+			threaded.Error += (s, e) => error = e.Exception;
+			threaded.Connect("127.0.0.1", Port);
+			Pump(() => server.Clients.Count == 2);
+			server.Clients[1].Send(MakeSample("boom"));
+			Pump(() => !threaded.IsConnected);
+			Assert.Equal("handler failed", error.Message);
+		}
+
+		[Fact]
 		public void ClosedClientLeavesTheServerList()
 		{
 			server.Clients[0].Close();

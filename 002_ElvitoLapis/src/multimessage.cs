@@ -91,7 +91,7 @@ namespace Elvito.Lapis
 							{
 								if (System.Diagnostics.Debugger.IsAttached)
 									System.Windows.Forms.MessageBox.Show("MultiMessage: Unable to create instance of type: " + multiMessage.Name, "DEBUG MESSAGE: No Default Constructor???", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
-								return null;
+								throw;
 							}
 							
 							message.DeserializeFields(reader);

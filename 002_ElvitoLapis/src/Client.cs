@@ -539,7 +539,7 @@ namespace Elvito.Lapis
                 // Example: with pingStartTime at 1000 and the default 10 s interval, a ping is due
                 // once TickCount passes 11000.
                 int pingTimeOff = this.pingStartTime + (int)this.memberPingInterval.TotalMilliseconds;
-                if (Environment.TickCount > pingTimeOff)
+                if (Environment.TickCount - pingTimeOff > 0)
                 {
                     this.pingStartTime = Environment.TickCount;
                     // No new ping is sent while one is unanswered. Ping resets pingTimeOutAt, so
@@ -553,12 +553,12 @@ namespace Elvito.Lapis
             // waits. Close resets closeAfterSend.
             if (this.closeAfterSend)
             {
-                if (Environment.TickCount >= this.closeAtTime)
+                if (Environment.TickCount - this.closeAtTime >= 0)
                 {
                     this.Close(ClosureReason.ForceClosed);
                 }
             }
-            else if (this.hasPinged && Environment.TickCount > pingTimeOutAt)
+            else if (this.hasPinged && Environment.TickCount - pingTimeOutAt > 0)
             {
                 this.Close(ClosureReason.PingTimeout);
             }
@@ -575,7 +575,7 @@ namespace Elvito.Lapis
             // defaults of 2000 and 60 there are about 33 updates, and the last sleep can run past
             // the period by up to one interval.
             int periodEnd = Environment.TickCount + periodMilliseconds;
-            while (Environment.TickCount < periodEnd)
+            while (Environment.TickCount - periodEnd < 0)
             {
                 this.Update();
                 System.Threading.Thread.Sleep(intervalMilliseconds);

@@ -212,6 +212,22 @@ namespace PixelArtWhiteboard.Tests
 			});
 		}
 
+		[Fact]
+		public void ABundleCarriesTheFramesLoadedWhateverFrameCountTheListGave()
+		{
+			CreateArt("Bundled", 4, 4, 2);
+			hub.Run(() =>
+			{
+				Art listed = new Art { Name = "Bundled", VirtualFrameCount = 3 };
+				listed.InsertByteBundle(Hub.Server.ArtManager.GetArt("Bundled").ToByteBundle());
+				Art copy = new Art { Name = "Bundled", VirtualFrameCount = 1 };
+				copy.InsertByteBundle(listed.ToByteBundle());
+				Assert.Equal(2, copy.Frames.Count);
+				listed.Dispose();
+				copy.Dispose();
+			});
+		}
+
 		/// <summary>
 		/// Disconnects and stops the server as the user does, runs the action, and listens and connects again.
 		/// </summary>

@@ -292,7 +292,7 @@ namespace PixelArtWhiteboard
             using (var networkStream = new MemoryStream())
             {
                 var networkWriter = new BinaryWriter(networkStream);
-                networkWriter.Write(FrameCount);
+                networkWriter.Write(Frames.Count);
                 foreach (ArtFrame artFrame in Frames)
                 {
                     var sprite = artFrame.Sprite;
@@ -374,7 +374,7 @@ namespace PixelArtWhiteboard
 
         public void MarkAllModified(bool modified)
         {
-            for (int i = 0; i < FrameCount; i++)
+            for (int i = 0; i < Frames.Count; i++)
                 Frames[i].Modified = modified;
         }
 

@@ -444,7 +444,9 @@ namespace PixelArtWhiteboard
                 // The stream must be rewound, or Image.FromStream would start reading at the end
                 // of the written data.
                 memoryStream.Position = 0;
-                LargePreview = Image.FromStream(memoryStream);
+                // Copied, as an image read from a stream needs that stream for its whole life.
+                using (var loaded = Image.FromStream(memoryStream))
+                    LargePreview = new Bitmap(loaded);
 
                 // The small preview is resized to 80 by 80 from the large one.
                 SmallPreview = GraphicsHelper.ResizeImage(LargePreview, 80, 80);

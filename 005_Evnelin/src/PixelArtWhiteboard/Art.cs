@@ -227,10 +227,10 @@ namespace PixelArtWhiteboard
                 string filename = Path.Combine(folder, "Frame" + frameNumber + ".png");
                 if (!File.Exists(filename))
                     break;
-                var fileStream = new FileStream(filename, FileMode.Open);
-                var texture = Microsoft.Xna.Framework.Graphics.Texture2D.FromStream(Hub.Game.GraphicsDevice, fileStream);
+                Microsoft.Xna.Framework.Graphics.Texture2D texture;
+                using (var fileStream = new FileStream(filename, FileMode.Open))
+                    texture = Microsoft.Xna.Framework.Graphics.Texture2D.FromStream(Hub.Game.GraphicsDevice, fileStream);
                 var sprite = SpriteActor.Create(texture);
-                fileStream.Dispose();
                 var frame = new ArtFrame() { Art = art, Index = frameNumber - 1, Modified = true, Sprite = sprite };
                 art.Frames.Add(frame);
                 frameNumber++;

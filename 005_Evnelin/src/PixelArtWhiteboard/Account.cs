@@ -106,7 +106,7 @@ namespace PixelArtWhiteboard
 		/// </summary>
 		/// <value><c>true</c> if this instance can administer art; otherwise, <c>false</c>.</value>
 		[SortOrder(20)]
-		[Accelerator('c')]
+		[Accelerator('a')]
 		[AdditionalInformation("If selected, the user can add and delete artwork.", AdditionalInformationLocation.Bottom, 0, true, AdditionalInformationColor.Gray)]
 		[DisplayText("Can Administer Art")]
 		public bool CanAdministerArt

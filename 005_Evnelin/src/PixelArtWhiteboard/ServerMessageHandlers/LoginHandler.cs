@@ -78,8 +78,8 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
             // caller appears only once, as newUser.
             client.Name = message.Name;
 
-            // The new user goes first in the list, followed by every other connected client,
-            // including clients that have not finished logging in.
+            // The new user goes first in the list, followed by every other client that has
+            // logged in.
             MultiMessage users = new MultiMessage();
             User newUser = new User
             {
@@ -94,7 +94,7 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
 
             foreach (ClientOnServer networkClient in Hub.Server.Clients)
             {
-                if (networkClient != client)
+                if (networkClient != client && networkClient.LoggedIn)
                 {
                     users.Add(new User
                     {

@@ -48,11 +48,14 @@ namespace PixelArtWhiteboard.Tests
 			var sprite = SpriteActor.Create(new Texture2D(game.GraphicsDevice, 4, 4));
 			var scene = NewArtScene(game, sprite);
 			sprite.Velocity = new Vector2(3, -1);
+			sprite.ScaleVelocity = new Vector2(0.5f, 0);
 			scene.FadeOut(InterpolationMethod.Linear, TimeSpan.FromMilliseconds(100));
 
 			scene.Advance(2);
 			Assert.Equal(6f, sprite.Location.X, 3);
 			Assert.Equal(-2f, sprite.Location.Y, 3);
+			Assert.Equal(2f, sprite.Scale.X, 3);
+			Assert.Equal(1f, sprite.Scale.Y, 3);
 			Assert.True(scene.IsFading);
 			scene.Advance(6);
 			Assert.False(scene.IsFading);

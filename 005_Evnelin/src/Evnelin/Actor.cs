@@ -1583,9 +1583,9 @@ namespace Evnelin
                 this.memberLocation.X += (this.memberVelocity.X * state.memberFrameMultiplier);
                 this.memberLocation.Y += (this.memberVelocity.Y * state.memberFrameMultiplier);
                 var changed = false;
-                // Scale motion runs only when both components are non-zero. A scale velocity on
-                // one axis alone leaves the scale unchanged.
-                if (this.memberScaleVelocity.X != 0f && this.memberScaleVelocity.Y != 0f)
+                // Scale motion runs when either component is non-zero, so a scale velocity on
+                // one axis alone scales that axis.
+                if (this.memberScaleVelocity.X != 0f || this.memberScaleVelocity.Y != 0f)
                 {
                     this.memberScale.X += (this.memberScaleVelocity.X * state.memberFrameMultiplier);
                     this.memberScale.Y += (this.memberScaleVelocity.Y * state.memberFrameMultiplier);

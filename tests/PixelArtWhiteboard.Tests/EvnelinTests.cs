@@ -162,6 +162,7 @@ namespace PixelArtWhiteboard.Tests
 			scene.Cameras.Add(scene.Cameras[0].Copy());
 			game.Project.Name = "Board";
 			game.Project.RenderResolution = new Evnelin.Size(320, 200);
+			game.Project.GlobalLayoutRounding = true;
 			string path = Path.GetTempFileName();
 			try
 			{
@@ -194,6 +195,7 @@ namespace PixelArtWhiteboard.Tests
 			var binaryScene = new Scene();
 			binaryScene.BinaryDeserialize(reader);
 			Assert.Equal(320, binaryProject.RenderResolution.Width);
+			Assert.True(binaryProject.GlobalLayoutRounding);
 			Assert.Equal(Color.Black, binaryProject.ClearColor);
 			Assert.Equal("Main", binaryModule.Name);
 			Assert.Equal(2, binaryModule.Revision);

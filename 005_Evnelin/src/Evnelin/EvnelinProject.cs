@@ -562,6 +562,7 @@ namespace Evnelin
             writer.Write(this.FreezeWhenGameInactive);
             writer.Write(this.FreezeWhenWindowInactive);
             writer.Write(this.VerticalSync);
+            writer.Write(this.GlobalLayoutRounding);
             writer.Write(this.StartupModules.Count);
 
             StartupModules.ForEach(x =>
@@ -596,6 +597,7 @@ namespace Evnelin
             this.FreezeWhenGameInactive = reader.ReadBoolean();
             this.FreezeWhenWindowInactive = reader.ReadBoolean();
             this.VerticalSync = reader.ReadBoolean();
+            this.GlobalLayoutRounding = reader.ReadBoolean();
 
             Int32 moduleCount = reader.ReadInt32();
 

@@ -173,6 +173,7 @@ namespace PixelArtWhiteboard.Tests
 				Assert.Equal("Board", project.Name);
 				Assert.Equal(Color.Black, project.ClearColor);
 				Assert.Equal(200, project.RenderResolution.Height);
+				Assert.Equal(2, loaded.Revision);
 				Assert.Equal(new Rectangle(0, 0, 8, 4), loaded.Graphics["Tiles"].Frames[0].Rectangle);
 				AssertSameScene(scene, loaded.Scenes[0]);
 			}

@@ -80,6 +80,12 @@ namespace PixelArtWhiteboard.Tests
 			game.Renderer.BeginRendering();
 			scene.Draw(UpdateState.CreateRealTimeUpdateState(game), false);
 			game.Renderer.EndRendering();
+
+			var chain = game.Renderer.SwapChain;
+			chain.TargetSwapBuffer(1);
+			Assert.Equal(1, chain.CurrentSwapIndex);
+			Assert.Same(chain[1], chain.Current);
+			chain.TargetDefault();
 		}
 
 		[Fact]

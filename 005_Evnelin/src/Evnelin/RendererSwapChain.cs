@@ -197,6 +197,7 @@ namespace Evnelin {
 		
 		public void TargetSwapBuffer(int index) {
 			EnsureSwapTarget(index);
+			currentBuffer=index;
 			// Compares objects, not indices, so after SwitchSwapBuffers the same index rebinds to
 			// the other buffer.
 			if(currentTarget!=swapBuffers[index]) {

@@ -86,6 +86,7 @@ namespace PixelArtWhiteboard.Tests
 			Assert.Equal(1, chain.CurrentSwapIndex);
 			Assert.Same(chain[1], chain.Current);
 			chain.TargetDefault();
+			Assert.Equal(Color.Red, new RectangleBrush(3, 3, Color.Red, Color.White).Color);
 		}
 
 		[Fact]

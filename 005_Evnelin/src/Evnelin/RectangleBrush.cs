@@ -43,7 +43,6 @@ namespace Evnelin
         /// <param name="borderColor">The border color.</param>
         public RectangleBrush(int width, int height, Color color, Color borderColor)
         {
-            color = Color.Black;
             this.color = color;
             this.borderColor = borderColor;
             this.width = width;

@@ -343,5 +343,37 @@ namespace PixelArtWhiteboard.Tests
 			Assert.Equal(new Evnelin.Size(13, 10), font.MeasureString("ab"));
 			Assert.Equal(new Evnelin.Size(20, 21), font.MeasureString("abz\nb"));
 		}
+
+		[Fact]
+		public void GraphicReferencesFollowNewFramesAndRenamedModulesOnly()
+		{
+			var game = NewGame();
+			var module = game.Modules[0];
+			var graphic = new Graphic(module) { Name = "Tiles", Texture = new Texture2D(game.GraphicsDevice, 8, 4) };
+			graphic.Frames.Add(new GraphicFrame(new Rectangle(0, 0, 4, 4)));
+			graphic.Frames.Add(new GraphicFrame(new Rectangle(4, 0, 4, 4)));
+			module.Graphics.Add(graphic);
+			module.Reference(game);
+
+			var reference = new GraphicFrameReference(game, @"@Main\Tiles", 0);
+			reference.FrameIndex = 1;
+			Assert.Equal(new Rectangle(4, 0, 4, 4), reference.Area);
+
+			// A layer not yet in a scene: the graphic is resolved later, in Reference.
+			var sprite = new SpriteActor(new Layer(), @"@Main\Tiles", 0);
+			sprite.FrameIndex = 1;
+			Assert.Equal(1, sprite.FrameIndex);
+
+			// Renaming module "Main" moves names under it, not those under "MainPlus".
+			var renamed = new Module("Renamed", 1);
+			var other = new SpriteActor { ShallowCopyName = @"@MainPlus\Hero", GraphicName = @"@MainPlus\Tiles" };
+			var own = new SpriteActor { ShallowCopyName = @"@Main\Hero", GraphicName = @"@Main\Tiles" };
+			other.UpdateResource("@Main", renamed);
+			own.UpdateResource("@Main", renamed);
+			Assert.Equal(@"@MainPlus\Hero", other.ShallowCopyName);
+			Assert.Equal(@"@MainPlus\Tiles", other.GraphicName);
+			Assert.Equal(@"@Renamed\Hero", own.ShallowCopyName);
+			Assert.Equal(@"@Renamed\Tiles", own.GraphicName);
+		}
 	}
 }

@@ -178,9 +178,9 @@ namespace Evnelin
                 {
                     if (newResource is Module && current.StartsWith("@"))
                     {
-                        // A prefix match, so any name starting with current counts, including
-                        // names under another module whose name begins the same way.
-                        if (actor.ShallowCopyName.StartsWith(current))
+                        // A prefix match on current and its separator, so names under another
+                        // module whose name begins the same way are left alone.
+                        if (actor.ShallowCopyName.StartsWith(current + "\\"))
                         {
                             actor.shallowHookupName = Utility.RemapModule(newResource.Name, actor.shallowHookupName);
                         }

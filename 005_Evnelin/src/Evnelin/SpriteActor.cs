@@ -102,7 +102,7 @@ namespace Evnelin
 			{
 				memberGraphicName = value;
 				// Changing the name re-resolves the texture and frame rectangle straight away, but
-				// only when the actor has a parent layer.
+				// only when the actor's layer is attached to a game.
 				ReferenceGraphic();
 			}
 		}
@@ -472,7 +472,7 @@ namespace Evnelin
 		{
 			base.UpdateResource(current, newResource);
 			// This is an exact match on a renamed graphic. A module rename is passed with a
-			// leading "@" and rewrites every graphic name that starts with that prefix.
+			// leading "@" and rewrites every graphic name under that module.
 			if (newResource is Graphic && this.GraphicName == current)
 			{
 				this.GraphicName = ((Graphic)newResource).QualifiedName;
@@ -480,7 +480,7 @@ namespace Evnelin
 			}
 			else if (newResource is Module && current.StartsWith("@"))
 			{
-				if (this.GraphicName != null && this.GraphicName.StartsWith(current))
+				if (this.GraphicName != null && this.GraphicName.StartsWith(current + "\\"))
 					this.GraphicName = Utility.RemapModule(newResource.Name, this.GraphicName);
 			}
 		}
@@ -506,7 +506,7 @@ namespace Evnelin
 
 		internal void ReferenceGraphic()
 		{
-			if (memberParent != null)
+			if (memberParent != null && memberParent.Parent != null && memberParent.Parent.Game != null)
 				ReferenceGraphic(Parent.Parent.Parent.Parent);
 		}
 

@@ -203,8 +203,10 @@ namespace Evnelin
             set
             {
                 // Update runs after every assignment, so a property can be set in any order and
-                // the reference fills in once all three values allow it.
+                // the reference fills in once all three values allow it. A new value drops the
+                // frame already resolved, so Update looks it up again.
                 this.memberGraphicName = value;
+                this.memberFrame = null;
                 this.Update();
             }
         }
@@ -224,6 +226,7 @@ namespace Evnelin
             set
             {
                 this.memberFrameIndex = value;
+                this.memberFrame = null;
                 this.Update();
             }
         }
@@ -238,6 +241,7 @@ namespace Evnelin
             set
             {
                 this.memberGame = value;
+                this.memberFrame = null;
                 this.Update();
             }
         }
@@ -279,7 +283,7 @@ namespace Evnelin
         public void Update()
         {
             // Once a frame has been resolved, later calls leave the texture, area and frame as
-            // they are, even if the name, index or game has since changed.
+            // they are, until the name, index or game is set again.
             if (this.memberFrame == null)
             {
                 // Without a game there is nowhere to look the graphic up, so the reference stays

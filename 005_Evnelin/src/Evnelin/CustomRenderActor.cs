@@ -154,14 +154,16 @@ namespace Evnelin
         {
             if (memberVisible)
             {
+                // The layer sprite batch is ended before the viewport changes and begun again
+                // afterwards, so the queued sprites draw in the caller's viewport and custom
+                // drawing is not mixed into that batch.
+                state.Renderer.SubEndLayerSprites();
+
                 // Store current structures
                 Viewport viewportCopy = state.memberGraphicsDevice.Viewport;
 
                 // Replace current values with new ones and draw
                 state.memberGraphicsDevice.Viewport = viewport;
-                // The layer sprite batch is ended before CustomDraw and begun again afterwards, so
-                // custom drawing is not mixed into that batch.
-                state.Renderer.SubEndLayerSprites();
 
                 DepthStencilState statesCopy = state.memberGraphicsDevice.DepthStencilState;
                 state.memberGraphicsDevice.DepthStencilState = DepthStencilState.Default;

@@ -76,7 +76,7 @@ namespace Evnelin
 
         public static void Write(this BinaryWriter writer, ValueType value)
         {
-            writer.Write((int)value);
+            writer.Write(Convert.ToInt32(value));
         }
 
         /// <summary>

@@ -185,8 +185,8 @@ namespace Evnelin
 			var copy = new GeometrySet();
 			foreach (var kvp in memberGroups)
 			{
-				// Clone throws for a group whose array is null.
-				copy.memberGroups.Add(kvp.Key, (Vector2[])kvp.Value.Clone());
+				// A group whose array is null stays null in the copy.
+				copy.memberGroups.Add(kvp.Key, kvp.Value == null ? null : (Vector2[])kvp.Value.Clone());
 			}
 
 			return copy;

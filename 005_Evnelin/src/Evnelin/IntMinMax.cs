@@ -61,9 +61,9 @@ namespace Evnelin {
         /// <summary>
         /// Returns a copy of this instance.
         /// </summary>
-        public virtual IntegerSpread Copy()
+        public virtual IntMinMax Copy()
 		{
-			return new IntegerSpread(
+			return new IntMinMax(
 					memberMinimum,
 					memberMaximum
 			);

@@ -235,8 +235,8 @@ namespace Evnelin
                     // nothing to the fade.
                     this.fadeCurrent += (int)(float)state.ElapsedGameTime.TotalMilliseconds;
                     // The fade finishes only once the elapsed time is strictly past the total; a
-                    // zero-length fade therefore ends on the first update with any elapsed time.
-                    if (this.fadeCurrent > this.fadeTotal)
+                    // zero-length fade ends on the first update.
+                    if (this.fadeCurrent > this.fadeTotal || this.fadeTotal == 0)
                     {
                         // Snaps to the exact end colour so the fade never finishes on an
                         // interpolated value short of it.

@@ -207,9 +207,8 @@ namespace Evnelin
         {
             int idx = this.modules.IndexOf(item);
 
-            // The last item stays where it is; an item not in the list gives index -1, and the
-            // swap then writes the item at index 0 and the old first module at index -1.
-            if (idx == this.modules.Count - 1)
+            // The last item stays where it is, and so does an item not in the list.
+            if (idx < 0 || idx == this.modules.Count - 1)
                 return;
 
             Module next = this.modules[idx + 1];

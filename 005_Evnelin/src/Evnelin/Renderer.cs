@@ -709,6 +709,11 @@ namespace Evnelin
 					chain.Dispose();
 					chain = null;
 				}
+				if( memberSprites != null )
+				{
+					memberSprites.Dispose();
+					memberSprites = null;
+				}
 				isDisposed = true;
 			}
 		}

@@ -57,8 +57,9 @@ namespace Evnelin
         /// <summary>
         /// Elapsed and interval are whole milliseconds; the fraction of intervals passed is scaled
         /// by Amount and truncated. For example, 2500 ms elapsed, a 1000 ms interval and Amount 3
-        /// give 2.5 * 3 = 7. Elapsed time resets only when the count is at least 1, and leftover
-        /// time is discarded. An Interval under 1 ms makes the divisor 0.
+        /// give 2.5 * 3 = 7. Elapsed time is used up only when the count is at least 1, and only
+        /// the time of the counted events; the rest is kept. An Interval under 1 ms makes the
+        /// divisor 0.
         /// </summary>
         public int GetCount()
         {
@@ -68,7 +69,7 @@ namespace Evnelin
             double count = this.memberAmount * lifePart;
             if (count >= 1.0)
             {
-                this.elapsed = new TimeSpan();
+                this.elapsed -= TimeSpan.FromTicks(interval * TimeSpan.TicksPerMillisecond * (int)count / this.memberAmount);
                 return (int)count;
             }
             return 0;

@@ -399,7 +399,7 @@ namespace Evnelin
                 {
                     // For a module rename, current is the old "@module" prefix, and every glyph
                     // name under it gets the new module name.
-                    if (glyph.Value.memberGraphicName.StartsWith(current))
+                    if (glyph.Value.memberGraphicName.StartsWith(current + "\\"))
                         glyph.Value.memberGraphicName = Utility.RemapModule(newResource.Name, glyph.Value.memberGraphicName);
                 }
             }

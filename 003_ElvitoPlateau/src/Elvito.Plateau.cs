@@ -225,8 +225,8 @@ namespace Elvito.Plateau
     public class DocumentControlClosingEventArgs : EventArgs
     {
         /// <summary>
-        /// Cancel is read-only, so its value is fixed when the args object is created and a handler
-        /// cannot change it afterwards.
+        /// Starts at the value given when the args object is created; a handler sets Cancel to
+        /// keep the document open.
         /// </summary>
         bool memberCancel;
 
@@ -244,11 +244,14 @@ namespace Elvito.Plateau
         }
 
         /// <summary>
-        /// Returns a value indicating whether the event should be cancelled.
+        /// Gets or sets a value indicating whether the event should be cancelled.
         /// </summary>
         public bool Cancel {
             get {
                 return memberCancel;
+            }
+            set {
+                memberCancel = value;
             }
         }
     }

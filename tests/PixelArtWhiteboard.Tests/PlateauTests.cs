@@ -146,7 +146,7 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
-		public void StaticDocumentOpensAsTheActiveTabAndClosingRaisesClosed()
+		public void StaticDocumentOpensAsTheActiveTabAndClosingCanBeCancelledOrRaisesClosed()
 		{
 			PlateauConfiguration configuration = Configure();
 			Launch(configuration, form =>
@@ -168,6 +168,12 @@ namespace PixelArtWhiteboard.Tests
 
 				StatusStrip status = form.Controls.OfType<StatusStrip>().Single();
 				configuration.StatusBar.SetStatusItems(new[] { (ToolStripItem)new ToolStripStatusLabel("Drawing") }.ToList());
+				bool keep = true;
+				document.Closing += (s, e) => e.Cancel = keep;
+				document.Close();
+				Assert.Equal(0, closed);
+				Assert.Same(document, configuration.Documents.ActiveDocument);
+				keep = false;
 				document.Close();
 				Assert.Equal(1, closed);
 				Assert.Null(configuration.Documents.ActiveDocument);

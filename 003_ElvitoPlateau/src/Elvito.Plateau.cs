@@ -362,10 +362,10 @@ namespace Elvito.Plateau
             statusProgress.Maximum = (int) e.MaximumProgress;
 
             // CurrentProgress can be negative, for example -1, so a negative value is skipped
-            // because ToolStripProgressBar.Value rejects anything below Minimum (0). Nothing here
-            // checks CurrentProgress against the new Maximum.
+            // because ToolStripProgressBar.Value rejects anything below Minimum (0). It rejects
+            // anything above Maximum too, so a CurrentProgress past the new Maximum fills the bar.
             if (e.CurrentProgress >= 0)
-                statusProgress.Value = (int) e.CurrentProgress;
+                statusProgress.Value = (int) Math.Min (e.CurrentProgress, e.MaximumProgress);
         }
 
         void browser_StatusTextChanged (object sender, EventArgs e)

@@ -184,6 +184,19 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void BrowserProgressPastItsMaximumFillsTheStatusBar()
+		{
+			PlateauConfiguration configuration = Configure();
+			Launch(configuration, form =>
+			{
+				DocumentControl document = configuration.Documents.AddStaticDocument(typeof(BrowserDocumentControl), Guid.NewGuid(), "Help", false, null, true);
+				document.TabActivated();
+				typeof(WebBrowser).GetMethod("OnProgressChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<WebBrowser>(document), new object[] { new WebBrowserProgressChangedEventArgs(150, 100) });
+				Assert.Equal(100, form.Controls.OfType<StatusStrip>().Single().Items.OfType<ToolStripProgressBar>().Single().Value);
+			});
+		}
+
+		[Fact]
 		public void ClosingTheSelectedDocumentShowsTheOneThatTakesItsPlace()
 		{
 			PlateauConfiguration configuration = Configure();

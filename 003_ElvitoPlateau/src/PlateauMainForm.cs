@@ -590,7 +590,7 @@ namespace Elvito.Plateau
             // 
             this.menuDonate.Image = global::Elvito.Plateau.Properties.Resources.Donate;
             this.menuDonate.Name = "menuDonate";
-            this.menuDonate.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.H | System.Windows.Forms.Keys.Control)));
+            this.menuDonate.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.D | System.Windows.Forms.Keys.Control)));
             this.menuDonate.Size = new System.Drawing.Size(247, 22);
             this.menuDonate.Text = "Donate...";
             this.menuDonate.Click += new System.EventHandler(this.menuDonate_Click);

@@ -121,6 +121,24 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void HelpAndDonateEachFireOnTheirOwnShortcut()
+		{
+			PlateauConfiguration configuration = Configure();
+			configuration.Help.Allowed = true;
+			configuration.Registration.Mechanism = RegistrationMechanism.Donation;
+			Launch(configuration, form =>
+			{
+				int help = 0, donate = 0;
+				configuration.Menus[InternalMenuItem.Help].Shortcut = Keys.Control | Keys.H;
+				configuration.Menus[InternalMenuItem.Help].ClickHandler = delegate { help++; };
+				configuration.Menus[InternalMenuItem.Donate].ClickHandler = delegate { donate++; };
+				Assert.True(Press(form, Keys.Control | Keys.H));
+				Assert.True(Press(form, configuration.Menus[InternalMenuItem.Donate].Shortcut));
+				Assert.Equal(new[] { 1, 1 }, new[] { help, donate });
+			});
+		}
+
+		[Fact]
 		public void ToolbarAndDockWindowAppearAndTheViewMenuHidesAndShowsThem()
 		{
 			PlateauConfiguration configuration = Configure();

@@ -181,9 +181,10 @@ namespace Elvito.Plateau
         public void Show()
         {
             // This Guid must match the one registered in Setup. If help is not allowed, nothing is
-            // registered, and the window is not found.
+            // registered, the window is not found, and nothing is shown.
             DockWindow window = Configuration.DockWindows.FindByIdentifier(new Guid("76C258D2-333B-4dea-BF8F-E861451948BD"));
-            window.Show();
+            if (window != null)
+                window.Show();
         }
 
         /// <summary>

@@ -326,6 +326,10 @@ namespace Elvito.Plateau
 				enterShortcut.Enabled = 
 					shortcuts.HasSelection;
 			
+			// The image list hands out a new copy on every read, so the one shown before is released.
+			if (listIcon.Image != null)
+				listIcon.Image.Dispose();
+
 			if (shortcuts.HasSelection)
 			{
 				Keys key = ShortcutBox.HumanStringToKeys(shortcuts.FirstSelectedItem.SubItems[1].Text);

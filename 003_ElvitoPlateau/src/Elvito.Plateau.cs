@@ -267,8 +267,7 @@ namespace Elvito.Plateau
         WebBrowser browser;
         /// <summary>
         /// These status items belong to this tab and are handed to the shared status bar only while
-        /// the tab is active. They are not added to Controls, so Dispose here does not release
-        /// them.
+        /// the tab is active. They are not added to Controls, so Dispose releases them itself.
         /// </summary>
         ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
         ToolStripProgressBar statusProgress = new ToolStripProgressBar();
@@ -383,6 +382,11 @@ namespace Elvito.Plateau
         {
             if (disposing && (components != null))
                 components.Dispose ();
+
+            if (disposing) {
+                statusLabel.Dispose ();
+                statusProgress.Dispose ();
+            }
 
             base.Dispose (disposing);
         }

@@ -121,6 +121,43 @@ namespace PixelArtWhiteboard.Tests
 			}
 		}
 
+		// Opens the server browser on a directory that answers every request with reply and picks
+		// the first row; returns the server picked as name:port, else the rows.
+		static string BrowseReplying(string reply)
+		{
+			int port = HubFixture.FreePort();
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Start();
+			WellaToApplication.ServerBrowserAddress = "http://127.0.0.1:" + port + "/";
+			new Thread(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						HttpListenerContext context = listener.GetContext();
+						byte[] bytes = System.Text.Encoding.UTF8.GetBytes(reply);
+						context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+						context.Response.Close();
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}) { IsBackground = true }.Start();
+			try
+			{
+				List<string> rows = new List<string>();
+				ServerItem chosen = Browse(rows, true);
+				return chosen != null ? chosen.Name + ":" + chosen.Port : string.Join("\n", rows);
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
 		static void WaitFor(Func<bool> condition)
 		{
 			DateTime deadline = DateTime.Now.AddSeconds(20);
@@ -175,6 +212,13 @@ namespace PixelArtWhiteboard.Tests
 				Assert.Null(Browse(rows, false));
 			}
 			Assert.Equal(new[] { "An error has occurred, please try again later." }, rows);
+		}
+
+		[Fact]
+		public void UnreadableServerListShowsTheErrorRow()
+		{
+			Assert.Equal("An error has occurred, please try again later.", BrowseReplying("null"));
+			Assert.Equal("An error has occurred, please try again later.", BrowseReplying("<html>Not Found</html>"));
 		}
 
 		[Fact]

@@ -205,13 +205,22 @@ namespace WellaTo.Support.RestServices
 
         /// <summary>
         /// This runs through InvokeCall, so JSON parsing also takes place on the UI thread when an
-        /// invoker is given. A parse exception thrown here is not turned into an Errored event.
+        /// invoker is given. A reply that does not parse is reported through Errored.
         /// </summary>
         private static void HandleDownloadUploadComplete(RestServiceCall call, string result)
         {
             // The "as" cast leaves Result null when the target type does not derive from
             // ResultBase, while Completed still fires.
-            call.Result = RestService.FromJSON(result, call.Type) as ResultBase;
+            try
+            {
+                call.Result = RestService.FromJSON(result, call.Type) as ResultBase;
+            }
+            catch (Exception ex)
+            {
+                call.Error = ex;
+                call.OnErrored();
+                return;
+            }
             call.OnCompleted();
         }
 
@@ -233,9 +242,9 @@ namespace WellaTo.Support.RestServices
             try
             {
                 object resultObj = ser.ReadObject(ms);
-                // Only the exact type is accepted; a derived type read from the payload is
-                // rejected here as well.
-                if (resultObj.GetType() != type)
+                // Only the exact type is accepted; a derived type read from the payload, or the
+                // literal null, is rejected here as well.
+                if (resultObj == null || resultObj.GetType() != type)
                 {
                     throw new InvalidCastException("The output from the services call to Begin could not convert to type: " + type.FullName);
                 }

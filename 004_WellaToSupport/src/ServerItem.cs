@@ -11,7 +11,7 @@ namespace WellaTo.Support
         public Int64 Id;
         public String Name;
         public String IpAddress;
-        public Int16 Port;
+        public Int32 Port;
         public Int16 Clients;
         public Int16 MaxClients;
         public Boolean Locked;

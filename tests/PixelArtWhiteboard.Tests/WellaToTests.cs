@@ -215,8 +215,10 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
-		public void UnreadableServerListShowsTheErrorRow()
+		public void ServerOnAHighPortIsPickedAndAnUnreadableListShowsTheErrorRow()
 		{
+			string high = "{\"Clients\":1,\"Id\":7,\"IpAddress\":\"127.0.0.1\",\"Locked\":false,\"MaxClients\":8,\"Mode\":\"Creative\",\"Name\":\"High\",\"Port\":40000}";
+			Assert.Equal("High:40000", BrowseReplying("{\"ErrorCode\":0,\"Message\":null,\"Success\":true,\"Servers\":[" + high + "]}"));
 			Assert.Equal("An error has occurred, please try again later.", BrowseReplying("null"));
 			Assert.Equal("An error has occurred, please try again later.", BrowseReplying("<html>Not Found</html>"));
 		}

@@ -610,7 +610,7 @@ namespace PixelArtWhiteboard
                 // The copy replaces it only on OK.
                 LoginWindow properties = Settings.LoginWindow.Copy();
                 properties.ServerAddress = server.IpAddress;
-                properties.ServerPort = server.Port;
+                properties.ServerPort = (short)server.Port;
 
                 if (new ObjectEditorDialog()
                 {

@@ -280,7 +280,13 @@ namespace WellaTo.Support
                         Version currentVersion = new Version(Application.ProductVersion);
                         Version newVersion = new Version(0, 0, 0, 0);
                         try { newVersion = new Version(versionString); }
-                        catch { }
+                        catch
+                        {
+                            // A reply that is no version counts as a failed check too.
+                            if (doNotNagUnlessThereIsAnUpdate) return;
+                            MessageBoxes.AlertExclamation("Unable to Check", "Unable to check for the latest version right now, please try again later.");
+                            return;
+                        }
 
                         if (newVersion > currentVersion)
                         {

@@ -299,8 +299,16 @@ namespace WellaTo.Support.RestServices
                     return;
                 }
 
-                // Invoke blocks the worker until the UI thread has run the action.
-                invoker.Invoke(new MethodInvoker(() => action()), null);
+                // Invoke blocks the worker until the UI thread has run the action. A form that
+                // closes after the check above makes Invoke throw ObjectDisposedException or
+                // InvalidOperationException; that notice is dropped as well.
+                try
+                {
+                    invoker.Invoke(new MethodInvoker(() => action()), null);
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
             else
             {

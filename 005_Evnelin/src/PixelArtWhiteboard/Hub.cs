@@ -610,7 +610,7 @@ namespace PixelArtWhiteboard
                 // The copy replaces it only on OK.
                 LoginWindow properties = Settings.LoginWindow.Copy();
                 properties.ServerAddress = server.IpAddress;
-                properties.ServerPort = (short)server.Port;
+                properties.ServerPort = server.Port;
 
                 if (new ObjectEditorDialog()
                 {

@@ -11,7 +11,7 @@ namespace PixelArtWhiteboard
     public class LoginWindow
     {
         private string memberServerAddress = "127.0.0.1";
-        private short memberServerPort = (short)25551;
+        private int memberServerPort = 25551;
         private string memberUsername = Environment.UserName;
         private string memberPassword;
 
@@ -27,7 +27,7 @@ namespace PixelArtWhiteboard
         }
 
         [DisplayText("Port"), EditorWidth(120), Accelerator('p'), SortOrder(1)]
-        public short ServerPort
+        public int ServerPort
         {
             get { return memberServerPort; }
             set { memberServerPort = value; }

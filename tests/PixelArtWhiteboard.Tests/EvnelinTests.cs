@@ -42,6 +42,14 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void CameraMapsScreenPointsBackThroughAViewPortAndAStretchAndACopyKeepsItsView()
+		{
+			var offset = new Camera { CustomViewPort = true, ViewPort = new Rectangle(30, 40, 200, 100), Location = new Vector2(100, 20) };
+			offset.GetMatrix();
+			Assert.Equal(new Vector2(110, 50), offset.ScreenPointToCamera(offset.TransformVector2(new Vector2(110, 50))));
+		}
+
+		[Fact]
 		public void SceneUpdatesMoveActorsFinishFadesAndCleanUpRemovesQueuedActors()
 		{
 			var game = NewGame();

@@ -348,7 +348,7 @@ namespace Evnelin
                     0);
                 var rotation = Matrix.CreateRotationZ(-this.memberRotationRadians);
                 var scale = Matrix.CreateScale(1f / this.memberScale.X, 1f / this.memberScale.Y, 0);
-                var location = Matrix.CreateTranslation(temp.X + vpAdjust.X, temp.Y + vpAdjust.Y, 0);
+                var location = Matrix.CreateTranslation(temp.X - vpAdjust.X, temp.Y - vpAdjust.Y, 0);
                 // Both matrices are rebuilt together. The flag is cleared only after both are
                 // current.
                 this.screenSpaceMatrix = radiansMatrix * rotation * scale * location;

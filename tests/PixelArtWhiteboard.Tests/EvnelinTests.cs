@@ -47,6 +47,12 @@ namespace PixelArtWhiteboard.Tests
 			var offset = new Camera { CustomViewPort = true, ViewPort = new Rectangle(30, 40, 200, 100), Location = new Vector2(100, 20) };
 			offset.GetMatrix();
 			Assert.Equal(new Vector2(110, 50), offset.ScreenPointToCamera(offset.TransformVector2(new Vector2(110, 50))));
+
+			var stretched = new Camera { Location = new Vector2(100, 20), PivotPoint = new Vector2(400, 300), Scale = new Vector2(2, 1), RotationDegrees = 90 };
+			stretched.GetMatrix();
+			var back = stretched.ScreenPointToCamera(stretched.TransformVector2(new Vector2(110, 50)));
+			Assert.Equal(110f, back.X, 3);
+			Assert.Equal(50f, back.Y, 3);
 		}
 
 		[Fact]

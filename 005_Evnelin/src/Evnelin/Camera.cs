@@ -351,7 +351,7 @@ namespace Evnelin
                 var location = Matrix.CreateTranslation(temp.X - vpAdjust.X, temp.Y - vpAdjust.Y, 0);
                 // Both matrices are rebuilt together. The flag is cleared only after both are
                 // current.
-                this.screenSpaceMatrix = radiansMatrix * rotation * scale * location;
+                this.screenSpaceMatrix = radiansMatrix * scale * rotation * location;
                 this.modified = false;
             }
 

@@ -53,6 +53,10 @@ namespace PixelArtWhiteboard.Tests
 			var back = stretched.ScreenPointToCamera(stretched.TransformVector2(new Vector2(110, 50)));
 			Assert.Equal(110f, back.X, 3);
 			Assert.Equal(50f, back.Y, 3);
+
+			var copy = stretched.Copy();
+			copy.GetMatrix();
+			Assert.Equal(stretched.TransformVector2(new Vector2(110, 50)), copy.TransformVector2(new Vector2(110, 50)));
 		}
 
 		[Fact]

@@ -388,8 +388,8 @@ namespace Evnelin
 
         public Camera Copy()
         {
-            // The cached matrices and shake state are not copied. The copy's matrix is rebuilt
-            // only if modified is true.
+            // The cached matrices and shake state are not copied. The copy is flagged as
+            // modified, so its first GetMatrix call builds both matrices.
             return new Camera()
             {
                 memberAttributes = this.memberAttributes != null ? this.memberAttributes.Copy() : null,
@@ -402,7 +402,7 @@ namespace Evnelin
                 memberTag = this.memberTag,
                 memberViewPort = this.memberViewPort,
                 memberVisible = this.memberVisible,
-                modified = this.modified,
+                modified = true,
                 memberClearColor = this.memberClearColor
             };
         }

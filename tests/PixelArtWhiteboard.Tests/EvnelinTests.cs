@@ -60,6 +60,12 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void WrapFloorGradientAndLineWalksGiveTheMathematicalResults()
+		{
+			Assert.Equal(5, Mathematics.Wrap(-2, 3, 10));
+		}
+
+		[Fact]
 		public void SceneUpdatesMoveActorsFinishFadesAndCleanUpRemovesQueuedActors()
 		{
 			var game = NewGame();

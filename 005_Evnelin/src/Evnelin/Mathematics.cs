@@ -397,9 +397,10 @@ namespace Evnelin
             }
             else
             {
-                // C# remainder keeps the sign of value, so for lower 0, upper 10, value 13 gives 3
-                // but value -3 gives -3.
-                return (value % diff) + lower;
+                // The distance from lower is taken modulo the width, and the width is added once
+                // more because C# remainder keeps the sign of value, so for lower 0, upper 10,
+                // value 13 gives 3 and value -3 gives 7.
+                return ((value - lower) % diff + diff) % diff + lower;
             }
         }
 

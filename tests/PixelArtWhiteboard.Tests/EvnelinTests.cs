@@ -63,6 +63,7 @@ namespace PixelArtWhiteboard.Tests
 		public void WrapFloorGradientAndLineWalksGiveTheMathematicalResults()
 		{
 			Assert.Equal(5, Mathematics.Wrap(-2, 3, 10));
+			Assert.Equal(5f, Mathematics.Wrap(-2f, 3f, 10f));
 		}
 
 		[Fact]

@@ -422,7 +422,7 @@ namespace Evnelin
             }
             else
             {
-                return (value % diff) + lower;
+                return ((value - lower) % diff + diff) % diff + lower;
             }
         }
 

@@ -64,6 +64,7 @@ namespace PixelArtWhiteboard.Tests
 		{
 			Assert.Equal(5, Mathematics.Wrap(-2, 3, 10));
 			Assert.Equal(5f, Mathematics.Wrap(-2f, 3f, 10f));
+			Assert.Equal(-160f, Mathematics.WrapAngle(200f, -180f, 180f));
 		}
 
 		[Fact]

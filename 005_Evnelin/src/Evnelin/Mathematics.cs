@@ -435,7 +435,8 @@ namespace Evnelin
         /// <returns>Wrapped value</returns>
         public static float WrapAngle(this float value, float lower, float upper)
         {
-            // Same wrapping as Wrap, with one extra step that moves a negative result up by upper.
+            // Same wrapping as Wrap, in two steps: the remainder, then a step that moves a result
+            // below lower up by the width.
             float diff = upper - lower;
 
             if ((value >= lower) && (value <= upper))
@@ -444,12 +445,12 @@ namespace Evnelin
             }
             else
             {
-                value = (value % diff) + lower;
-                // Because % keeps the sign of the dividend, a negative input is lifted by upper;
-                // with bounds 0 and 360, -30 becomes 330.
-                if (value < 0)
+                value = ((value - lower) % diff) + lower;
+                // Because % keeps the sign of the dividend, a result below lower is lifted by the
+                // width; with bounds 0 and 360, -30 becomes 330.
+                if (value < lower)
                 {
-                    value += upper;
+                    value += diff;
                 }
                 return value;
             }

@@ -65,6 +65,7 @@ namespace PixelArtWhiteboard.Tests
 			Assert.Equal(5, Mathematics.Wrap(-2, 3, 10));
 			Assert.Equal(5f, Mathematics.Wrap(-2f, 3f, 10f));
 			Assert.Equal(-160f, Mathematics.WrapAngle(200f, -180f, 180f));
+			Assert.Equal(new Vector2(-2, 2), Mathematics.Floor(new Vector2(-1.5f, 2.5f)));
 		}
 
 		[Fact]

@@ -1004,9 +1004,7 @@ namespace Evnelin
         /// <returns>The floored Vector2.</returns>
         public static Vector2 Floor(this Vector2 input)
         {
-            // The int cast truncates toward zero, so negative components round up: -1.5 becomes
-            // -1, unlike Math.Floor.
-            return new Vector2((float)(int)input.X, (float)(int)input.Y);
+            return new Vector2((float)Math.Floor(input.X), (float)Math.Floor(input.Y));
         }
 
         /// <summary>

@@ -66,6 +66,8 @@ namespace PixelArtWhiteboard.Tests
 			Assert.Equal(5f, Mathematics.Wrap(-2f, 3f, 10f));
 			Assert.Equal(-160f, Mathematics.WrapAngle(200f, -180f, 180f));
 			Assert.Equal(new Vector2(-2, 2), Mathematics.Floor(new Vector2(-1.5f, 2.5f)));
+			Assert.Equal(0.5, Mathematics.GradientBetweenPoints(0, 0, 4, 2));
+			Assert.Equal(0.5f, Mathematics.GradientBetweenPoints(0f, 0f, 4f, 2f));
 		}
 
 		[Fact]

@@ -1037,9 +1037,9 @@ namespace Evnelin
         /// <returns>The gradient of the line between the two points.</returns>
         public static double GradientBetweenPoints(int x1, int y1, int x2, int y2)
         {
-            // This is run over rise, dx/dy, and not dy/dx; equal y values divide by zero, giving
-            // infinity or NaN.
-            return (double)(x1 - x2) / (y1 - y2);
+            // This is rise over run, dy/dx; equal x values divide by zero, giving infinity or
+            // NaN.
+            return (double)(y1 - y2) / (x1 - x2);
         }
 
         /// <summary>
@@ -1052,7 +1052,7 @@ namespace Evnelin
         /// <returns>The gradient of the line between the two points.</returns>
         public static float GradientBetweenPoints(float x1, float y1, float x2, float y2)
         {
-            return (x1 - x2) / (y1 - y2);
+            return (y1 - y2) / (x1 - x2);
         }
 
         /// <summary>

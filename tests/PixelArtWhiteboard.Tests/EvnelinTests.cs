@@ -68,6 +68,11 @@ namespace PixelArtWhiteboard.Tests
 			Assert.Equal(new Vector2(-2, 2), Mathematics.Floor(new Vector2(-1.5f, 2.5f)));
 			Assert.Equal(0.5, Mathematics.GradientBetweenPoints(0, 0, 4, 2));
 			Assert.Equal(0.5f, Mathematics.GradientBetweenPoints(0f, 0f, 4f, 2f));
+
+			// A line that falls as X grows.
+			var line = new LayerLine(new Vector2(0, 4), new Vector2(4, 0));
+			Assert.Equal(new Vector2(1, 3), line.WalkLineY(1));
+			Assert.Equal(new Vector2(3, 1), line.WalkLineX(1));
 		}
 
 		[Fact]

@@ -274,20 +274,20 @@ namespace Evnelin
 			}											// i hope this make sense
 
 
-			// Both axes are sorted independently, so the slope is always zero or positive, even
-			// for a line that falls as X grows.
-			float numerator = postwo.Y - posone.Y;
-			float denominator = postwo.X - posone.X;
+			// Both axes are sorted independently, so the slope is taken from the endpoints as
+			// given; a line that falls as X grows has a negative slope.
+			float numerator = this.memberTo.Y - this.memberFrom.Y;
+			float denominator = this.memberTo.X - this.memberFrom.X;
 
 			// A vertical line (zero width) has no slope, so the lower Y is returned instead of
 			// dividing by zero.
-			if (denominator > 0)
+			if (denominator != 0)
 			{
 				float slope = numerator / denominator;
 
-				// Given a sorted span (0,0)-(4,2), x=2 gives slope 0.5 and Y=1. X is not clamped;
+				// Given a span (0,0)-(4,2), x=2 gives slope 0.5 and Y=1. X is not clamped;
 				// check IsWalkLineYInBounds first.
-				return new Vector2(x, posone.Y + (slope * (x - posone.X)));
+				return new Vector2(x, this.memberFrom.Y + (slope * (x - this.memberFrom.X)));
 			}
 			else
 			{
@@ -339,16 +339,17 @@ namespace Evnelin
 			}											// i hope this make sense
 
 
-			float numerator = postwo.Y - posone.Y;
-			float denominator = postwo.X - posone.X;
+			// The slope is taken from the endpoints as given, as in WalkLineY.
+			float numerator = this.memberTo.Y - this.memberFrom.Y;
+			float denominator = this.memberTo.X - this.memberFrom.X;
 
 			// A horizontal line (zero height) returns the smaller X rather than dividing by zero.
-			if (numerator > 0)
+			if (numerator != 0)
 			{
 				float slope = denominator / numerator;
 
 				// Inverse slope, dx per dy, e.g. a span (0,0)-(4,2) at y=1 gives X=2.
-				return new Vector2(posone.X + (slope * (y - posone.Y)), y);
+				return new Vector2(this.memberFrom.X + (slope * (y - this.memberFrom.Y)), y);
 			}
 			else
 			{

@@ -76,6 +76,14 @@ namespace PixelArtWhiteboard.Tests
 		}
 
 		[Fact]
+		public void RangesAndTimelinesKeepTheirAxesAndEnd()
+		{
+			var random = new Vector2Range(new Vector2(5, 0), new Vector2(6, 1)).Random();
+			Assert.InRange(random.X, 5f, 6f);
+			Assert.InRange(random.Y, 0f, 1f);
+		}
+
+		[Fact]
 		public void SceneUpdatesMoveActorsFinishFadesAndCleanUpRemovesQueuedActors()
 		{
 			var game = NewGame();

@@ -204,9 +204,9 @@ namespace Evnelin
 
         public Vector2 Random()
         {
-            // X is drawn from start.X up to the larger of start's two components, Y likewise from
-            // end's components; start and end act as per-axis min/max pairs here, not as points.
-            return new Vector2(Mathematics.RandomFloat(this.memberStart.X, System.Math.Max(this.memberStart.X, this.memberStart.Y)), Mathematics.RandomFloat(this.memberEnd.X, System.Math.Max(this.memberEnd.X, this.memberEnd.Y)));
+            // Each axis is drawn on its own from start to end, and an axis whose end is below its
+            // start stays at the start value.
+            return new Vector2(Mathematics.RandomFloat(this.memberStart.X, System.Math.Max(this.memberStart.X, this.memberEnd.X)), Mathematics.RandomFloat(this.memberStart.Y, System.Math.Max(this.memberStart.Y, this.memberEnd.Y)));
         }
 
         public override string ToString()

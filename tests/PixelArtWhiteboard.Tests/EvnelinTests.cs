@@ -81,6 +81,14 @@ namespace PixelArtWhiteboard.Tests
 			var random = new Vector2Range(new Vector2(5, 0), new Vector2(6, 1)).Random();
 			Assert.InRange(random.X, 5f, 6f);
 			Assert.InRange(random.Y, 0f, 1f);
+
+			var stream = new MemoryStream();
+			new Vector3Range(new Vector3(1, 2, 3), new Vector3(4, 5, 6), InterpolationMethod.Cubic).BinarySerialize(new BinaryWriter(stream));
+			stream.Position = 0;
+			var range = new Vector3Range();
+			range.BinaryDeserialize(new BinaryReader(stream));
+			Assert.Equal(new Vector3(1, 2, 3), range.Start);
+			Assert.Equal(new Vector3(4, 5, 6), range.End);
 		}
 
 		[Fact]

@@ -99,13 +99,15 @@ namespace Evnelin
         /// <param name="writer"></param>
         public void BinarySerialize(BinaryWriter writer)
         {
-            // Layout is start X, start Y, end X, end Y as 32-bit floats, then the method as a
+            // Layout is start X, Y, Z, end X, Y, Z as 32-bit floats, then the method as a
             // 32-bit int. BinaryDeserialize reads the same order.
             writer.Write((float)memberStart.X);
             writer.Write((float)memberStart.Y);
+            writer.Write((float)memberStart.Z);
 
             writer.Write((float)memberEnd.X);
             writer.Write((float)memberEnd.Y);
+            writer.Write((float)memberEnd.Z);
 
             writer.Write((int)memberInterpolationMethod);
         }
@@ -118,9 +120,11 @@ namespace Evnelin
         {
             memberStart.X = reader.ReadSingle();
             memberStart.Y = reader.ReadSingle();
+            memberStart.Z = reader.ReadSingle();
 
             memberEnd.X = reader.ReadSingle();
             memberEnd.Y = reader.ReadSingle();
+            memberEnd.Z = reader.ReadSingle();
 
             memberInterpolationMethod = (InterpolationMethod)reader.ReadInt32();
         }

@@ -89,6 +89,9 @@ namespace PixelArtWhiteboard.Tests
 			range.BinaryDeserialize(new BinaryReader(stream));
 			Assert.Equal(new Vector3(1, 2, 3), range.Start);
 			Assert.Equal(new Vector3(4, 5, 6), range.End);
+
+			var timeline = new CurveTimeline { TimeMilliseconds = 40000 };
+			Assert.Equal(40000, System.Linq.Enumerable.Last(timeline).Key);
 		}
 
 		[Fact]

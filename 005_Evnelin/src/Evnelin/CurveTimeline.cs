@@ -57,8 +57,8 @@ namespace Evnelin
 				var lastPoint = curve.Keys[curve.Keys.Count - 1];
 				if (lastPoint.Position != value)
 				{
-					// The casts to short wrap values above 32767.
-					AddPoint((short)value, (short)lastPoint.Value);
+					// The last value is cast back to the whole number AddPoint takes.
+					AddPoint(value, (int)lastPoint.Value);
 				}
 			}
 		}

@@ -14,7 +14,7 @@ namespace Evnelin {
 			if(!System.Diagnostics.Debugger.IsAttached)
 				return;
 
-			var fileStream = new System.IO.FileStream(file, System.IO.FileMode.OpenOrCreate);
+			var fileStream = new System.IO.FileStream(file, System.IO.FileMode.Create);
 			texture.SaveAsPng(fileStream, texture.Width, texture.Height);
 			fileStream.Dispose();
 		}

@@ -270,23 +270,15 @@ namespace WellaTo.Support
                     try
                     {
                         string versionString = webClient.DownloadString(url);
-                        // An empty reply counts as a failed check, not as "no update".
-                        if (versionString.Unavailable())
+                        Version newVersion;
+                        // An empty reply, or one that is no version, counts as a failed check, not as "no update".
+                        if (versionString.Unavailable() || !Version.TryParse(versionString, out newVersion))
                         {
                             if (doNotNagUnlessThereIsAnUpdate) return;
                             MessageBoxes.AlertExclamation("Unable to Check", "Unable to check for the latest version right now, please try again later.");
                             return;
                         }
                         Version currentVersion = new Version(Application.ProductVersion);
-                        Version newVersion = new Version(0, 0, 0, 0);
-                        try { newVersion = new Version(versionString); }
-                        catch
-                        {
-                            // A reply that is no version counts as a failed check too.
-                            if (doNotNagUnlessThereIsAnUpdate) return;
-                            MessageBoxes.AlertExclamation("Unable to Check", "Unable to check for the latest version right now, please try again later.");
-                            return;
-                        }
 
                         if (newVersion > currentVersion)
                         {

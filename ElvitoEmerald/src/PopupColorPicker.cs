@@ -51,7 +51,7 @@ namespace Elvito.Emerald {
 
 			Rectangle mouse, work, loc;
 			Point cursor = Cursor.Position;
-			mouse = new Rectangle(cursor.X, Cursor.Position.Y, Width, Height);
+			mouse = new Rectangle(cursor.X, cursor.Y, Width, Height);
 			work = Screen.GetWorkingArea(mouse);
 			loc = RectangleExtensions.SnapToRectangle(work,mouse);
 			Left = loc.X;

@@ -62,11 +62,11 @@ namespace Elvito.Lapis
 		
 		public static MultiMessage DeserializeMulti(Client client, byte[] data, Dictionary<string, Type> types)
 		{
-			MessageStructure multiMessage = MessageStructure.FromPackagedMessage(data, client.TextEncoder, client.MessageSizeHardLimit);
-			if (types.ContainsKey(multiMessage.Name))
+			MessageStructure structure = MessageStructure.FromPackagedMessage(data, client.TextEncoder, client.MessageSizeHardLimit);
+			if (types.ContainsKey(structure.Name))
 			{
 				MultiMessage result = new MultiMessage();
-				Type type = types[multiMessage.Name];
+				Type type = types[structure.Name];
 				
 				NetworkMessage message = null;
 				
@@ -75,13 +75,13 @@ namespace Elvito.Lapis
 				BinaryReader reader = null;
 				try
 				{
-					multiMessageStream = new MemoryStream(multiMessage.DataBlock, true);
+					multiMessageStream = new MemoryStream(structure.DataBlock, true);
 					reader = new BinaryReader(multiMessageStream, Encoders.ANSIEncoder);
-					int length2 = (int) multiMessageStream.Length;
-					while (multiMessageStream.Position < length2)
+					int streamLength = (int) multiMessageStream.Length;
+					while (multiMessageStream.Position < streamLength)
 					{
 						length = reader.ReadInt32();
-						if (length <= (length2 - multiMessageStream.Position))
+						if (length <= (streamLength - multiMessageStream.Position))
 						{
 							try
 							{
@@ -90,7 +90,7 @@ namespace Elvito.Lapis
 							catch
 							{
 								if (System.Diagnostics.Debugger.IsAttached)
-									System.Windows.Forms.MessageBox.Show("MultiMessage: Unable to create instance of type: " + multiMessage.Name, "DEBUG MESSAGE: No Default Constructor???", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
+									System.Windows.Forms.MessageBox.Show("MultiMessage: Unable to create instance of type: " + structure.Name, "DEBUG MESSAGE: No Default Constructor???", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
 								throw;
 							}
 							

@@ -687,10 +687,10 @@ namespace Elvito.Lapis
         /// encoder, size limit and handlers are taken from the server. No update thread is started,
         /// because the client is not standalone.
         /// </summary>
-        internal static Client FromTcpClient(Client precreatedClient, TcpClient client, IServer server)
+        internal static Client FromTcpClient(Client precreatedClient, TcpClient socket, IServer server)
         {
             precreatedClient.buffer = new NetworkBuffer();
-            precreatedClient.socket = client;
+            precreatedClient.socket = socket;
 
             precreatedClient.memberIsConnected = true;
             precreatedClient.memberServer = server;

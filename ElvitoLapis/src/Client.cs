@@ -538,8 +538,8 @@ namespace Elvito.Lapis
             {
                 // Example: with pingStartTime at 1000 and the default 10 s interval, a ping is due
                 // once TickCount passes 11000.
-                int pingTimeOff = this.pingStartTime + (int)this.memberPingInterval.TotalMilliseconds;
-                if (Environment.TickCount - pingTimeOff > 0)
+                int pingDueAt = this.pingStartTime + (int)this.memberPingInterval.TotalMilliseconds;
+                if (Environment.TickCount - pingDueAt > 0)
                 {
                     this.pingStartTime = Environment.TickCount;
                     // No new ping is sent while one is unanswered. Ping resets pingTimeOutAt, so

@@ -170,7 +170,7 @@ namespace Elvito.Lapis
         // Fast way to check if the message is a multimessage, check at slot+4
         public static bool PeekIsMultiMessage(byte[] data)
         {
-            return data != null && data.Length > 4 && ((byte)data[4] & (byte)Options.MultiMessage) == (byte)Options.MultiMessage;
+            return data != null && data.Length > 4 && (data[4] & (byte)Options.MultiMessage) == (byte)Options.MultiMessage;
         }
 	}
 

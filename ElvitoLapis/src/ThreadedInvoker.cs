@@ -11,7 +11,7 @@ namespace Elvito.Lapis
 	public class MultiThreadedInvoker : Invoker
 	{
 		/// <summary>
-		/// Form implementing ISynchonizeInvoke.
+		/// Form implementing ISynchronizeInvoke.
 		/// </summary>
 		protected ISynchronizeInvoke form;
 

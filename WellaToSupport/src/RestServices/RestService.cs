@@ -85,15 +85,15 @@ namespace WellaTo.Support.RestServices
             // Each call gets its own WebClient, because a WebClient handles only one asynchronous
             // operation at a time; this lets several calls run at once.
             WebClient client = new WebClient();
-            RestServiceCall result = new RestServiceCall() { Type = typeof(T) };
+            RestServiceCall call = new RestServiceCall() { Type = typeof(T) };
             
             client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(client_DownloadStringCompleted);
             client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(client_DownloadProgressChanged);
             // The call object travels as the user state, which is how the shared handlers find the
             // call that an event belongs to.
-            client.DownloadStringAsync(new Uri(UriBase + controller + "/" + methodName, UriKind.Absolute), result);
+            client.DownloadStringAsync(new Uri(UriBase + controller + "/" + methodName, UriKind.Absolute), call);
 
-            return result;
+            return call;
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace WellaTo.Support.RestServices
             }
 
             WebClient client = new WebClient();
-            RestServiceCall result = new RestServiceCall() { Type = typeof(T) };
+            RestServiceCall call = new RestServiceCall() { Type = typeof(T) };
             client.UploadStringCompleted += new UploadStringCompletedEventHandler(client_UploadStringCompleted);
             client.UploadProgressChanged += new UploadProgressChangedEventHandler(client_UploadProgressChanged);
             // The header must be set before the upload starts, since the server reads the body as
@@ -152,55 +152,55 @@ namespace WellaTo.Support.RestServices
             client.Headers["Content-Type"] = "application/x-www-form-urlencoded";
             string posts = PostValuesToString(postValues);
 
-            client.UploadStringAsync(new Uri(UriBase + controller + "/" + methodName, UriKind.Absolute), "POST", posts, result);
+            client.UploadStringAsync(new Uri(UriBase + controller + "/" + methodName, UriKind.Absolute), "POST", posts, call);
 
-            return result;
+            return call;
         }
 
         // Private Methods (5) 
 
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            RestServiceCall result = e.UserState as RestServiceCall;
+            RestServiceCall call = e.UserState as RestServiceCall;
             // The progress event reports 0 to 100, which is scaled here to 0.0 to 1.0; for
             // example, 45 becomes 0.45.
-            result.PercentComplete = e.ProgressPercentage / 100.0;
-            InvokeCall(() => result.OnUpdated());
+            call.PercentComplete = e.ProgressPercentage / 100.0;
+            InvokeCall(() => call.OnUpdated());
         }
 
         private void client_UploadProgressChanged(object sender, UploadProgressChangedEventArgs e)
         {
-            RestServiceCall result = e.UserState as RestServiceCall;
-            result.PercentComplete = e.ProgressPercentage / 100.0;
-            InvokeCall(() => result.OnUpdated());
+            RestServiceCall call = e.UserState as RestServiceCall;
+            call.PercentComplete = e.ProgressPercentage / 100.0;
+            InvokeCall(() => call.OnUpdated());
         }
 
         private void client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
-            RestServiceCall result = e.UserState as RestServiceCall;
+            RestServiceCall call = e.UserState as RestServiceCall;
             // On failure, Result stays unset and only Errored is raised; e.Result would throw if
             // read after an error.
             if (e.Error != null)
             {
-                result.Error = e.Error;
-                InvokeCall(() => result.OnErrored());
+                call.Error = e.Error;
+                InvokeCall(() => call.OnErrored());
                 return;
             }
 
-            InvokeCall(() => HandleDownloadUploadComplete(result, e.Result));
+            InvokeCall(() => HandleDownloadUploadComplete(call, e.Result));
         }
 
         private void client_UploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            RestServiceCall result = e.UserState as RestServiceCall;
+            RestServiceCall call = e.UserState as RestServiceCall;
             if (e.Error != null)
             {
-                result.Error = e.Error;
-                InvokeCall(() => result.OnErrored());
+                call.Error = e.Error;
+                InvokeCall(() => call.OnErrored());
                 return;
             }
 
-            InvokeCall(() => HandleDownloadUploadComplete(result, e.Result));
+            InvokeCall(() => HandleDownloadUploadComplete(call, e.Result));
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace WellaTo.Support
 
             // Starting the top margin at the control's height puts the text just below the visible
             // area.
-            offset = (double)this.ActualHeight;
+            offset = this.ActualHeight;
             richText.Margin = new Thickness(0, offset, 0, 0);
 
             // At 16 ms per tick, that is about 60 ticks a second. At 0.23 units per tick, the text
@@ -63,7 +63,7 @@ namespace WellaTo.Support
             offset -= 0.23f;
             // Once the whole text has passed above the top edge, it restarts from below the
             // bottom.
-            if (offset < -richHeight) offset = (double)this.ActualHeight;
+            if (offset < -richHeight) offset = this.ActualHeight;
             richText.Margin = new Thickness(0, offset, 0, 0);
         }
 

@@ -285,7 +285,7 @@ namespace WellaTo.Support
 
         private void servers_SelectedIndexChanged(object sender, EventArgs e)
         {
-            footer.ShowOkButton = servers.HasSelection;;
+            footer.ShowOkButton = servers.HasSelection;
         }
 
         private void servers_DoubleClick(object sender, EventArgs e)

@@ -368,7 +368,7 @@ namespace WellaTo.Support
                 return;
             }
 
-            foreach (ServerItem i in list)
+            foreach (ServerItem server in list)
             {
                 ListViewItem item = new ListViewItem();
                 // Without this, the list view would ignore the red or green ForeColor set on the
@@ -376,14 +376,14 @@ namespace WellaTo.Support
                 item.UseItemStyleForSubItems = false;
                 // OKDialog reads this Tag back. Placeholder rows have no Tag, but the list is
                 // disabled whenever they show.
-                item.Tag = i;
-                item.Text = i.Name;
+                item.Tag = server;
+                item.Text = server.Name;
                 item.ImageKey = "Server";
-                item.SubItems.Add(i.Mode);
+                item.SubItems.Add(server.Mode);
                 // For example, 3 clients of 16 show as "3 / 16".
-                item.SubItems.Add("{0} / {1}".Modify(i.Clients, i.MaxClients));
-                var subItem = item.SubItems.Add(i.Locked ? "Locked" : "Open");
-                subItem.ForeColor = i.Locked ? Color.Red : Color.Green;
+                item.SubItems.Add("{0} / {1}".Modify(server.Clients, server.MaxClients));
+                var subItem = item.SubItems.Add(server.Locked ? "Locked" : "Open");
+                subItem.ForeColor = server.Locked ? Color.Red : Color.Green;
                 servers.Items.Add(item);
             }
 

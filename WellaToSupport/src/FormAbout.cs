@@ -17,7 +17,7 @@ namespace WellaTo.Support
             // The designer sets the caption to "About: ", so this produces, for example, "About:
             // Editor".
             this.Text += Application.ProductName;
-            version.Text = Application.ProductVersion.ToString();
+            version.Text = Application.ProductVersion;
             releaseDate.Text = WellaToApplication.ReleaseDate.ToLongDateString();
             giantIcon.Image = WellaToApplication.AboutIcon;
             // The designer text holds a {0} placeholder for the product name, so this formatting

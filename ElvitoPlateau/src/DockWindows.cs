@@ -80,9 +80,8 @@ namespace Elvito.Plateau
 				}
 				if (window.CreateViewMenuItem)
 				{
-					DockWindow shown = window;
 					form.rootView.DropDownItems.Insert(form.rootView.DropDownItems.IndexOf(form.menuHideAll),
-						new ToolStripMenuItem(window.Title, window.TabImage, delegate { shown.Show(); }));
+						new ToolStripMenuItem(window.Title, window.TabImage, delegate { window.Show(); }));
 				}
 			}
 			foreach (ContainerDockLocation area in DockWindows.Areas)

@@ -102,8 +102,7 @@ namespace Elvito.Plateau {
 		}
 
 		public void Open() {
-			TabbedDocument pnlDocument = GetParentTab();
-			pnlDocument.Open();
+			GetParentTab().Open();
 		}
 		protected override void OnLoad(EventArgs e) {
 			base.OnLoad(e);

@@ -265,8 +265,7 @@ namespace Elvito.Plateau
         public void RegisterSeparator(ToolStripMenuItem root)
         {
             this.itemCount++;
-            ToolStripSeparator item = new ToolStripSeparator();
-            root.DropDownItems.Add(item);
+            root.DropDownItems.Add(new ToolStripSeparator());
         }
 
         internal void PushToMainForm()

@@ -47,17 +47,16 @@ namespace Elvito.Plateau
 				}
 				if (toolBar.CreateViewMenuItem)
 				{
-					ToolBar shown = toolBar;
 					ToolStripMenuItem item = new ToolStripMenuItem(toolBar.Title) { Checked = toolBar.SandBarToolBar.Shown, CheckOnClick = true };
 					item.CheckedChanged += delegate
 					{
 						if (item.Checked)
 						{
-							shown.Show();
+							toolBar.Show();
 						}
 						else
 						{
-							shown.Hide();
+							toolBar.Hide();
 						}
 					};
 					this.Configuration.Window.MainForm.menuToolbars.DropDownItems.Add(item);

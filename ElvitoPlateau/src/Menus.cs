@@ -17,7 +17,7 @@ namespace Elvito.Plateau
         /// <summary>
         /// Starts at 10000 so the location values made from it stay clear of the named sections.
         /// </summary>
-        private int internalMenuItemCount = 10000;
+        private int nextRootItemLocation = 10000;
         private Dictionary<InternalMenuItem, MenuItem> internalItems =
             new Dictionary<InternalMenuItem, MenuItem>();
         private Dictionary<string, MenuItem> userItems =
@@ -243,7 +243,7 @@ namespace Elvito.Plateau
             // 10000, one per call. None of the switch cases in PushToMainForm or the section
             // counts match such a value, so these items are never moved or counted as part of a
             // named section.
-            MenuItem toRegister = new MenuItem(item, (MenuItemLocation)this.internalMenuItemCount, itemCount)
+            MenuItem toRegister = new MenuItem(item, (MenuItemLocation)this.nextRootItemLocation, itemCount)
                 {
                     ClickHandler = clickHandler
                 };
@@ -253,7 +253,7 @@ namespace Elvito.Plateau
             root.DropDownItems.Add(item);
             // Incremented only after the item is added, so each such item gets a distinct location
             // value: the first is 10000, the next 10001.
-            this.internalMenuItemCount++;
+            this.nextRootItemLocation++;
 
             return toRegister;
         }
@@ -484,7 +484,7 @@ namespace Elvito.Plateau
         public void LoadShortcuts(string fileName)
         {
             // Used to get a set so we can avoid duplicate shortcuts
-            HashSet<Keys> hashSet = new HashSet<Keys>();
+            HashSet<Keys> usedKeys = new HashSet<Keys>();
 
             SerializableDictionary<string, string> result =
                 Serialize.DeserializeFromXmlFile<SerializableDictionary<string, string>>(fileName);
@@ -516,7 +516,7 @@ namespace Elvito.Plateau
                     // The first item in flat order to claim a key keeps it; a later item asking
                     // for the same key is skipped and keeps its existing shortcut. Built-in items
                     // come first in that order, so they win a clash with an add-in item.
-                    if (!hashSet.Contains(key))
+                    if (!usedKeys.Contains(key))
                     {
                         item.Shortcut = key;
                         // Mono registers a shortcut only when the item is added to its menu with
@@ -524,7 +524,7 @@ namespace Elvito.Plateau
                         // so the item is put in its place again.
                         ToolStrip menu = item.MenuStripItem.Owner;
                         menu.Items.Insert(menu.Items.IndexOf(item.MenuStripItem), item.MenuStripItem);
-                        hashSet.Add(key);
+                        usedKeys.Add(key);
                     }
                 }
             }

@@ -21,7 +21,7 @@ namespace Elvito.Plateau {
 		private System.Windows.Forms.FlowLayoutPanel infoBackground;
 		private System.Windows.Forms.PictureBox donateButton;
 		private Elvito.Onyx.BorderedPanel donateBorder;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label versionLabel;
 		private System.Windows.Forms.Label versionText;
 		
 		protected override void Dispose(bool disposing) {
@@ -55,7 +55,7 @@ namespace Elvito.Plateau {
 			this.infoBackground = new System.Windows.Forms.FlowLayoutPanel();
 			this.donateBorder = new Elvito.Onyx.BorderedPanel();
 			this.donateButton = new System.Windows.Forms.PictureBox();
-			this.label1 = new System.Windows.Forms.Label();
+			this.versionLabel = new System.Windows.Forms.Label();
 			this.versionText = new System.Windows.Forms.Label();
 			this.registrationGroup.SuspendLayout();
 			this.backPanel.SuspendLayout();
@@ -254,14 +254,14 @@ namespace Elvito.Plateau {
 			this.donateButton.TabStop = false;
 			this.donateButton.Click += new System.EventHandler(this.donateButton_Click);
 			// 
-			// label1
+			// versionLabel
 			// 
-			this.label1.AutoSize = true;
-			this.label1.Location = new System.Drawing.Point(10, 295);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(45, 13);
-			this.label1.TabIndex = 7;
-			this.label1.Text = "Version:";
+			this.versionLabel.AutoSize = true;
+			this.versionLabel.Location = new System.Drawing.Point(10, 295);
+			this.versionLabel.Name = "versionLabel";
+			this.versionLabel.Size = new System.Drawing.Size(45, 13);
+			this.versionLabel.TabIndex = 7;
+			this.versionLabel.Text = "Version:";
 			// 
 			// versionText
 			// 
@@ -280,7 +280,7 @@ namespace Elvito.Plateau {
 			this.CancelButton = this.close;
 			this.ClientSize = new System.Drawing.Size(584, 321);
 			this.Controls.Add(this.versionText);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.versionLabel);
 			this.Controls.Add(this.infoBackground);
 			this.Controls.Add(this.close);
 			this.Controls.Add(this.backPanel);

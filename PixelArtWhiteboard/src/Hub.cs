@@ -258,16 +258,16 @@ namespace PixelArtWhiteboard
             MenuItem nextFrameMenu = Configuration.Menus.Register(animationMenu, "NextFrame", "Next Frame", PixelArtWhiteboard.Properties.Resources.NextFrame, Keys.Control | Keys.W, HandleNextFrame);
             Configuration.Menus.RegisterSeparator(animationMenu);
             MenuItem jumpTo = Configuration.Menus.Register(animationMenu, "JumpTo", "Jump To", null, Keys.None, null);
-            MenuItem jumpTo1 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame01", "Jump to Frame 1", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.LButton, HandleJumpFrame1);
-            MenuItem jumpTo2 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame02", "Jump to Frame 2", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.RButton, HandleJumpFrame2);
-            MenuItem jumpTo3 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame03", "Jump to Frame 3", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.LButton | Keys.RButton, HandleJumpFrame3);
-            MenuItem jumpTo4 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame04", "Jump to Frame 4", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.MButton, HandleJumpFrame4);
-            MenuItem jumpTo5 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame05", "Jump to Frame 5", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.LButton | Keys.MButton, HandleJumpFrame5);
-            MenuItem jumpTo6 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame06", "Jump to Frame 6", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.RButton | Keys.MButton, HandleJumpFrame6);
-            MenuItem jumpTo7 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame07", "Jump to Frame 7", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.LButton | Keys.RButton | Keys.MButton, HandleJumpFrame7);
-            MenuItem jumpTo8 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame08", "Jump to Frame 8", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.Back, HandleJumpFrame8);
-            MenuItem jumpTo9 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame09", "Jump to Frame 9", null, Keys.Control | Keys.Space | Keys.ShiftKey | Keys.LButton | Keys.Back, HandleJumpFrame9);
-            MenuItem jumpTo10 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame10", "Jump to Frame 10", null, Keys.Control | Keys.Space | Keys.ShiftKey, HandleJumpFrame10);
+            MenuItem jumpTo1 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame01", "Jump to Frame 1", null, Keys.Control | Keys.D1, HandleJumpFrame1);
+            MenuItem jumpTo2 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame02", "Jump to Frame 2", null, Keys.Control | Keys.D2, HandleJumpFrame2);
+            MenuItem jumpTo3 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame03", "Jump to Frame 3", null, Keys.Control | Keys.D3, HandleJumpFrame3);
+            MenuItem jumpTo4 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame04", "Jump to Frame 4", null, Keys.Control | Keys.D4, HandleJumpFrame4);
+            MenuItem jumpTo5 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame05", "Jump to Frame 5", null, Keys.Control | Keys.D5, HandleJumpFrame5);
+            MenuItem jumpTo6 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame06", "Jump to Frame 6", null, Keys.Control | Keys.D6, HandleJumpFrame6);
+            MenuItem jumpTo7 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame07", "Jump to Frame 7", null, Keys.Control | Keys.D7, HandleJumpFrame7);
+            MenuItem jumpTo8 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame08", "Jump to Frame 8", null, Keys.Control | Keys.D8, HandleJumpFrame8);
+            MenuItem jumpTo9 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame09", "Jump to Frame 9", null, Keys.Control | Keys.D9, HandleJumpFrame9);
+            MenuItem jumpTo10 = Configuration.Menus.Register(jumpTo.MenuStripItem, "Frame10", "Jump to Frame 10", null, Keys.Control | Keys.D0, HandleJumpFrame10);
 
             // maximumFrames stays 0 when no document is open, which disables every frame item.
             // With 3 frames and CurrentFrameIndex 1, Previous and Next are both enabled and only

@@ -603,7 +603,7 @@ namespace PixelArtWhiteboard
 
         public static void HandleServerList(object sender, EventArgs e)
         {
-            ServerItem server = WellaToApplication.ShowServerBrowser(1.ToString(), new string[] { "Creative" }, ClientType.Clients);
+            ServerItem server = WellaToApplication.ShowServerBrowser(VersionManager.LapisProtocolVersion.ToString(), new string[] { "Creative" }, ClientType.Clients);
             if (server != null)
             {
                 // The dialog edits a copy, so cancelling leaves Settings.LoginWindow unchanged.

@@ -12,9 +12,9 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
         /// </summary>
         public override void HandleMessage(Login message, ClientOnServer client)
         {
-            if (message.ProtocolVersion != 1)
+            if (message.ProtocolVersion != VersionManager.LapisProtocolVersion)
             {
-                client.Refuse("You are not using the correct version of PixelArt Whiteboard. Protocol version required: {0}. Your version: {1}.".Modify(1, message.ProtocolVersion));
+                client.Refuse("You are not using the correct version of PixelArt Whiteboard. Protocol version required: {0}. Your version: {1}.".Modify(VersionManager.LapisProtocolVersion, message.ProtocolVersion));
                 return;
             }
 

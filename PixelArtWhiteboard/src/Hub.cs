@@ -437,9 +437,9 @@ namespace PixelArtWhiteboard
             SceneClear.ToolTip = "Clear Frame";
             UpdateColorPicker();
 
-            ((Form)Configuration.Window.MainForm).Load += new EventHandler(MainForm_Load);
-            ((Form)Configuration.Window.MainForm).FormClosing += new FormClosingEventHandler(MainForm_FormClosing);
-            ((Form)Configuration.Window.MainForm).FormClosed += new FormClosedEventHandler(MainForm_FormClosed);
+            Configuration.Window.MainForm.Load += new EventHandler(MainForm_Load);
+            Configuration.Window.MainForm.FormClosing += new FormClosingEventHandler(MainForm_FormClosing);
+            Configuration.Window.MainForm.FormClosed += new FormClosedEventHandler(MainForm_FormClosed);
 
             Configuration.Launch(args);
         }
@@ -497,7 +497,7 @@ namespace PixelArtWhiteboard
 
         public static void Listen()
         {
-            Server.Listen((int)Settings.ListenWindow.Port, 10);
+            Server.Listen(Settings.ListenWindow.Port, 10);
             ConnectionListen.Image = PixelArtWhiteboard.Properties.Resources.Listening;
             ConnectionListen.Title = "Stop Listening";
         }
@@ -553,7 +553,7 @@ namespace PixelArtWhiteboard
             // Editing accounts is blocked while a client connection exists. Disconnect enables it
             // again.
             AdministrationEditAccounts.Enabled = false;
-            Client.Connect(Settings.LoginWindow.ServerAddress, (int)Settings.LoginWindow.ServerPort);
+            Client.Connect(Settings.LoginWindow.ServerAddress, Settings.LoginWindow.ServerPort);
             Log("Attempting to connect to server, please wait...", LogType.Client);
             ConnectionConnect.Image = PixelArtWhiteboard.Properties.Resources.Connected;
             ConnectionConnect.Title = "Disconnect";
@@ -982,7 +982,7 @@ namespace PixelArtWhiteboard
 
             // Initialize must run before the graphics setup below, because it creates Client and
             // Server.
-            Initialize((Form)Configuration.Window.MainForm);
+            Initialize(Configuration.Window.MainForm);
             Configuration.Window.MainForm.Text = "PixelArt Whiteboard";
 
             // The graphics control exists only to own an XNA GraphicsDevice. It sits at -1,-1 with

@@ -21,7 +21,7 @@ namespace PixelArtWhiteboard
         /// A short tops out at 32767, so ports above that cannot be entered. The default of 25551
         /// fits within that limit.
         /// </summary>
-        private short memberPort = (short)25551;
+        private short memberPort = 25551;
         
         public ListenWindow()
         {

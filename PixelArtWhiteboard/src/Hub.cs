@@ -325,18 +325,18 @@ namespace PixelArtWhiteboard
             MenuItem filledRectMenu = Configuration.Menus.Register("FilledRectangle", "Filled Rectangle Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.DrawFilledRectangle, Keys.F4, HandleRectangleFilledTool);
             MenuItem ovalMenu = Configuration.Menus.Register("Oval", "Oval tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.Oval, Keys.F5, HandleOvalTool);
             MenuItem filledOvalMenu = Configuration.Menus.Register("FilledOval", "Filled Oval Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.OvalFilled, Keys.F6, HandleOvalFilledTool);
-            MenuItem fileMenu = Configuration.Menus.Register("Fill", "Flood Fill Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.FloodFill, Keys.F7, HandleFillTool);
+            MenuItem fillMenu = Configuration.Menus.Register("Fill", "Flood Fill Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.FloodFill, Keys.F7, HandleFillTool);
             MenuItem selectMenu = Configuration.Menus.Register("Select", "Select Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.SelectTool, Keys.F8, HandleSelectTool);
             MenuItem stampMenu = Configuration.Menus.Register("Stamp", "Stamp Tool", MenuItemLocation.Edit, PixelArtWhiteboard.Properties.Resources.StampTool, Keys.F9, HandleStampTool);
             // The tool items are greyed out only while the menu is shown. They are re-enabled on
             // close so F1 to F9 still fire, and SetTool ignores them when CanEdit is false.
             Configuration.Menus.GetRootMenuItem(InternalRootMenu.Edit).DropDownOpening += (s, e) =>
                 {
-                    pencilMenu.Enabled = lineMenu.Enabled = rectMenu.Enabled = filledRectMenu.Enabled = ovalMenu.Enabled = filledOvalMenu.Enabled = fileMenu.Enabled = selectMenu.Enabled = stampMenu.Enabled = CanEdit;
+                    pencilMenu.Enabled = lineMenu.Enabled = rectMenu.Enabled = filledRectMenu.Enabled = ovalMenu.Enabled = filledOvalMenu.Enabled = fillMenu.Enabled = selectMenu.Enabled = stampMenu.Enabled = CanEdit;
                 };
             Configuration.Menus.GetRootMenuItem(InternalRootMenu.Edit).DropDownClosed += (s, e) =>
             {
-                pencilMenu.Enabled = lineMenu.Enabled = rectMenu.Enabled = filledRectMenu.Enabled = ovalMenu.Enabled = filledOvalMenu.Enabled = fileMenu.Enabled = selectMenu.Enabled = stampMenu.Enabled = true;
+                pencilMenu.Enabled = lineMenu.Enabled = rectMenu.Enabled = filledRectMenu.Enabled = ovalMenu.Enabled = filledOvalMenu.Enabled = fillMenu.Enabled = selectMenu.Enabled = stampMenu.Enabled = true;
             };
             Configuration.Menus[InternalMenuItem.About].ClickHandler = delegate(object sender, EventArgs e)
             {
@@ -913,14 +913,14 @@ namespace PixelArtWhiteboard
         public static void SetEnabledToolbars()
         {
             bool connected = (Client != null && Client.IsConnected && Client.LoggedIn);
-            bool loggedIn = connected && Client.Me.CanEdit;
+            bool canEdit = connected && Client.Me.CanEdit;
             bool admin = connected && Client.Me.CanAdministerArt;
 
             bool connecting = (Client != null && Client.State == ClientState.Connecting);
 
 
             // EnableToolBars
-            ScenePencil.Enabled = SceneLine.Enabled = SceneFill.Enabled = SceneRectangle.Enabled = SceneRectangleFilled.Enabled = SceneOval.Enabled = SceneOvalFilled.Enabled = SceneSelect.Enabled = SceneStamp.Enabled = SceneClear.Enabled = SceneColorPicker.Enabled = loggedIn;
+            ScenePencil.Enabled = SceneLine.Enabled = SceneFill.Enabled = SceneRectangle.Enabled = SceneRectangleFilled.Enabled = SceneOval.Enabled = SceneOvalFilled.Enabled = SceneSelect.Enabled = SceneStamp.Enabled = SceneClear.Enabled = SceneColorPicker.Enabled = canEdit;
 
             SceneToggleCheckers.Enabled = connected;
             SceneResetCamera.Enabled = connected;
@@ -1009,14 +1009,14 @@ namespace PixelArtWhiteboard
             memberGame.Modules.Add(module);
             module.Reference(memberGame);
 
-            var ttt = Texture2D.FromStream(Game.GraphicsDevice, typeof(Hub).Assembly.GetManifestResourceStream("PixelArtWhiteboard.Images.BigCheckers.png"));
-            checkers = Evnelin.SpriteActor.Create(ttt);
+            var checkersTexture = Texture2D.FromStream(Game.GraphicsDevice, typeof(Hub).Assembly.GetManifestResourceStream("PixelArtWhiteboard.Images.BigCheckers.png"));
+            checkers = Evnelin.SpriteActor.Create(checkersTexture);
             checkers.Mode = SpriteActorMode.Tiled;
-            // With ss = 10 the location is -(10 / 2) * 512 = -2560 on both axes. Changing ss moves
-            // the offset as well.
-            var ss = 10;
-            checkers.Scale = new Vector2(ss, ss);
-            checkers.Location = new Vector2(-(ss / 2) * 512, -(ss / 2) * 512);
+            // With checkersScale = 10 the location is -(10 / 2) * 512 = -2560 on both axes.
+            // Changing checkersScale moves the offset as well.
+            var checkersScale = 10;
+            checkers.Scale = new Vector2(checkersScale, checkersScale);
+            checkers.Location = new Vector2(-(checkersScale / 2) * 512, -(checkersScale / 2) * 512);
 
             LogDock.WriteLine(LogType.System, "Welcome to PixelArt Whiteboard v" + System.Windows.Forms.Application.ProductVersion.ToString());
 

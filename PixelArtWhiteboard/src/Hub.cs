@@ -736,8 +736,7 @@ namespace PixelArtWhiteboard
             // way keeps the previous color.
             if (colorPicker.WasPicked)
             {
-                Color c = colorPicker.SelectedColor;
-                ChangeColor(c);
+                ChangeColor(colorPicker.SelectedColor);
             }
             colorPicker.FormClosed += new FormClosedEventHandler(popup_FormClosed);
         }

@@ -12,11 +12,11 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
         /// </summary>
         public override void HandleMessage(Refused message, ClientApplication client)
         {
-            var s = "Server refused your connection. Reason: " + message.Message;
-            Hub.Log(s, LogType.Error);
+            var text = "Server refused your connection. Reason: " + message.Message;
+            Hub.Log(text, LogType.Error);
             // The alert is shown before Close runs, so the connection is still open while it is
             // displayed.
-            MessageBoxes.AlertExclamation("Refused", s);
+            MessageBoxes.AlertExclamation("Refused", text);
            client.Close();
         }
     }

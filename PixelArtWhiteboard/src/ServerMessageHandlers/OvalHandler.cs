@@ -20,9 +20,9 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
                 return;
             }
 
-            Art a = Hub.Server.ArtManager.GetArt(message.ArtName);
+            Art art = Hub.Server.ArtManager.GetArt(message.ArtName);
 
-            if (a == null)
+            if (art == null)
             {
                 client.SendError("Art not found.");
                 return;
@@ -30,16 +30,16 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
 
             // Out-of-range frame indices are ignored without an error, so nothing is marked
             // changed or sent on.
-            if (message.Frame > -1 && message.Frame < a.FrameCount)
+            if (message.Frame > -1 && message.Frame < art.FrameCount)
             {
-                a.Frames[message.Frame].Sprite.Texture.DrawOval(new Rectangle(message.Area.X, message.Area.Y, 
+                art.Frames[message.Frame].Sprite.Texture.DrawOval(new Rectangle(message.Area.X, message.Area.Y, 
                     message.Area.Width, message.Area.Height), new Color(message.Color.R, message.Color.G,
                     message.Color.B, message.Color.A), message.Filled);
 
                 // Only a successful draw marks the art modified and is rebroadcast.
-                a.Modified = true;
+                art.Modified = true;
 
-                Hub.Server.BroadcastToSubscribers(message, a, null);
+                Hub.Server.BroadcastToSubscribers(message, art, null);
             }
         }
     }

@@ -23,10 +23,10 @@ namespace PixelArtWhiteboard.ServerMessageHandlers
 
             foreach (var message in messages)
             {
-                var toMessage = (message as SwatchColor);
-                if (toMessage.Index < 100)
+                var swatchColor = (message as SwatchColor);
+                if (swatchColor.Index < 100)
                 {
-                    Hub.Settings.Swatch[toMessage.Index].Color = toMessage.Color;
+                    Hub.Settings.Swatch[swatchColor.Index].Color = swatchColor.Color;
                 }
             }
 

@@ -55,8 +55,8 @@ namespace PixelArtWhiteboard
             this.arts.TabIndex = 0;
             this.arts.UseCompatibleStateImageBehavior = false;
             this.arts.View = System.Windows.Forms.View.Details;
-            this.arts.ItemDeleted += new System.EventHandler(this.screens_ItemDeleted);
-            this.arts.SelectedIndexChanged += new System.EventHandler(this.screens_SelectedIndexChanged);
+            this.arts.ItemDeleted += new System.EventHandler(this.arts_ItemDeleted);
+            this.arts.SelectedIndexChanged += new System.EventHandler(this.arts_SelectedIndexChanged);
             this.arts.DoubleClick += new System.EventHandler(this.arts_DoubleClick);
             // 
             // columnHeader1
@@ -98,7 +98,7 @@ namespace PixelArtWhiteboard
             this.addArt.Size = new System.Drawing.Size(49, 22);
             this.addArt.Text = "Add";
             this.addArt.ToolTipText = "Add Art Asset";
-            this.addArt.Click += new System.EventHandler(this.addScreen_Click);
+            this.addArt.Click += new System.EventHandler(this.addArt_Click);
             // 
             // deleteArt
             // 
@@ -141,7 +141,7 @@ namespace PixelArtWhiteboard
             this.copyArt.Text = "Duplicate";
             this.copyArt.ToolTipText = "Duplicate selected screen";
             this.copyArt.Visible = false;
-            this.copyArt.Click += new System.EventHandler(this.copyScreen_Click);
+            this.copyArt.Click += new System.EventHandler(this.copyArt_Click);
             // 
             // ArtDockWindow
             // 

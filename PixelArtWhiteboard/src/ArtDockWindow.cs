@@ -33,13 +33,13 @@ namespace PixelArtWhiteboard
         public void Populate()
         {
             this.Reset();
-            foreach (Art screen in Hub.Client.ArtManager.AllArt)
+            foreach (Art art in Hub.Client.ArtManager.AllArt)
             {
-                this.AddArt(screen);
+                this.AddArt(art);
             }
         }
 
-        private void screens_SelectedIndexChanged(object sender, EventArgs e)
+        private void arts_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.arts.HasSelection) {
             }
@@ -47,7 +47,7 @@ namespace PixelArtWhiteboard
 
         private void deleteArt_Click(object sender, EventArgs e)
         {
-            // The rights check is repeated here because screens_ItemDeleted reaches this handler
+            // The rights check is repeated here because arts_ItemDeleted reaches this handler
             // without going through the toolbar button.
             if (Hub.CanAdminister && this.arts.HasSelection)
             {
@@ -90,7 +90,7 @@ namespace PixelArtWhiteboard
             }
         }
 
-        private void addScreen_Click(object sender, EventArgs e)
+        private void addArt_Click(object sender, EventArgs e)
         {
             var window = new EditArtWindow();
             window.Name = "Untitled";
@@ -124,14 +124,14 @@ namespace PixelArtWhiteboard
                 item.Selected = true;
         }
 
-        private void screens_ItemDeleted(object sender, EventArgs e)
+        private void arts_ItemDeleted(object sender, EventArgs e)
         {
             // Deleting an item goes through the same rights check and confirmation as the delete
             // button. The null arguments are never read.
             this.deleteArt_Click(null, null);
         }
 
-        private void copyScreen_Click(object sender, EventArgs e)
+        private void copyArt_Click(object sender, EventArgs e)
         {
             MessageBoxes.NotImplemented();
         }

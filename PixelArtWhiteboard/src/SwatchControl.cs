@@ -74,17 +74,17 @@ namespace PixelArtWhiteboard
                     var color = Colors[x, y];
                     // The extra x and y leave a 1-pixel gap between cells, through which the gray
                     // clear shows.
-                    int ax = x * RenderSize + x;
-                    int ay = y * RenderSize + y;
+                    int left = x * RenderSize + x;
+                    int top = y * RenderSize + y;
                     // The checkerboard goes down first so that partly transparent colours blend
                     // over it.
                     e.Graphics.DrawImage(checkers,
-                        new Rectangle(ax, ay, RenderSize, RenderSize),
+                        new Rectangle(left, top, RenderSize, RenderSize),
                         new Rectangle(0, 0, RenderSize, RenderSize),
                         GraphicsUnit.Pixel);
                     using (SolidBrush brush = new SolidBrush(color))
                     {
-                        e.Graphics.FillRectangle(brush, new Rectangle(ax, ay, RenderSize, RenderSize));
+                        e.Graphics.FillRectangle(brush, new Rectangle(left, top, RenderSize, RenderSize));
                     }
                 }
             }

@@ -11,7 +11,7 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
             {
                 // Indexes outside 0 to 99 are skipped rather than thrown on; the swatch holds 100
                 // slots.
-                if (message.Index >= 0 && message.Index < 100)
+                if (message.Index >= 0 && message.Index < SwatchControl.MaxIndex)
                 {
                     // Refresh is suppressed per colour here and done once after the whole batch.
                     Hub.SwatchDock.swatch.SetColorAtIndex(message.Index, message.Color, false);
@@ -22,7 +22,7 @@ namespace PixelArtWhiteboard.ClientMessageHandlers
 
         public override void HandleMessage(SwatchColor message, ClientApplication client)
         {
-            if (message.Index >= 0 && message.Index < 100)
+            if (message.Index >= 0 && message.Index < SwatchControl.MaxIndex)
             {
                 Hub.SwatchDock.swatch.SetColorAtIndex(message.Index, message.Color, true);
             }

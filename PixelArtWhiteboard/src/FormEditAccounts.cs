@@ -2,7 +2,6 @@ using System;
 using Elvito.Diamond;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System;
 using Elvito.Emerald;
 
 namespace PixelArtWhiteboard

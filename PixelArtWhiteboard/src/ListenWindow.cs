@@ -60,7 +60,7 @@ namespace PixelArtWhiteboard
             set { memberGuestsCanEdit = value; }
         }
 
-        [AdditionalInformation("Whether to show server in the public server list", AdditionalInformationLocation.Right, 0, true, AdditionalInformationColor.Blue), DisplayText("Publish Server"), Accelerator('p'), SortOrder(0x2d)]
+        [AdditionalInformation("Whether to show server in the public server list", AdditionalInformationLocation.Right, 0, true, AdditionalInformationColor.Blue), DisplayText("Publish Server"), Accelerator('p'), SortOrder(45)]
         public bool Publish
         {
             get { return memberPublish; }

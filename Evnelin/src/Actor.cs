@@ -759,10 +759,10 @@ namespace Evnelin
         {
             get
             {
-                var s = this.Size;
+                var size = this.Size;
                 // Neither scale nor the pivot point is applied here. The rectangle is the unscaled
                 // size placed at location minus hot spot.
-                return new RectangleF(this.memberLocation.X - this.memberHotSpot.X, this.memberLocation.Y - this.memberHotSpot.Y, s.Width, s.Height);
+                return new RectangleF(this.memberLocation.X - this.memberHotSpot.X, this.memberLocation.Y - this.memberHotSpot.Y, size.Width, size.Height);
             }
         }
 
@@ -778,19 +778,19 @@ namespace Evnelin
                 var rect = new RectangleF(0, 0, size.Width, size.Height);
                 var offset = this.LocationWithHotSpot;
 
-                var p1 = new Vector2(rect.X, rect.Y);
-                var p3 = new Vector2(rect.Right, rect.Bottom);
+                var topLeft = new Vector2(rect.X, rect.Y);
+                var bottomRight = new Vector2(rect.Right, rect.Bottom);
 
                 // Only the top-left and bottom-right corners are transformed. That is enough
                 // because this matrix has no rotation. With size 20x10, scale 2 and pivot (0,0),
                 // the rectangle becomes 0,0,40,20, and the hot-spot offset is added after that.
-                Vector2.Transform(ref p1, ref this.transformMatrixNoRotation, out p1);
-                Vector2.Transform(ref p3, ref this.transformMatrixNoRotation, out p3);
+                Vector2.Transform(ref topLeft, ref this.transformMatrixNoRotation, out topLeft);
+                Vector2.Transform(ref bottomRight, ref this.transformMatrixNoRotation, out bottomRight);
 
-                rect.X = p1.X;
-                rect.Y = p1.Y;
-                rect.Width = p3.X - p1.X;
-                rect.Height = p3.Y - p1.Y;
+                rect.X = topLeft.X;
+                rect.Y = topLeft.Y;
+                rect.Width = bottomRight.X - topLeft.X;
+                rect.Height = bottomRight.Y - topLeft.Y;
 
                 rect.X += offset.X;
                 rect.Y += offset.Y;
@@ -1020,7 +1020,7 @@ namespace Evnelin
             {
                 // The distance moved is divided by the frame multiplier recorded with it, giving
                 // motion per unit frame. Moving 6 units at multiplier 2 reads as 3.
-                return Mathematics.Distance(ref this.memberLocation, ref this.previousLocation) / this.previousDistance;
+                return Mathematics.Distance(ref this.memberLocation, ref this.previousLocation) / this.previousFrameMultiplier;
             }
         }
 
@@ -1034,7 +1034,7 @@ namespace Evnelin
             {
                 // This is normalised the same way as Force. A Y move of 4 at multiplier 2 reads as
                 // 2.
-                return ((this.memberLocation.Y - this.previousLocation.Y) / this.previousDistance);
+                return ((this.memberLocation.Y - this.previousLocation.Y) / this.previousFrameMultiplier);
             }
         }
 
@@ -1046,7 +1046,7 @@ namespace Evnelin
         {
             get
             {
-                return ((this.memberLocation.X - this.previousLocation.X) / this.previousDistance);
+                return ((this.memberLocation.X - this.previousLocation.X) / this.previousFrameMultiplier);
             }
         }
 
@@ -1101,7 +1101,7 @@ namespace Evnelin
         /// <summary>
         /// The frame multiplier of the previous update.
         /// </summary>
-        protected internal float previousDistance = 1.0f;
+        protected internal float previousFrameMultiplier = 1.0f;
 
         /// <summary>
         /// Internal member for the termminal velocity property.
@@ -1562,7 +1562,7 @@ namespace Evnelin
                 if (state.FrameMultiplier > 0)
                 {
                     this.previousLocation = this.memberLocation;
-                    this.previousDistance = state.memberFrameMultiplier;
+                    this.previousFrameMultiplier = state.memberFrameMultiplier;
                 }
 
                 // A lifetime of 0 or less means the actor never expires.
@@ -1896,24 +1896,24 @@ namespace Evnelin
         {
             var matrix = camera.GetMatrix();
 
-            var r = this.IdentityRectangle;
+            var rectangle = this.IdentityRectangle;
             var scale = this.memberScale;
-            r.Width = r.Width * scale.X;
-            r.Height = r.Height * scale.Y;
+            rectangle.Width = rectangle.Width * scale.X;
+            rectangle.Height = rectangle.Height * scale.Y;
 
             // The rectangle is scaled about the pivot. With x 0, pivot 10 and scale 2, the result
             // is 0 - 20 + 10 = -10.
-            r.X = (r.X - (this.memberPivotPoint.X * scale.X)) + this.memberPivotPoint.X;
-            r.Y = (r.Y - (this.memberPivotPoint.Y * scale.Y)) + this.memberPivotPoint.Y;
+            rectangle.X = (rectangle.X - (this.memberPivotPoint.X * scale.X)) + this.memberPivotPoint.X;
+            rectangle.Y = (rectangle.Y - (this.memberPivotPoint.Y * scale.Y)) + this.memberPivotPoint.Y;
 
-            var p1 = new Vector2(r.X, r.Y);
-            var p3 = new Vector2(r.Right, r.Bottom);
+            var topLeft = new Vector2(rectangle.X, rectangle.Y);
+            var bottomRight = new Vector2(rectangle.Right, rectangle.Bottom);
 
             // Only two corners go through the camera matrix, which assumes it has no rotation.
-            p1 = Vector2.Transform(p1, matrix);
-            p3 = Vector2.Transform(p3, matrix);
-            r = new RectangleF(p1.X, p1.Y, p3.X - p1.X, p3.Y - p1.Y);
-            return r;
+            topLeft = Vector2.Transform(topLeft, matrix);
+            bottomRight = Vector2.Transform(bottomRight, matrix);
+            rectangle = new RectangleF(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
+            return rectangle;
         }
 
         /// <summary>
@@ -1925,15 +1925,15 @@ namespace Evnelin
         {
             var matrix = camera.GetMatrix();
 
-            var r = this.IdentityRectangle;
+            var rectangle = this.IdentityRectangle;
 
-            var p1 = new Vector2(r.X, r.Y);
-            var p3 = new Vector2(r.Right, r.Bottom);
+            var topLeft = new Vector2(rectangle.X, rectangle.Y);
+            var bottomRight = new Vector2(rectangle.Right, rectangle.Bottom);
 
-            p1 = Vector2.Transform(p1, matrix);
-            p3 = Vector2.Transform(p3, matrix);
-            r = new RectangleF(p1.X, p1.Y, p3.X - p1.X, p3.Y - p1.Y);
-            return r;
+            topLeft = Vector2.Transform(topLeft, matrix);
+            bottomRight = Vector2.Transform(bottomRight, matrix);
+            rectangle = new RectangleF(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
+            return rectangle;
         }
 
         /// <summary>
@@ -2218,17 +2218,16 @@ namespace Evnelin
             this.Velocity = reader.ReadVector2();
             this.Speed = reader.ReadSingle();
             this.TimeToLive = reader.ReadInt32();
-            var hs = reader.ReadVector2();
-            this.HotSpot = hs;
+            this.HotSpot = reader.ReadVector2();
             this.memberPivotPoint = reader.ReadVector2();
-            var rr = reader.ReadSingle();
-            var rrv = reader.ReadSingle();
+            var rotationRadians = reader.ReadSingle();
+            var rotationVelocityRadians = reader.ReadSingle();
             this.memberScale = reader.ReadVector2();
             this.memberScaleVelocity = reader.ReadVector2();
             // Pivot, scale and rotation are assigned directly, with no metrics rebuild or geometry
             // notification. Reference rebuilds the metrics when the actor is attached to a layer.
-            this.memberRotationRadians = rr;
-            this.memberRotationVelocityRadians = rrv;
+            this.memberRotationRadians = rotationRadians;
+            this.memberRotationVelocityRadians = rotationVelocityRadians;
             this.shallowHookupName = reader.ReadStringNullAware();
             this.memberBaseType = reader.ReadStringNullAware();
         }

@@ -44,36 +44,36 @@ namespace Evnelin
             {
                 if (elementNode.NodeType == XmlNodeType.Element)
                 {
-                    XmlElement e = (XmlElement)elementNode;
+                    XmlElement childElement = (XmlElement)elementNode;
                     switch (elementNode.Name)
                     {
                         // These assign fields directly, bypassing the setters, so modified is not
                         // set. Call FlushMatrix after loading.
                         case "Location":
-                            this.memberLocation = XmlTransformer.ReadElementVector2(e);
+                            this.memberLocation = XmlTransformer.ReadElementVector2(childElement);
                             break;
                         case "Scale":
-                            this.memberScale = XmlTransformer.ReadElementVector2(e);
+                            this.memberScale = XmlTransformer.ReadElementVector2(childElement);
                             break;
                         case "RotationRadians":
                             // A missing or unreadable rotation defaults to 0, Visible defaults to
                             // true and CustomViewPort defaults to false.
-                            this.memberRotationRadians = XmlTransformer.ReadElementFloat(e, 0);
+                            this.memberRotationRadians = XmlTransformer.ReadElementFloat(childElement, 0);
                             break;
                         case "Visible":
-                            this.memberVisible = XmlTransformer.ReadElementBoolean(e, true);
+                            this.memberVisible = XmlTransformer.ReadElementBoolean(childElement, true);
                             break;
                         case "PivotPoint":
-                            this.memberPivotPoint = XmlTransformer.ReadElementVector2(e);
+                            this.memberPivotPoint = XmlTransformer.ReadElementVector2(childElement);
                             break;
                         case "ViewPort":
-                            this.memberViewPort = XmlTransformer.ReadElementRectangle(e);
+                            this.memberViewPort = XmlTransformer.ReadElementRectangle(childElement);
                             break;
                         case "CustomViewPort":
-                            this.memberCustomViewPort = XmlTransformer.ReadElementBoolean(e, false);
+                            this.memberCustomViewPort = XmlTransformer.ReadElementBoolean(childElement, false);
                             break;
                         case "ClearColor":
-                            this.memberClearColor = XmlTransformer.ReadElementColor(e);
+                            this.memberClearColor = XmlTransformer.ReadElementColor(childElement);
                             break;
                     }
                 }

@@ -313,27 +313,27 @@ namespace Evnelin
             {
                 // Without a custom viewport the offset is zero. Otherwise the viewport's X and Y
                 // shift the scene translation.
-                Rectangle vpAdjust;
+                Rectangle viewPortOffset;
                 if (this.memberCustomViewPort)
                 {
-                    vpAdjust = this.ViewPort;
+                    viewPortOffset = this.ViewPort;
                 }
                 else
                 {
-                    vpAdjust = new Rectangle(0, 0, 0, 0);
+                    viewPortOffset = new Rectangle(0, 0, 0, 0);
                 }
 
-                Vector2 temp = this.memberLocation;
+                Vector2 cameraLocation = this.memberLocation;
                 if (this.shakeEnabled)
                 {
-                    temp += this.shakeAdjust;
+                    cameraLocation += this.shakeAdjust;
                 }
 
                 // The order is: move the scene so the camera location sits at the origin, rotate,
                 // scale, then shift by the pivot. The pivot is therefore where rotation and scale
                 // are centred on screen.
                 this.lastMatrix =
-                    Matrix.CreateTranslation(new Vector3(-temp.X + vpAdjust.X, -temp.Y + vpAdjust.Y, 0))
+                    Matrix.CreateTranslation(new Vector3(-cameraLocation.X + viewPortOffset.X, -cameraLocation.Y + viewPortOffset.Y, 0))
                     * Matrix.CreateRotationZ(this.memberRotationRadians)
                     * Matrix.CreateScale(new Vector3(this.memberScale.X, this.memberScale.Y, 0))
                     * Matrix.CreateTranslation(
@@ -342,16 +342,16 @@ namespace Evnelin
                 // This matrix runs the steps in reverse order with the opposite rotation and
                 // reciprocal scale, and is used to map screen points back into the scene. A scale
                 // component of zero makes these entries infinite.
-                var radiansMatrix = Matrix.CreateTranslation(
+                var pivot = Matrix.CreateTranslation(
                     -this.memberPivotPoint.X,
                     -this.memberPivotPoint.Y,
                     0);
                 var rotation = Matrix.CreateRotationZ(-this.memberRotationRadians);
                 var scale = Matrix.CreateScale(1f / this.memberScale.X, 1f / this.memberScale.Y, 0);
-                var location = Matrix.CreateTranslation(temp.X - vpAdjust.X, temp.Y - vpAdjust.Y, 0);
+                var location = Matrix.CreateTranslation(cameraLocation.X - viewPortOffset.X, cameraLocation.Y - viewPortOffset.Y, 0);
                 // Both matrices are rebuilt together. The flag is cleared only after both are
                 // current.
-                this.screenSpaceMatrix = radiansMatrix * scale * rotation * location;
+                this.screenSpaceMatrix = pivot * scale * rotation * location;
                 this.modified = false;
             }
 
@@ -363,7 +363,7 @@ namespace Evnelin
             // In design mode the device scissor state is left untouched.
             if (!Engine.memberDesignMode)
             {
-                var vp = new Rectangle(
+                var viewPort = new Rectangle(
                     0, 
                     0, 
                     game.memberProject.memberRenderResolution.Width, 
@@ -373,15 +373,15 @@ namespace Evnelin
                     // A new rasterizer state with scissor testing enabled is created for each call
                     // with a custom viewport. The other branch sets only the rectangle and keeps
                     // whatever rasterizer state is current.
-                    var rs = new RasterizerState();
-                    rs.ScissorTestEnable = true;
-                    rs.FillMode = FillMode.Solid;
+                    var rasterizerState = new RasterizerState();
+                    rasterizerState.ScissorTestEnable = true;
+                    rasterizerState.FillMode = FillMode.Solid;
                     game.GraphicsDevice.ScissorRectangle = this.ViewPort;
-                    game.GraphicsDevice.RasterizerState = rs;
+                    game.GraphicsDevice.RasterizerState = rasterizerState;
                 }
                 else
                 {
-                    game.GraphicsDevice.ScissorRectangle = vp;
+                    game.GraphicsDevice.ScissorRectangle = viewPort;
                 }
             }
         }
@@ -434,13 +434,13 @@ namespace Evnelin
         {
             var cameraMatrix = this.lastMatrix;
 
-            Vector2 a = new Vector2(rectangle.X, rectangle.Y);
-            Vector2 b = new Vector2(rectangle.Right, rectangle.Bottom);
+            Vector2 topLeft = new Vector2(rectangle.X, rectangle.Y);
+            Vector2 bottomRight = new Vector2(rectangle.Right, rectangle.Bottom);
 
-            a = Vector2.Transform(a, cameraMatrix);
-            b = Vector2.Transform(b, cameraMatrix);
+            topLeft = Vector2.Transform(topLeft, cameraMatrix);
+            bottomRight = Vector2.Transform(bottomRight, cameraMatrix);
 
-            rectangle = new RectangleF((int)a.X, (int)a.Y, (int)(b.X - a.X), (int)(b.Y - a.Y));
+            rectangle = new RectangleF((int)topLeft.X, (int)topLeft.Y, (int)(bottomRight.X - topLeft.X), (int)(bottomRight.Y - topLeft.Y));
 
             return rectangle;
         }

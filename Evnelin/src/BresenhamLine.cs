@@ -36,31 +36,31 @@ namespace Evnelin
             // Start is yielded before the loop, and the loop yields every point after it, ending
             // at End; a zero-length line gives one point.
             yield return this.Start;
-            var x0 = this.memberStart;
-            var x1 = this.memberEnd;
+            var start = this.memberStart;
+            var end = this.memberEnd;
             // Steep lines swap X and Y so that the loop always steps along the longer axis and
             // leaves no gaps.
-            bool steep = Math.Abs(x1.Y - x0.Y) > Math.Abs(x1.X - x0.X);
+            bool steep = Math.Abs(end.Y - start.Y) > Math.Abs(end.X - start.X);
             if (steep)
             {
-                var t = new Point(x0.X, x0.Y);
-                x0 = new Point(t.Y, t.X);
-                t = x1;
-                x1 = new Point(t.Y, t.X);
+                var swap = new Point(start.X, start.Y);
+                start = new Point(swap.Y, swap.X);
+                swap = end;
+                end = new Point(swap.Y, swap.X);
             }
-            int deltaX = Math.Abs(x1.X - x0.X);
-            int deltaY = Math.Abs(x1.Y - x0.Y);
+            int deltaX = Math.Abs(end.X - start.X);
+            int deltaY = Math.Abs(end.Y - start.Y);
             int error = 0;
             int deltaErr = deltaY;
             int yStep = 0;
             int xStep = 0;
-            int y = x0.Y;
-            int x = x0.X;
-            if (x0.Y < x1.Y) yStep = 1; else yStep = -1;
-            if (x0.X < x1.X) xStep = 1; else xStep = -1;
-            int drawY = 0;
+            int y = start.Y;
+            int x = start.X;
+            if (start.Y < end.Y) yStep = 1; else yStep = -1;
+            if (start.X < end.X) xStep = 1; else xStep = -1;
             int drawX = 0;
-            while (x != x1.X)
+            int drawY = 0;
+            while (x != end.X)
             {
                 x += xStep;
                 error += deltaErr;
@@ -75,15 +75,15 @@ namespace Evnelin
                 // they are yielded.
                 if (steep)
                 {
-                    drawY = y;
-                    drawX = x;
+                    drawX = y;
+                    drawY = x;
                 }
                 else
                 {
-                    drawY = x;
-                    drawX = y;
+                    drawX = x;
+                    drawY = y;
                 }
-                yield return new Point(drawY, drawX);
+                yield return new Point(drawX, drawY);
             }
         }
 

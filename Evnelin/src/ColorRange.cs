@@ -125,69 +125,66 @@ namespace Evnelin
             delta = (delta > 1) ? 1 : delta;
             delta = (delta < 0) ? 0 : delta;
 
-            // Despite the names, tempValue_1A holds red, 1R green, 1G blue and 1B alpha. The Color
-            // constructor below takes red, green, blue, alpha in that order, so the channels still
-            // line up.
-            Single tempValue_1A = (Single)memberStart.R / 255.0f;
-            Single tempValue_1R = (Single)memberStart.G / 255.0f;
-            Single tempValue_1G = (Single)memberStart.B / 255.0f;
-            Single tempValue_1B = (Single)memberStart.A / 255.0f;
+            Single startRed = (Single)memberStart.R / 255.0f;
+            Single startGreen = (Single)memberStart.G / 255.0f;
+            Single startBlue = (Single)memberStart.B / 255.0f;
+            Single startAlpha = (Single)memberStart.A / 255.0f;
 
-            Single tempValue_2A = (Single)memberEnd.R / 255.0f;
-            Single tempValue_2R = (Single)memberEnd.G / 255.0f;
-            Single tempValue_2G = (Single)memberEnd.B / 255.0f;
-            Single tempValue_2B = (Single)memberEnd.A / 255.0f;
+            Single endRed = (Single)memberEnd.R / 255.0f;
+            Single endGreen = (Single)memberEnd.G / 255.0f;
+            Single endBlue = (Single)memberEnd.B / 255.0f;
+            Single endAlpha = (Single)memberEnd.A / 255.0f;
 
-            Single tempA, tempR, tempG, tempB;
+            Single red, green, blue, alpha;
 
             switch (memberInterpolationMethod)
             {
                 case InterpolationMethod.Linear:
-                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * delta);
-                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * delta);
-                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * delta);
-                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * delta);
+                    red = startRed + ((endRed - startRed) * delta);
+                    green = startGreen + ((endGreen - startGreen) * delta);
+                    blue = startBlue + ((endBlue - startBlue) * delta);
+                    alpha = startAlpha + ((endAlpha - startAlpha) * delta);
                     break;
 
                 case InterpolationMethod.Cubic:
                     // Smoothstep easing. For example 0.25 becomes 0.0625 * 2.5 = 0.15625, 0.5
                     // stays 0.5, and 0 and 1 are unchanged.
                     delta = delta * delta * (3 - 2 * delta);
-                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * delta);
-                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * delta);
-                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * delta);
-                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * delta);
+                    red = startRed + ((endRed - startRed) * delta);
+                    green = startGreen + ((endGreen - startGreen) * delta);
+                    blue = startBlue + ((endBlue - startBlue) * delta);
+                    alpha = startAlpha + ((endAlpha - startAlpha) * delta);
                     break;
 
                 case InterpolationMethod.CubicToLinear:
                     // Hermite with a zero start tangent and an end tangent equal to the end
                     // channel value, so the change starts flat.
-                    tempA = MathHelper.Hermite(tempValue_1A, 0, tempValue_2A, tempValue_2A, delta);
-                    tempR = MathHelper.Hermite(tempValue_1R, 0, tempValue_2R, tempValue_2R, delta);
-                    tempG = MathHelper.Hermite(tempValue_1G, 0, tempValue_2G, tempValue_2G, delta);
-                    tempB = MathHelper.Hermite(tempValue_1B, 0, tempValue_2B, tempValue_2B, delta);
+                    red = MathHelper.Hermite(startRed, 0, endRed, endRed, delta);
+                    green = MathHelper.Hermite(startGreen, 0, endGreen, endGreen, delta);
+                    blue = MathHelper.Hermite(startBlue, 0, endBlue, endBlue, delta);
+                    alpha = MathHelper.Hermite(startAlpha, 0, endAlpha, endAlpha, delta);
                     break;
 
                 case InterpolationMethod.LinearToCubic:
                     // Hermite with a start tangent equal to the end channel value and a zero end
                     // tangent, so the change ends flat.
-                    tempA = MathHelper.Hermite(tempValue_1A, tempValue_2A, tempValue_2A, 0, delta);
-                    tempR = MathHelper.Hermite(tempValue_1R, tempValue_2R, tempValue_2R, 0, delta);
-                    tempG = MathHelper.Hermite(tempValue_1G, tempValue_2G, tempValue_2G, 0, delta);
-                    tempB = MathHelper.Hermite(tempValue_1B, tempValue_2B, tempValue_2B, 0, delta);
+                    red = MathHelper.Hermite(startRed, endRed, endRed, 0, delta);
+                    green = MathHelper.Hermite(startGreen, endGreen, endGreen, 0, delta);
+                    blue = MathHelper.Hermite(startBlue, endBlue, endBlue, 0, delta);
+                    alpha = MathHelper.Hermite(startAlpha, endAlpha, endAlpha, 0, delta);
                     break;
 
                 default:
                     // An unrecognised method gives opaque black (red, green and blue 0, alpha 1)
                     // instead of throwing.
-                    tempA = 0;
-                    tempR = 0;
-                    tempG = 0;
-                    tempB = 1;
+                    red = 0;
+                    green = 0;
+                    blue = 0;
+                    alpha = 1;
                     break;
             }
 
-            return new Microsoft.Xna.Framework.Color(tempA, tempR, tempG, tempB);
+            return new Microsoft.Xna.Framework.Color(red, green, blue, alpha);
         }
 
         /// <summary>
@@ -199,58 +196,58 @@ namespace Evnelin
             amount = (amount > 1) ? 1 : amount;
             amount = (amount < 0) ? 0 : amount;
 
-            Single tempValue_1A = (Single)memberStart.R / 255.0f;
-            Single tempValue_1R = (Single)memberStart.G / 255.0f;
-            Single tempValue_1G = (Single)memberStart.B / 255.0f;
-            Single tempValue_1B = (Single)memberStart.A / 255.0f;
+            Single startRed = (Single)memberStart.R / 255.0f;
+            Single startGreen = (Single)memberStart.G / 255.0f;
+            Single startBlue = (Single)memberStart.B / 255.0f;
+            Single startAlpha = (Single)memberStart.A / 255.0f;
 
-            Single tempValue_2A = (Single)memberEnd.R / 255.0f;
-            Single tempValue_2R = (Single)memberEnd.G / 255.0f;
-            Single tempValue_2G = (Single)memberEnd.B / 255.0f;
-            Single tempValue_2B = (Single)memberEnd.A / 255.0f;
+            Single endRed = (Single)memberEnd.R / 255.0f;
+            Single endGreen = (Single)memberEnd.G / 255.0f;
+            Single endBlue = (Single)memberEnd.B / 255.0f;
+            Single endAlpha = (Single)memberEnd.A / 255.0f;
 
-            Single tempA, tempR, tempG, tempB;
+            Single red, green, blue, alpha;
 
             switch (memberInterpolationMethod)
             {
                 case InterpolationMethod.Linear:
-                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * amount);
-                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * amount);
-                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * amount);
-                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * amount);
+                    red = startRed + ((endRed - startRed) * amount);
+                    green = startGreen + ((endGreen - startGreen) * amount);
+                    blue = startBlue + ((endBlue - startBlue) * amount);
+                    alpha = startAlpha + ((endAlpha - startAlpha) * amount);
                     break;
 
                 case InterpolationMethod.Cubic:
                     amount = amount * amount * (3 - 2 * amount);
-                    tempA = tempValue_1A + ((tempValue_2A - tempValue_1A) * amount);
-                    tempR = tempValue_1R + ((tempValue_2R - tempValue_1R) * amount);
-                    tempG = tempValue_1G + ((tempValue_2G - tempValue_1G) * amount);
-                    tempB = tempValue_1B + ((tempValue_2B - tempValue_1B) * amount);
+                    red = startRed + ((endRed - startRed) * amount);
+                    green = startGreen + ((endGreen - startGreen) * amount);
+                    blue = startBlue + ((endBlue - startBlue) * amount);
+                    alpha = startAlpha + ((endAlpha - startAlpha) * amount);
                     break;
 
                 case InterpolationMethod.CubicToLinear:
-                    tempA = MathHelper.Hermite(tempValue_1A, 0, tempValue_2A, tempValue_2A, amount);
-                    tempR = MathHelper.Hermite(tempValue_1R, 0, tempValue_2R, tempValue_2R, amount);
-                    tempG = MathHelper.Hermite(tempValue_1G, 0, tempValue_2G, tempValue_2G, amount);
-                    tempB = MathHelper.Hermite(tempValue_1B, 0, tempValue_2B, tempValue_2B, amount);
+                    red = MathHelper.Hermite(startRed, 0, endRed, endRed, amount);
+                    green = MathHelper.Hermite(startGreen, 0, endGreen, endGreen, amount);
+                    blue = MathHelper.Hermite(startBlue, 0, endBlue, endBlue, amount);
+                    alpha = MathHelper.Hermite(startAlpha, 0, endAlpha, endAlpha, amount);
                     break;
 
                 case InterpolationMethod.LinearToCubic:
-                    tempA = MathHelper.Hermite(tempValue_1A, tempValue_2A, tempValue_2A, 0, amount);
-                    tempR = MathHelper.Hermite(tempValue_1R, tempValue_2R, tempValue_2R, 0, amount);
-                    tempG = MathHelper.Hermite(tempValue_1G, tempValue_2G, tempValue_2G, 0, amount);
-                    tempB = MathHelper.Hermite(tempValue_1B, tempValue_2B, tempValue_2B, 0, amount);
+                    red = MathHelper.Hermite(startRed, endRed, endRed, 0, amount);
+                    green = MathHelper.Hermite(startGreen, endGreen, endGreen, 0, amount);
+                    blue = MathHelper.Hermite(startBlue, endBlue, endBlue, 0, amount);
+                    alpha = MathHelper.Hermite(startAlpha, endAlpha, endAlpha, 0, amount);
                     break;
 
                 default:
-                    tempA = 0;
-                    tempR = 0;
-                    tempG = 0;
-                    tempB = 1;
+                    red = 0;
+                    green = 0;
+                    blue = 0;
+                    alpha = 1;
                     break;
             }
 
-            return new Microsoft.Xna.Framework.Color(tempA, tempR, tempG, tempB);
+            return new Microsoft.Xna.Framework.Color(red, green, blue, alpha);
         }
 
         /// <summary>

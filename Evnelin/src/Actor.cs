@@ -1955,8 +1955,8 @@ namespace Evnelin
         /// <param name="force">The amount of force to push the actor with.</param>
         public void Push(float degrees, float force)
         {
-            var vx = (float)Mathematics.Cos(degrees) * force;
-            var vy = (float)Mathematics.Sin(degrees) * force;
+            var vx = Mathematics.Cos(degrees) * force;
+            var vy = Mathematics.Sin(degrees) * force;
             // The sum goes through the Velocity setter, so repeated pushes stop at the terminal
             // velocity.
             this.Velocity = this.Velocity + new Vector2(vx, vy);
@@ -2066,7 +2066,7 @@ namespace Evnelin
             XmlTransformer.AddElement(element, "BaseType", this.memberBaseType);
             XmlTransformer.AddElement(element, "Location", this.memberLocation);
             XmlTransformer.AddElement(element, "Group", this.memberGroup);
-            XmlTransformer.AddElement(element, "LayoutRounding", (Enum)this.memberLayoutRounding);
+            XmlTransformer.AddElement(element, "LayoutRounding", this.memberLayoutRounding);
             XmlTransformer.AddElement(element, "Velocity", this.memberVelocity);
             XmlTransformer.AddElement(element, "ScaleVelocity", this.memberScaleVelocity);
             XmlTransformer.AddElement(element, "TerminalVelocity", this.memberTerminalVelocity);

@@ -29,8 +29,8 @@ namespace Evnelin
         /// </summary>
         public static void Write(this BinaryWriter writer, Vector2 vector)
         {
-            writer.Write((float)vector.X);
-            writer.Write((float)vector.Y);
+            writer.Write(vector.X);
+            writer.Write(vector.Y);
         }
 
         /// <summary>

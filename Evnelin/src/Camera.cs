@@ -515,21 +515,21 @@ namespace Evnelin
                         // shake gives 5. Y uses a higher multiplier than X so the two axes move
                         // out of step.
                         var period = MathHelper.Clamp(this.shakeMilliseconds / 200f, 1, float.MaxValue);
-                        this.shakeAdjust.X = (float)(Mathematics.Cos(percentDone * 360f * period)) * shake;
-                        this.shakeAdjust.Y = (float)(Mathematics.Sin(percentDone * 360f * (period + 4))) * shake;
+                        this.shakeAdjust.X = Mathematics.Cos(percentDone * 360f * period) * shake;
+                        this.shakeAdjust.Y = Mathematics.Sin(percentDone * 360f * (period + 4)) * shake;
                         break;
                     case ShakeType.ElasticMedium:
                         // This is the same pattern as ElasticHigh with a longer divisor and a
                         // smaller Y offset. A 1000 ms shake gives period 2.5.
                         period = MathHelper.Clamp(this.shakeMilliseconds / 400f, 1, float.MaxValue);
-                        this.shakeAdjust.X = (float)(Mathematics.Cos(percentDone * 360f * period)) * shake;
-                        this.shakeAdjust.Y = (float)(Mathematics.Sin(percentDone * 360f * (period + 3))) * shake;
+                        this.shakeAdjust.X = Mathematics.Cos(percentDone * 360f * period) * shake;
+                        this.shakeAdjust.Y = Mathematics.Sin(percentDone * 360f * (period + 3)) * shake;
                         break;
                     case ShakeType.ElasticLow:
                         // With a divisor of 800, any shake up to 800 ms clamps to period 1.
                         period = MathHelper.Clamp(this.shakeMilliseconds / 800f, 1, float.MaxValue);
-                        this.shakeAdjust.X = (float)(Mathematics.Cos(percentDone * 360f * period)) * shake;
-                        this.shakeAdjust.Y = (float)(Mathematics.Sin(percentDone * 360f * (period + 2))) * shake;
+                        this.shakeAdjust.X = Mathematics.Cos(percentDone * 360f * period) * shake;
+                        this.shakeAdjust.Y = Mathematics.Sin(percentDone * 360f * (period + 2)) * shake;
                         break;
                 }
                 // This is set on every active update so the matrix picks up the new shakeAdjust.

@@ -98,15 +98,15 @@ namespace Evnelin
         {
             // Setting single channels works because memberStart is a field. Doing the same through
             // the Start property would not compile, since that returns a copy of the struct.
-            memberStart.A = (Byte)reader.ReadByte();
-            memberStart.R = (Byte)reader.ReadByte();
-            memberStart.G = (Byte)reader.ReadByte();
-            memberStart.B = (Byte)reader.ReadByte();
+            memberStart.A = reader.ReadByte();
+            memberStart.R = reader.ReadByte();
+            memberStart.G = reader.ReadByte();
+            memberStart.B = reader.ReadByte();
 
-            memberEnd.A = (Byte)reader.ReadByte();
-            memberEnd.R = (Byte)reader.ReadByte();
-            memberEnd.G = (Byte)reader.ReadByte();
-            memberEnd.B = (Byte)reader.ReadByte();
+            memberEnd.A = reader.ReadByte();
+            memberEnd.R = reader.ReadByte();
+            memberEnd.G = reader.ReadByte();
+            memberEnd.B = reader.ReadByte();
 
             memberInterpolationMethod = (InterpolationMethod)reader.ReadInt32();
         }

@@ -44,8 +44,8 @@ namespace Evnelin
         {
             // The step is split into X and Y parts along the current rotation, with length amount;
             // a negative amount moves backwards.
-            float normVectorX = (float)Mathematics.Cos(memberRotationDegrees) * amount;
-            float normVectorY = (float)Mathematics.Sin(memberRotationDegrees) * amount;
+            float normVectorX = Mathematics.Cos(memberRotationDegrees) * amount;
+            float normVectorY = Mathematics.Sin(memberRotationDegrees) * amount;
 
             memberLocation += new Vector2(normVectorX, normVectorY);
         }

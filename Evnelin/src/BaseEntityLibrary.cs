@@ -158,12 +158,12 @@ namespace Evnelin
             // The bare prefix is tried first, then "prefix [1]", "prefix [2]" and so on. With
             // "Sprite" and "Sprite [1]" taken, the result is "Sprite [2]".
             var name = prefix;
-            var num = 1;
+            var suffix = 1;
 
             while (Contains(name))
             {
-                name = string.Format("{0} [{1}]", prefix, num);
-                num++;
+                name = string.Format("{0} [{1}]", prefix, suffix);
+                suffix++;
             }
 
             return name;

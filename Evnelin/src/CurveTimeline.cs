@@ -152,16 +152,16 @@ namespace Evnelin
         /// </summary>
         public int Evaluate(int time, int max)
         {
-            var v = (int)curve.Evaluate(time);
-            if (v < 0)
+            var value = (int)curve.Evaluate(time);
+            if (value < 0)
             {
-                v = 0;
+                value = 0;
             }
-            if (v > max)
+            if (value > max)
             {
-                v = max;
+                value = max;
             }
-            return v;
+            return value;
         }
 
 		public void Sort()

@@ -122,27 +122,27 @@ namespace Evnelin
             {
                 // DirectDraw ignores any per-frame state and always draws with the game's
                 // stationary state object.
-                UpdateState modestyState = game.stationaryStateObject;
+                UpdateState state = game.stationaryStateObject;
 
                 // Store current structures
-                Viewport viewportCopy = modestyState.memberGraphicsDevice.Viewport;
+                Viewport viewportCopy = state.memberGraphicsDevice.Viewport;
 
                 // Replace current values with new ones and draw
-                modestyState.memberGraphicsDevice.Viewport = viewport;
+                state.memberGraphicsDevice.Viewport = viewport;
 
                 // The depth stencil state is saved before being forced to Default, and restored
                 // after CustomDraw so later drawing sees the caller's setting.
-                DepthStencilState statesCopy = modestyState.memberGraphicsDevice.DepthStencilState;
-                modestyState.memberGraphicsDevice.DepthStencilState = DepthStencilState.Default;
+                DepthStencilState statesCopy = state.memberGraphicsDevice.DepthStencilState;
+                state.memberGraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
                 // CustomDraw runs with the device viewport set to this actor's rectangle and the
                 // default depth stencil state.
-                CustomDraw(modestyState);
+                CustomDraw(state);
 
                 // Revert changes
-                modestyState.memberGraphicsDevice.Viewport = viewportCopy;
+                state.memberGraphicsDevice.Viewport = viewportCopy;
                 // Both device settings are put back in the state they had before the call.
-                modestyState.memberGraphicsDevice.DepthStencilState = statesCopy;
+                state.memberGraphicsDevice.DepthStencilState = statesCopy;
             }
         }
 

@@ -47,9 +47,9 @@ namespace Evnelin
                 if (value != memberName)
                 {
                     ValidateName(value, false);
-                    string old = memberName;
+                    string oldName = memberName;
                     memberName = value;
-                    OnNameChanged(old);
+                    OnNameChanged(oldName);
                 }
             }
         }

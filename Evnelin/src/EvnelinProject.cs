@@ -677,9 +677,9 @@ namespace Evnelin
 
             XmlElement startupModulesEl = XmlTransformer.AddElement(element, "StartupModules");
 
-            foreach (string x in this.memberStartupModules)
+            foreach (string moduleName in this.memberStartupModules)
             {
-                XmlTransformer.AddElement(startupModulesEl, "Module", x);
+                XmlTransformer.AddElement(startupModulesEl, "Module", moduleName);
             }
         }
         /// <summary>

@@ -69,7 +69,7 @@ namespace Evnelin
 			memberGroups[group] = vertices;
 		}
 
-		public Vector2[] SetGroup(string group)
+		public Vector2[] GetGroup(string group)
 		{
 			if (memberGroups.ContainsKey(group))
 			{

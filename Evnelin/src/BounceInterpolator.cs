@@ -79,8 +79,7 @@ namespace Evnelin
         public void Update(UpdateState state)
         {
             // The step is speed scaled by the frame multiplier of the update state.
-            float diff = speed * state.memberFrameMultiplier;
-            amount += diff;
+            amount += speed * state.memberFrameMultiplier;
 
             // On overshoot the amount is clamped and the direction flips, so the excess is
             // dropped. For example, 0.95 plus 0.1 becomes 1, and the next frame moves to 0.9.

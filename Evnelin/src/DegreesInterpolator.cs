@@ -115,9 +115,7 @@ namespace Evnelin {
         public void Update(UpdateState state) {
             // Amount is clamped to 0..1. A negative speed or frame multiplier moves it back toward
             // 0.
-            var amountAdd = speed * state.memberFrameMultiplier;
-
-            amount += amountAdd;
+            amount += speed * state.memberFrameMultiplier;
 
             if (amount > 1)
                 amount = 1;

@@ -159,8 +159,7 @@ namespace Evnelin
 
 							// A new array is taken each time, because the shared list is cleared
 							// for every group.
-							var pointArray = points.ToArray();
-							geometrySet[groupName] = pointArray;
+							geometrySet[groupName] = points.ToArray();
 						}
 					}
 				}

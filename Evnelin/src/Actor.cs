@@ -366,8 +366,8 @@ namespace Evnelin
             }
             set
             {
-                // 0.017453292 is π/180. For example, 90 degrees is stored as about 1.5708 radians.
-                this.memberRotationVelocityRadians = value * 0.017453292f;
+                // For example, 90 degrees is stored as about 1.5708 radians.
+                this.memberRotationVelocityRadians = value * Mathematics.toRadiansF;
             }
         }
 
@@ -546,7 +546,7 @@ namespace Evnelin
             {
                 // Unlike RotationRadians, this setter always rebuilds metrics and notifies, even
                 // for an unchanged value.
-                memberRotationRadians = value * 0.017453292f;
+                memberRotationRadians = value * Mathematics.toRadiansF;
                 this.UpdateMetrics();
                 this.OnGeometryChanged();
             }

@@ -172,13 +172,12 @@ namespace Evnelin
         DefaultValue(0)]
         public float RotationDegrees
         {
-            // 57.29578 is 180/π and 0.017453292 is π/180. For example, 90 degrees is stored as
-            // about 1.5708 radians. Only radians are stored, so reading degrees back may differ
-            // slightly in the last digits.
+            // 57.29578 is 180/π. For example, 90 degrees is stored as about 1.5708 radians. Only
+            // radians are stored, so reading degrees back may differ slightly in the last digits.
             get { return this.memberRotationRadians * 57.29578f; }
             set
             {
-                this.memberRotationRadians = value * 0.017453292f;
+                this.memberRotationRadians = value * Mathematics.toRadiansF;
                 this.modified = true;
             }
         }

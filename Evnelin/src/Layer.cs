@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using Evnelin.Controllers;
 using Evnelin.Effects;
 using Color = Microsoft.Xna.Framework.Color;
-using KitChain = System.Action<Evnelin.UpdateState, Evnelin.Actor>;
 
 namespace Evnelin
 {

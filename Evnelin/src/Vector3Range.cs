@@ -140,49 +140,49 @@ namespace Evnelin
             // For example, current 30 and totalTime 120 give 0.25. With totalTime 0, a positive
             // current gives infinity, which clamps to 1, but a zero current gives NaN, which
             // passes both clamps unchanged.
-            float num = (float)current / (float)totalTime;
+            float progress = (float)current / (float)totalTime;
             // Clamp the number between 0 and 1 (because interpolation only works between those)
-            num = num > 1f ? 1f : num;
-            num = num < 0f ? 0f : num;
+            progress = progress > 1f ? 1f : progress;
+            progress = progress < 0f ? 0f : progress;
 
-            float s0x = memberStart.X;
-            float s0y = memberStart.Y;
-            float s0z = memberStart.Z;
+            float startX = memberStart.X;
+            float startY = memberStart.Y;
+            float startZ = memberStart.Z;
 
-            float s1x = memberEnd.X;
-            float s1y = memberEnd.Y;
-            float s1z = memberEnd.Z;
+            float endX = memberEnd.X;
+            float endY = memberEnd.Y;
+            float endZ = memberEnd.Z;
 
             float lerpX, lerpY, lerpZ;
 
             switch (memberInterpolationMethod)
             {
                 case InterpolationMethod.Linear:
-                    lerpX = s0x + ((s1x - s0x) * num);
-                    lerpY = s0y + ((s1y - s0y) * num);
-                    lerpZ = s0z + ((s1z - s0z) * num);
+                    lerpX = startX + ((endX - startX) * progress);
+                    lerpY = startY + ((endY - startY) * progress);
+                    lerpZ = startZ + ((endZ - startZ) * progress);
                     break;
                 case InterpolationMethod.Cubic:
                     // Smoothstep, 3t² - 2t³, eases in and out: 0.5 stays 0.5, and 0.25 becomes
                     // 0.15625.
-                    num = num * num * (3f - 2f * num);
-                    lerpX = s0x + ((s1x - s0x) * num);
-                    lerpY = s0y + ((s1y - s0y) * num);
-                    lerpZ = s0z + ((s1z - s0z) * num);
+                    progress = progress * progress * (3f - 2f * progress);
+                    lerpX = startX + ((endX - startX) * progress);
+                    lerpY = startY + ((endY - startY) * progress);
+                    lerpZ = startZ + ((endZ - startZ) * progress);
                     break;
                 case InterpolationMethod.CubicToLinear:
                     // Hermite with a start tangent of 0 leaves the start flat. The end tangent is
                     // the end value itself, not the span between start and end.
-                    lerpX = MathHelper.Hermite(s0x, 0f, s1x, s1x, num);
-                    lerpY = MathHelper.Hermite(s0y, 0f, s1y, s1y, num);
-                    lerpZ = MathHelper.Hermite(s0z, 0f, s1z, s1z, num);
+                    lerpX = MathHelper.Hermite(startX, 0f, endX, endX, progress);
+                    lerpY = MathHelper.Hermite(startY, 0f, endY, endY, progress);
+                    lerpZ = MathHelper.Hermite(startZ, 0f, endZ, endZ, progress);
                     break;
                 case InterpolationMethod.LinearToCubic:
                     // This mirrors CubicToLinear: it leaves the start with a tangent equal to the
                     // end value and arrives flat.
-                    lerpX = MathHelper.Hermite(s0x, s1x, s1x, 0f, num);
-                    lerpY = MathHelper.Hermite(s0y, s1y, s1y, 0f, num);
-                    lerpZ = MathHelper.Hermite(s0z, s1z, s1z, 0f, num);
+                    lerpX = MathHelper.Hermite(startX, endX, endX, 0f, progress);
+                    lerpY = MathHelper.Hermite(startY, endY, endY, 0f, progress);
+                    lerpZ = MathHelper.Hermite(startZ, endZ, endZ, 0f, progress);
                     break;
                 // An unknown method value, such as an out-of-range int read back from a stream,
                 // yields the zero vector rather than either end.
@@ -208,38 +208,38 @@ namespace Evnelin
             amount = amount > 1f ? 1f : amount;
             amount = amount < 0f ? 0f : amount;
 
-            float s0x = memberStart.X;
-            float s0y = memberStart.Y;
-            float s0z = memberStart.Z;
+            float startX = memberStart.X;
+            float startY = memberStart.Y;
+            float startZ = memberStart.Z;
 
-            float s1x = memberEnd.X;
-            float s1y = memberEnd.Y;
-            float s1z = memberEnd.Z;
+            float endX = memberEnd.X;
+            float endY = memberEnd.Y;
+            float endZ = memberEnd.Z;
 
             float lerpX, lerpY, lerpZ;
 
             switch (memberInterpolationMethod)
             {
                 case InterpolationMethod.Linear:
-                    lerpX = s0x + ((s1x - s0x) * amount);
-                    lerpY = s0y + ((s1y - s0y) * amount);
-                    lerpZ = s0z + ((s1z - s0z) * amount);
+                    lerpX = startX + ((endX - startX) * amount);
+                    lerpY = startY + ((endY - startY) * amount);
+                    lerpZ = startZ + ((endZ - startZ) * amount);
                     break;
                 case InterpolationMethod.Cubic:
                     amount = amount * amount * (3f - 2f * amount);
-                    lerpX = s0x + ((s1x - s0x) * amount);
-                    lerpY = s0y + ((s1y - s0y) * amount);
-                    lerpZ = s0z + ((s1z - s0z) * amount);
+                    lerpX = startX + ((endX - startX) * amount);
+                    lerpY = startY + ((endY - startY) * amount);
+                    lerpZ = startZ + ((endZ - startZ) * amount);
                     break;
                 case InterpolationMethod.CubicToLinear:
-                    lerpX = MathHelper.Hermite(s0x, 0f, s1x, s1x, amount);
-                    lerpY = MathHelper.Hermite(s0y, 0f, s1y, s1y, amount);
-                    lerpZ = MathHelper.Hermite(s0z, 0f, s1z, s1z, amount);
+                    lerpX = MathHelper.Hermite(startX, 0f, endX, endX, amount);
+                    lerpY = MathHelper.Hermite(startY, 0f, endY, endY, amount);
+                    lerpZ = MathHelper.Hermite(startZ, 0f, endZ, endZ, amount);
                     break;
                 case InterpolationMethod.LinearToCubic:
-                    lerpX = MathHelper.Hermite(s0x, s1x, s1x, 0f, amount);
-                    lerpY = MathHelper.Hermite(s0y, s1y, s1y, 0f, amount);
-                    lerpZ = MathHelper.Hermite(s0z, s1z, s1z, 0f, amount);
+                    lerpX = MathHelper.Hermite(startX, endX, endX, 0f, amount);
+                    lerpY = MathHelper.Hermite(startY, endY, endY, 0f, amount);
+                    lerpZ = MathHelper.Hermite(startZ, endZ, endZ, 0f, amount);
                     break;
                 default:
                     lerpX = 0f;

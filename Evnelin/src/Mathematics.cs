@@ -663,31 +663,31 @@ namespace Evnelin
         /// <returns>True if the line and the circle intersect as a bool.</returns>
         public static bool IntersectCircleLine(Vector2 location, float radius, Vector2 lineFrom, Vector2 lineTo)
         {                        
-            float first, second, distance;
+            float lengthSquared, projection, distance;
             Vector2 point = location - lineFrom;
             Vector2 target = lineTo - lineFrom;
 
-            Vector2.Dot(ref target, ref target, out first);
-            Vector2.Dot(ref point, ref target, out second);
+            Vector2.Dot(ref target, ref target, out lengthSquared);
+            Vector2.Dot(ref point, ref target, out projection);
 
-            // num is the projection of the centre onto the segment, as a fraction of its length,
+            // fraction is the projection of the centre onto the segment, as a fraction of its length,
             // clamped to [0,1] so the nearest point stays on the segment. If the two ends
-            // coincide, first is 0 and the division gives NaN or infinity.
-            float num = second / first;
-            if (num < 0)
+            // coincide, lengthSquared is 0 and the division gives NaN or infinity.
+            float fraction = projection / lengthSquared;
+            if (fraction < 0)
             {
-                num = 0;
+                fraction = 0;
             }
             else
             {
-                if (num > 1)
+                if (fraction > 1)
                 {
-                    num = 1;
+                    fraction = 1;
                 }
             }
-            Vector2 vector2_3 = (target * num + lineFrom) - location;
+            Vector2 nearestOffset = (target * fraction + lineFrom) - location;
 
-            Vector2.Dot(ref vector2_3, ref vector2_3, out distance);
+            Vector2.Dot(ref nearestOffset, ref nearestOffset, out distance);
             // Squared distance is compared with squared radius to avoid a square root.
             return distance <= (radius * radius);          
         }

@@ -178,24 +178,24 @@ namespace Evnelin {
 				while(ranges.Count > 0) {
 					var nextFill = ranges.Dequeue();
 
-					// startIndex walks the row below and endIndex the row above. Both begin at the
+					// belowIndex walks the row below and aboveIndex the row above. Both begin at the
 					// span's startX and advance together.
-					int startIndex = width * (nextFill.Y + 1) + nextFill.startX;
-					int endIndex   = width * (nextFill.Y - 1) + nextFill.startX;
+					int belowIndex = width * (nextFill.Y + 1) + nextFill.startX;
+					int aboveIndex = width * (nextFill.Y - 1) + nextFill.startX;
 					int upY = nextFill.Y - 1;
 					int downY = nextFill.Y + 1;
 
 					for(int startX = nextFill.startX; startX <= nextFill.endX; startX++) {
 						// The Y > 0 and Y < height - 1 guards keep the row indices inside the
 						// array.
-						if(nextFill.Y > 0 && (!pixelsChecked[endIndex]) && Check(endIndex)) {
+						if(nextFill.Y > 0 && (!pixelsChecked[aboveIndex]) && Check(aboveIndex)) {
 							LinearFill(startX, upY);
 						}
-						if(nextFill.Y < height - 1 && (!pixelsChecked[startIndex]) && Check(startIndex)) {
+						if(nextFill.Y < height - 1 && (!pixelsChecked[belowIndex]) && Check(belowIndex)) {
 							LinearFill(startX, downY);
 						}
 
-						startIndex++; endIndex++;
+						belowIndex++; aboveIndex++;
 					}
 				}
 
@@ -332,68 +332,68 @@ namespace Evnelin {
 				bool skipFirst = true;
 
 				// x runs from 0 to a inclusive, which covers the left half and the centre column.
-				// dy is the left column and dx its mirror: for w = 8, left = 0 and x = 0, dy = 0
-				// and dx = 7.
+				// leftX is the left column and rightX its mirror: for w = 8, left = 0 and x = 0, leftX = 0
+				// and rightX = 7.
 				for(int x = 0; x <= a; x++) {
-					int dy = x + left;
-					int dx = (int)w - x - 1 + left;
-					var arg = GetEllipsePointFromX(x - a, a, b);
+					int leftX = x + left;
+					int rightX = (int)w - x - 1 + left;
+					var edgePoint = GetEllipsePointFromX(x - a, a, b);
 					// Adding b turns the centre-relative y into a row counted from the top of the
 					// area.
-					int yarg = (int)Math.Floor(arg.Y + b);
-					int rely = yarg + top;
-					// rejy mirrors rely vertically inside the area.
-					int rejy = (int)h - yarg - 1 + top;
+					int edgeY = (int)Math.Floor(edgePoint.Y + b);
+					int topY = edgeY + top;
+					// bottomY mirrors topY vertically inside the area.
+					int bottomY = (int)h - edgeY - 1 + top;
 
-					if(rely >= 0) {
-						if(dy > -1 && dy < textureWidth &&  rely > -1 && rely < textureHeight)
-                            RenderPoint(ref pixels, ref width, ref height, ref dy, ref rely, ref color);
-						if(dy > -1 && dy < textureWidth && rejy > -1 && rejy < textureHeight)
-                            RenderPoint(ref pixels, ref width, ref height, ref dy, ref rejy, ref color);
-						if(dx > -1 && dx < textureWidth) {
-							if(rely > -1 && rely < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dx, ref rely, ref color);
-							if(rejy > -1 && rejy < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dx, ref rejy, ref color);
+					if(topY >= 0) {
+						if(leftX > -1 && leftX < textureWidth &&  topY > -1 && topY < textureHeight)
+                            RenderPoint(ref pixels, ref width, ref height, ref leftX, ref topY, ref color);
+						if(leftX > -1 && leftX < textureWidth && bottomY > -1 && bottomY < textureHeight)
+                            RenderPoint(ref pixels, ref width, ref height, ref leftX, ref bottomY, ref color);
+						if(rightX > -1 && rightX < textureWidth) {
+							if(topY > -1 && topY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref rightX, ref topY, ref color);
+							if(bottomY > -1 && bottomY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref rightX, ref bottomY, ref color);
 						}
 					}
 
 					// Fills the rows between the previous column's edge and this one, so steep
 					// parts of the outline have no gaps. This is skipped for the first column.
-					for(int ly = lastY - 1; !skipFirst && ly > yarg - 1 && yarg >= 0; ly--) {
-						int rely_1 = ly + top;
-						int rejy_1 = (int)h - ly - 1 + top;
-						if(rely_1 != rejy_1 - 1) {
-							if(rely_1 > -1 && rely_1 < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dy, ref rely_1, ref color);
-							if(rejy_1 > -1 && rejy_1 < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dy, ref rejy_1, ref color);
-							if(dx > -1 && dx < textureWidth) {
-								if(rely_1 > -1 && rely_1 < textureHeight)
-                                    RenderPoint(ref pixels, ref width, ref height, ref dx, ref rely_1, ref color);
-								if(rejy_1 > -1 && rejy_1 < textureHeight)
-                                    RenderPoint(ref pixels, ref width, ref height, ref dx, ref rejy_1, ref color);
+					for(int ly = lastY - 1; !skipFirst && ly > edgeY - 1 && edgeY >= 0; ly--) {
+						int gapTopY = ly + top;
+						int gapBottomY = (int)h - ly - 1 + top;
+						if(gapTopY != gapBottomY - 1) {
+							if(gapTopY > -1 && gapTopY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref leftX, ref gapTopY, ref color);
+							if(gapBottomY > -1 && gapBottomY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref leftX, ref gapBottomY, ref color);
+							if(rightX > -1 && rightX < textureWidth) {
+								if(gapTopY > -1 && gapTopY < textureHeight)
+                                    RenderPoint(ref pixels, ref width, ref height, ref rightX, ref gapTopY, ref color);
+								if(gapBottomY > -1 && gapBottomY < textureHeight)
+                                    RenderPoint(ref pixels, ref width, ref height, ref rightX, ref gapBottomY, ref color);
 							}
 						}
 					}
 					skipFirst = false;
 
-					lastY = yarg;
+					lastY = edgeY;
 
 					// When filling, rows are stepped inward from both edges toward the centre row.
-					var fac = b - yarg;
-					for(int i = 0; fill && i < fac; i++) {
-						rely++;
-						rejy--;
-						if(rely > -1 && rely < textureHeight)
-                            RenderPoint(ref pixels, ref width, ref height, ref dy, ref rely, ref color);
-						if(rejy > -1 && rejy < textureHeight)
-							RenderPoint(ref pixels, ref width, ref height, ref dy, ref rejy, ref color);
-						if(dx > -1 && dx < textureWidth) {
-							if(rely > -1 && rely < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dx, ref rely, ref color);
-							if(rejy > -1 && rejy < textureHeight)
-                                RenderPoint(ref pixels, ref width, ref height, ref dx, ref rejy, ref color);
+					var rowsToCentre = b - edgeY;
+					for(int i = 0; fill && i < rowsToCentre; i++) {
+						topY++;
+						bottomY--;
+						if(topY > -1 && topY < textureHeight)
+                            RenderPoint(ref pixels, ref width, ref height, ref leftX, ref topY, ref color);
+						if(bottomY > -1 && bottomY < textureHeight)
+							RenderPoint(ref pixels, ref width, ref height, ref leftX, ref bottomY, ref color);
+						if(rightX > -1 && rightX < textureWidth) {
+							if(topY > -1 && topY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref rightX, ref topY, ref color);
+							if(bottomY > -1 && bottomY < textureHeight)
+                                RenderPoint(ref pixels, ref width, ref height, ref rightX, ref bottomY, ref color);
 						}
 					}
 				}

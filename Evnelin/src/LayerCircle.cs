@@ -99,7 +99,7 @@ namespace Evnelin
 
             // Stays false for the first vertex only, because no line can be drawn until a previous
             // vertex exists.
-            bool first = false;
+            bool hasLastVert = false;
             Vector2 lastVert = new Vector2();
 
             // Only the centre goes through the camera; the radius offsets are added afterwards
@@ -114,13 +114,13 @@ namespace Evnelin
 
                 Vector2 vert = new Vector2(xPos, yPos) + translated;
 
-                if (first)
+                if (hasLastVert)
                 {
                     state.Renderer.DrawLine(lastVert, vert, Color.Cyan);
                 }
 
                 lastVert = vert;
-                first = true;
+                hasLastVert = true;
             }
         }
 

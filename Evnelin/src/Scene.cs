@@ -484,10 +484,10 @@ namespace Evnelin {
             // is hit.
             List<Actor> results = new List<Actor>();
             for(int layerCounter = 0; layerCounter < memberLayers.Count; layerCounter++) {
-                for(int scnCounter = 0; scnCounter < memberLayers[layerCounter].memberActors.Count; scnCounter++) {
+                for(int actorCounter = 0; actorCounter < memberLayers[layerCounter].memberActors.Count; actorCounter++) {
                     if((Engine.memberDesignMode && memberLayers[layerCounter].DesignerVisible) || !Engine.memberDesignMode) {
-                        if(memberLayers[layerCounter].memberActors[scnCounter].Contains(camera, screenPoint)) {
-                            results.Add(memberLayers[layerCounter].memberActors[scnCounter]);
+                        if(memberLayers[layerCounter].memberActors[actorCounter].Contains(camera, screenPoint)) {
+                            results.Add(memberLayers[layerCounter].memberActors[actorCounter]);
                         }
                     }
                 }

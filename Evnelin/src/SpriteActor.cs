@@ -355,33 +355,33 @@ namespace Evnelin
 								// Tiles are drawn at 1:1 and Scale only sets the area to fill. For
 								// example, a 32x32 frame with Scale (2.5,1) fills 80x32 with two
 								// full tiles and a 16-pixel-wide partial one.
-								float w = source.Width;
-								float h = source.Height;
-								float width = w * memberScale.X;
-								float height = h * memberScale.Y;
+								float tileWidth = source.Width;
+								float tileHeight = source.Height;
+								float width = tileWidth * memberScale.X;
+								float height = tileHeight * memberScale.Y;
 								float posX = pos.X;
 								float posY = pos.Y;
 
 								// A scale of zero or less gives no tiles. A frame of zero width or
 								// height would never advance the loop.
-								for (float y = 0; y < height; y += h)
+								for (float y = 0; y < height; y += tileHeight)
 								{
-									for (float x = 0; x < width; x += w)
+									for (float x = 0; x < width; x += tileWidth)
 									{
-										Rectangle source2 = source;
+										Rectangle tileSource = source;
 										float localwidth = width - x;
 										float localheight = height - y;
 										// The last tile in a row or column is clipped to the
 										// remaining space instead of overrunning it; the cast
 										// truncates fractional pixels.
-										if (localwidth < w)
-											source2.Width = (int)localwidth;
-										if (localheight < h)
-											source2.Height = (int)localheight;
+										if (localwidth < tileWidth)
+											tileSource.Width = (int)localwidth;
+										if (localheight < tileHeight)
+											tileSource.Height = (int)localheight;
 										state.memberRenderer.Sprites.Draw(
 											memberTexture,
 											new Vector2(posX + x, posY + y),
-											(Rectangle?)source2,
+											(Rectangle?)tileSource,
 											color,
 											memberRotationRadians,
 											memberPivotPoint,

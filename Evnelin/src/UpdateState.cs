@@ -97,10 +97,9 @@ namespace Evnelin
                 // For the variable time step, the multiplier scales game speed by how many target
                 // frames have elapsed. With speed 1, 60 FPS and a 33.3 ms frame: 1 / 16.67 × 33.3
                 // ≈ 2. A desired FPS of 0 makes the divisor infinite, so the multiplier is 0.
-                double a = gameSpeed / (1000.0 / desiredFPS);
+                double speedPerMillisecond = gameSpeed / (1000.0 / desiredFPS);
                 double frameTime = gameTime.ElapsedGameTime.TotalMilliseconds; // elapsed time in milliseconds
-                double b = a * frameTime;
-                this.memberFrameMultiplier = (float)b;
+                this.memberFrameMultiplier = (float)(speedPerMillisecond * frameTime);
             }
         }
 
@@ -122,8 +121,7 @@ namespace Evnelin
             // Stopping, reading, resetting and restarting the watch measures only the time since
             // the previous call.
             watch.Stop();
-            TimeSpan ts = watch.Elapsed;
-            double totalMS = ts.TotalMilliseconds;
+            double totalMS = watch.Elapsed.TotalMilliseconds;
             // Frames longer than 33 ms count as 16 ms, so that a stall gives one normal-sized step
             // instead of a large jump.
             if (totalMS > 33)

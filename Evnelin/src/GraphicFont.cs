@@ -445,11 +445,11 @@ namespace Evnelin
                             // Glyphs from an earlier load are discarded. A duplicate character in
                             // the XML makes Add throw, leaving the glyphs read so far in place.
                             this.memberGlyphs.Clear();
-                            foreach (XmlElement x in childElement.SelectNodes("Glyph"))
+                            foreach (XmlElement glyphElement in childElement.SelectNodes("Glyph"))
                             {
-                                Glyph newChar = new Glyph();
-                                newChar.ReadXml(x);
-                                this.memberGlyphs.Add(newChar.Character, newChar);
+                                Glyph glyph = new Glyph();
+                                glyph.ReadXml(glyphElement);
+                                this.memberGlyphs.Add(glyph.Character, glyph);
                             }
                             break;
                     }
@@ -485,12 +485,12 @@ namespace Evnelin
             int glyphCount = reader.ReadInt32();
             for (int i = 0; i < glyphCount; ++i)
             {
-                Glyph c = new Glyph();
-                c.BinaryDeserialize(reader);
+                Glyph glyph = new Glyph();
+                glyph.BinaryDeserialize(reader);
                 // The parent is set here because the binary path does not go through Reference,
                 // which is what normally links each glyph to its font.
-                c.memberParent = this;
-                this.Glyphs.Add(c.Character, c);
+                glyph.memberParent = this;
+                this.Glyphs.Add(glyph.Character, glyph);
             }
         }
         #endregion

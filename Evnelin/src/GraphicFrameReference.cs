@@ -149,17 +149,17 @@ namespace Evnelin
                 // unresolved.
                 if (this.memberGame != null)
                 {
-                    Graphic g = this.memberGame.FindGraphic(this.memberGraphicName);
+                    Graphic graphic = this.memberGame.FindGraphic(this.memberGraphicName);
 
                     // Both checks must pass; a missing graphic or an out-of-range index leaves
                     // every cached field untouched.
-                    if (g != null && g.HasFrame(this.memberFrameIndex))
+                    if (graphic != null && graphic.HasFrame(this.memberFrameIndex))
                     {
-                        this.memberFrame = g.memberFrames[this.memberFrameIndex];
+                        this.memberFrame = graphic.memberFrames[this.memberFrameIndex];
                         // The area and texture come from the same graphic as the frame, so the
                         // three always match after a successful lookup.
                         this.memberArea = this.memberFrame.memberRectangle;
-                        this.memberTexture = g.memberTexture;
+                        this.memberTexture = graphic.memberTexture;
                     }
                 }
             }

@@ -452,19 +452,19 @@ namespace Evnelin
                             this.DesignerVisible= XmlTransformer.ReadElementBoolean(e, true);
                             break;
                         case "ActorBlender":
-                            Blender a = new Blender();
-                            a.ReadXml(e);
-                            this.ActorBlender = a;
+                            Blender actorBlender = new Blender();
+                            actorBlender.ReadXml(e);
+                            this.ActorBlender = actorBlender;
                             break;
                         case "CompositingBlender":
-                            Blender b = new Blender();
-                            b.ReadXml(e);
-                            this.CompositingBlender = b;
+                            Blender compositingBlender = new Blender();
+                            compositingBlender.ReadXml(e);
+                            this.CompositingBlender = compositingBlender;
                             break;
                         case "World":
-                            World w = new World();
-                            w.ReadXml(e);
-                            this.World = w;
+                            World world = new World();
+                            world.ReadXml(e);
+                            this.World = world;
                             break;
                         case "Actors":
                             this.memberActors = new ActorCollection(this, Engine.memberCapacities.memberActor);
@@ -534,19 +534,19 @@ namespace Evnelin
                 var type = reader.ReadString();
                 var baseType = reader.ReadStringNullAware();
                 // The base type is tried first, with the concrete type name used as the fallback.
-                var a = Engine.CreateActorFromBaseTypeWithFallback(baseType, type);
-                a.BinaryDeserialize(reader);
+                var actor = Engine.CreateActorFromBaseTypeWithFallback(baseType, type);
+                actor.BinaryDeserialize(reader);
                 // Actors are appended to the existing collection, which is not cleared first.
-                this.memberActors.Add(a);
+                this.memberActors.Add(actor);
             }
             count = reader.ReadInt32();
             i = 0;
             for (; i < count; i++)
             {
                 var type = reader.ReadString();
-                var a = Engine.CreateLayerPrimitive(type);
-                a.BinaryDeserialize(reader);
-                this.memberPrimitives.Add(a);
+                var primitive = Engine.CreateLayerPrimitive(type);
+                primitive.BinaryDeserialize(reader);
+                this.memberPrimitives.Add(primitive);
             }
         }
         #endregion

@@ -57,8 +57,8 @@ namespace Evnelin
 		{
 			get
 			{
-				RectangleF r = this.Rectangle;
-				return new Size((int)(r.Width), (int)(r.Height));
+				RectangleF rect = this.Rectangle;
+				return new Size((int)(rect.Width), (int)(rect.Height));
 			}
 		}
 
@@ -159,12 +159,12 @@ namespace Evnelin
 
 		public override LayerPrimitive Copy()
         {
-            LayerLine l = new LayerLine(this.memberFrom, this.memberTo);
+            LayerLine line = new LayerLine(this.memberFrom, this.memberTo);
 			// Attributes and tag are assigned, not rebuilt, so a reference-type value would be
 			// shared with the copy.
-			l.memberAttributes = this.memberAttributes;
-			l.memberTag = this.memberTag;
-			return l;
+			line.memberAttributes = this.memberAttributes;
+			line.memberTag = this.memberTag;
+			return line;
         }
 
 		public override bool Intersects(LayerPrimitive primitive)
@@ -238,16 +238,16 @@ namespace Evnelin
             {
                 if (onLayer.memberPrimitives[i] is LayerLine)
                 {
-                    LayerLine l = onLayer.memberPrimitives[i] as LayerLine;
-                    if (Mathematics.Distance(l.memberFrom, this.memberFrom) < withinRadialDistance ||
-                        Mathematics.Distance(l.memberFrom, this.memberTo) < withinRadialDistance ||
-                        Mathematics.Distance(l.memberTo, this.memberFrom) < withinRadialDistance ||
-                        Mathematics.Distance(l.memberTo, this.memberTo) < withinRadialDistance)
+                    LayerLine line = onLayer.memberPrimitives[i] as LayerLine;
+                    if (Mathematics.Distance(line.memberFrom, this.memberFrom) < withinRadialDistance ||
+                        Mathematics.Distance(line.memberFrom, this.memberTo) < withinRadialDistance ||
+                        Mathematics.Distance(line.memberTo, this.memberFrom) < withinRadialDistance ||
+                        Mathematics.Distance(line.memberTo, this.memberTo) < withinRadialDistance)
                     {
                         if (lines == null)
-                            lines = new List<LayerLine> { l };
+                            lines = new List<LayerLine> { line };
                         else
-                            lines.Add(l);
+                            lines.Add(line);
                     }
                 }
             }

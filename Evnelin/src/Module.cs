@@ -368,11 +368,11 @@ namespace Evnelin
 
         public static Module Load(string path)
         {
-            Module m = new Module();
+            Module module = new Module();
 
-            XmlTransformer.LoadObject(path, m);
+            XmlTransformer.LoadObject(path, module);
 
-            return m;
+            return module;
         }
 
         public void Save(string path)

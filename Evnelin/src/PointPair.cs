@@ -54,8 +54,8 @@ namespace Evnelin
                 // For example, (0,0) to (3,4) gives 3² + 4² = 25, so the distance is 5.
                 var dX = memberPoint2.X - memberPoint1.X;
                 var dY = memberPoint2.Y - memberPoint1.Y;
-                double h = dX * dX + dY * dY;
-                return (float)Math.Sqrt(h);
+                double sum = dX * dX + dY * dY;
+                return (float)Math.Sqrt(sum);
             }
         }
 

@@ -181,16 +181,16 @@ namespace Evnelin {
 					drawLocation.Y = (float)Math.Round(drawLocation.Y);
 				}
 
-                Color c = memberColorMultiplied;
+                Color color = memberColorMultiplied;
 				// if the user hasn't assigned a render target, the texture will be null and
 				// we should draw the "no image" stock image
 				Texture2D texture = Texture;
 				if (texture != null) {
 					// The source rectangle covers the whole target, so the full image is always
 					// shown.
-					state.memberRenderer.Sprites.Draw(texture, drawLocation, new Rectangle(0, 0, memberRenderTarget.Width, memberRenderTarget.Height), c, memberRotationRadians, memberPivotPoint, memberScale, memberSpriteEffects, 0);
+					state.memberRenderer.Sprites.Draw(texture, drawLocation, new Rectangle(0, 0, memberRenderTarget.Width, memberRenderTarget.Height), color, memberRotationRadians, memberPivotPoint, memberScale, memberSpriteEffects, 0);
 				} else {
-					EvnelinGame.DrawStockImage(StockImage.NoImage, state.memberRenderer.Sprites, drawLocation, c, memberRotationRadians, memberHotSpot);
+					EvnelinGame.DrawStockImage(StockImage.NoImage, state.memberRenderer.Sprites, drawLocation, color, memberRotationRadians, memberHotSpot);
 				}
 			}
 

@@ -195,18 +195,18 @@ namespace Evnelin
 					memberLines.Clear();
 					memberSprites.End();
 				}
-				var r = this.currentRenderArea;
+				var destination = this.currentRenderArea;
 				// An empty render area means the final image fills the whole back buffer.
-				if( r == Rectangle.Empty )
+				if( destination == Rectangle.Empty )
 				{
-					r = new Rectangle( 0, 0, this.memberGame.GraphicsDevice.PresentationParameters.BackBufferWidth, this.memberGame.GraphicsDevice.PresentationParameters.BackBufferHeight );
+					destination = new Rectangle( 0, 0, this.memberGame.GraphicsDevice.PresentationParameters.BackBufferWidth, this.memberGame.GraphicsDevice.PresentationParameters.BackBufferHeight );
 				}
 				chain.TargetDefault();
 				memberGraphicsDevice.Clear( memberGame.memberProject.memberClearColor );
 				// Point sampling keeps pixel edges hard when the final image is scaled up;
 				// Filtered gives smooth scaling instead.
 				memberSprites.Begin( SpriteSortMode.Deferred, finalBlender.BlendState, memberGame.memberProject.memberFinalRenderQuality == Quality.Filtered ? SamplerState.LinearClamp : SamplerState.PointClamp, DepthStencilState.None, RasterizerState.CullCounterClockwise );
-				memberSprites.Draw( chain.Final.GetTexture(), r, Color.White );
+				memberSprites.Draw( chain.Final.GetTexture(), destination, Color.White );
 				memberSprites.End();
 			}
 		}
@@ -427,20 +427,20 @@ namespace Evnelin
 				// viewPort and viewPortDestination must have values here, or .Value throws.
 				if( customViewPort )
 				{
-					var d = viewPortDestination.Value;
+					var destination = viewPortDestination.Value;
 					var vp = viewPort.Value;
 
 					// if the destination rectangle is empty, set it equal to viewport so the viewport draws the whole area.
-					if( d.Width == 0 )
+					if( destination.Width == 0 )
 					{
-						d.Width = vp.Width;
+						destination.Width = vp.Width;
 					}
-					if( d.Height == 0 )
+					if( destination.Height == 0 )
 					{
-						d.Height = vp.Height;
+						destination.Height = vp.Height;
 					}
 
-					memberSprites.Draw( layerTarget.GetTexture(), d, vp, color );
+					memberSprites.Draw( layerTarget.GetTexture(), destination, vp, color );
 				}
 				else
 				{
@@ -526,10 +526,10 @@ namespace Evnelin
 
 		internal void RenderTransitionEffect( UpdateState state, Scene from, Scene to, TransitionBuffer buffer, Transition transition )
 		{
-			var r = currentRenderArea;
-			if( r == Rectangle.Empty )
+			var destination = currentRenderArea;
+			if( destination == Rectangle.Empty )
 			{
-				r = new Rectangle( 0, 0, memberGame.GraphicsDevice.PresentationParameters.BackBufferWidth, memberGame.GraphicsDevice.PresentationParameters.BackBufferHeight );
+				destination = new Rectangle( 0, 0, memberGame.GraphicsDevice.PresentationParameters.BackBufferWidth, memberGame.GraphicsDevice.PresentationParameters.BackBufferHeight );
 			}
 			chain.TargetDefault();
 			memberSprites.Begin(
@@ -543,7 +543,7 @@ namespace Evnelin
 			// The transition effect receives bufferA as a parameter while bufferB is drawn through
 			// it.
 			transition.Update( memberGame, buffer.bufferA.GetTexture() );
-			memberSprites.Draw( buffer.bufferB.GetTexture(), r, Color.White );
+			memberSprites.Draw( buffer.bufferB.GetTexture(), destination, Color.White );
 			memberSprites.End();
 		}
 

@@ -196,9 +196,9 @@ namespace Evnelin
             if (idx == 0)
                 return;
 
-            Module next = this.modules[idx - 1];
+            Module previous = this.modules[idx - 1];
             this.modules[idx - 1] = item;
-            this.modules[idx] = next;
+            this.modules[idx] = previous;
         }
         /// <summary>
         /// Moves the specified item down one position in the collection, causing it to be updated/drawn after the entity it replaced.

@@ -209,7 +209,7 @@ namespace Evnelin
         {
 	        writer.Write(this.Character);
 	        writer.Write(this.FrameIndex);
-	        writer.Write((string)this.GraphicName ?? "");
+	        writer.Write(this.GraphicName ?? "");
         }
         /// <summary>
         /// Fields are set directly, bypassing the setters, so no texture lookup happens; Reference

@@ -23,7 +23,7 @@ namespace Evnelin
         /// <summary>
         /// Gets or sets the lowerbound value of the spread.
         /// </summary>
-        [Description("The lowerbound value of the spread."), DefaultValue((int)0), DisplayName("Begin"), Category("Information"), Browsable(true)]
+        [Description("The lowerbound value of the spread."), DefaultValue(0), DisplayName("Begin"), Category("Information"), Browsable(true)]
         public int Start
         {
             get { return memberStart; }

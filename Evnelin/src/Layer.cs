@@ -195,10 +195,10 @@ namespace Evnelin
         [DisplayName("Alpha"), DefaultValue(1.0f), Description("The alpha transparency of the sprite. 0 is transparent, 1 is opaque."), Category("Appearance"), Browsable(false)]
         public float Alpha
         {
-            get { return this.memberColor.A / (float)(255f); }
+            get { return this.memberColor.A / 255f; }
             // 0.5 becomes 127 because the cast truncates; values outside 0..1 are not clamped
             // before the byte cast.
-            set { Color c = this.memberColor; c.A = (byte)(value * (float)(255f)); Color = c; }
+            set { Color c = this.memberColor; c.A = (byte)(value * 255f); Color = c; }
         }
         [DefaultValue(false), DisplayName("IsFading"), Description("Gets whether or not a fade is currently active."), Category("Logic"), Browsable(false)]
         public bool IsFading

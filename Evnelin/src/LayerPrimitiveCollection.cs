@@ -118,7 +118,7 @@ namespace Evnelin
             int count = Count;
             for (int i = 0; i < count; i++)
             {
-                XmlTransformer.AddElement(element, this[i].GetType().Name, (IXmlTransform)this[i]);
+                XmlTransformer.AddElement(element, this[i].GetType().Name, this[i]);
             }
         }
 

@@ -157,7 +157,7 @@ namespace Evnelin
                 R = (byte)memberRandom.Next(0, 255),
                 G = (byte)memberRandom.Next(0, 255),
                 B = (byte)memberRandom.Next(0, 255),
-                A = (byte)255
+                A = 255
             };
         }
 
@@ -174,10 +174,10 @@ namespace Evnelin
             // produced.
             return new Color()
             {
-                R = (byte)memberRandom.Next((int)Math.Min(color1.R, color2.R), (int)Math.Max(color1.R, color2.R)),
-                G = (byte)memberRandom.Next((int)Math.Min(color1.G, color2.G), (int)Math.Max(color1.G, color2.G)),
-                B = (byte)memberRandom.Next((int)Math.Min(color1.B, color2.B), (int)Math.Max(color1.B, color2.B)),
-                A = (byte)memberRandom.Next((int)Math.Min(color1.A, color2.A), (int)Math.Max(color1.A, color2.A))
+                R = (byte)memberRandom.Next(Math.Min(color1.R, color2.R), Math.Max(color1.R, color2.R)),
+                G = (byte)memberRandom.Next(Math.Min(color1.G, color2.G), Math.Max(color1.G, color2.G)),
+                B = (byte)memberRandom.Next(Math.Min(color1.B, color2.B), Math.Max(color1.B, color2.B)),
+                A = (byte)memberRandom.Next(Math.Min(color1.A, color2.A), Math.Max(color1.A, color2.A))
             };
         }
 
@@ -193,10 +193,10 @@ namespace Evnelin
             // copying and are not modified.
             return new Color()
             {
-                R = (byte)memberRandom.Next((int)Math.Min(color1.R, color2.R), (int)Math.Max(color1.R, color2.R)),
-                G = (byte)memberRandom.Next((int)Math.Min(color1.G, color2.G), (int)Math.Max(color1.G, color2.G)),
-                B = (byte)memberRandom.Next((int)Math.Min(color1.B, color2.B), (int)Math.Max(color1.B, color2.B)),
-                A = (byte)memberRandom.Next((int)Math.Min(color1.A, color2.A), (int)Math.Max(color1.A, color2.A))
+                R = (byte)memberRandom.Next(Math.Min(color1.R, color2.R), Math.Max(color1.R, color2.R)),
+                G = (byte)memberRandom.Next(Math.Min(color1.G, color2.G), Math.Max(color1.G, color2.G)),
+                B = (byte)memberRandom.Next(Math.Min(color1.B, color2.B), Math.Max(color1.B, color2.B)),
+                A = (byte)memberRandom.Next(Math.Min(color1.A, color2.A), Math.Max(color1.A, color2.A))
             };
         }
 
@@ -334,7 +334,7 @@ namespace Evnelin
         }
         public static double PercentageOf(this double value, double percent)
         {
-            return (percent / 100.0) * (double)value;
+            return (percent / 100.0) * value;
         }
 
         /// <summary>
@@ -750,7 +750,7 @@ namespace Evnelin
             byte g = (byte)(c1.G + ((c2.G - c1.G) * amount));
             byte b = (byte)(c1.B + ((c2.B - c1.B) * amount));
 
-            return new Color((int)r, (int)g, (int)b, (int)a);
+            return new Color(r, g, b, a);
         }
 
         /// <summary>
@@ -770,7 +770,7 @@ namespace Evnelin
             byte g = (byte)(c1.G + ((c2.G - c1.G) * fPercentage));
             byte b = (byte)(c1.B + ((c2.B - c1.B) * fPercentage));
 
-            return new Color((int)r, (int)g, (int)b, (int)a);
+            return new Color(r, g, b, a);
         }
 
         public static float LerpDegrees(float start, float end, float amount)
@@ -930,7 +930,7 @@ namespace Evnelin
             double angle = (Math.Atan2(sourceY - destinationY, sourceX - destinationX)) * toDegrees;
             // Equals 180 + angle, so a destination due east (+X) gives 360 and one due west gives
             // 180.
-            return (float)360 - (float)(180 - angle);
+            return 360f - (float)(180 - angle);
         }
 
         /// <summary>
@@ -942,7 +942,7 @@ namespace Evnelin
         public static float DegreesBetweenPointsEastClockwise(Vector2 source, Vector2 destination)
         {
             double angle = (Math.Atan2(source.Y - destination.Y, source.X - destination.X)) * toDegrees;
-            return (float)360 - (float)(180 - angle);
+            return 360f - (float)(180 - angle);
         }
 
         /// <summary>
@@ -954,7 +954,7 @@ namespace Evnelin
         public static float DegreesToEastClockwise(this Vector2 source, Vector2 destination)
         {
             double angle = (Math.Atan2(source.Y - destination.Y, source.X - destination.X)) * toDegrees;
-            return (float)360 - (float)(180 - angle);
+            return 360f - (float)(180 - angle);
         }
 
         /// <summary>

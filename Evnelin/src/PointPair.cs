@@ -34,17 +34,17 @@ namespace Evnelin
 
         public float Radians
         {
-            get { return (float)Mathematics.RadiansBetweenPoints(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
+            get { return Mathematics.RadiansBetweenPoints(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
         }
 
         public float Degrees
         {
-            get { return (float)Mathematics.DegreesBetweenPoints(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
+            get { return Mathematics.DegreesBetweenPoints(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
         }
 
         public float DegreesEastClockwise
         {
-            get { return (float)Mathematics.DegreesBetweenPointsEastClockwise(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
+            get { return Mathematics.DegreesBetweenPointsEastClockwise(memberPoint1.X, memberPoint1.Y, memberPoint2.X, memberPoint2.Y); }
         }
 
         public float Distance

@@ -645,7 +645,7 @@ namespace Evnelin
 			Int32 length = chars.Length;
 			// The spacing is scaled with the text. At scale 2, a 5-wide glyph with spacing 1
 			// advances 5 * 2 + 1 * 2 = 12 pixels.
-			Single extraSpacing = ( Single )( font.memberCharacterSpacing * scale.X );
+			Single extraSpacing = font.memberCharacterSpacing * scale.X;
 			Vector2 offset = Vector2.Zero;
 
 			for( Int32 i = 0; i < length; i++ )
@@ -659,7 +659,7 @@ namespace Evnelin
 					offset.X = 0;
 					// A new line advances by the tallest glyph plus the line spacing, both scaled
 					// by scale.Y.
-					offset.Y += font.memberMaxGlyphHeight * scale.Y + ( Single )font.memberLineSpacing * scale.Y;
+					offset.Y += font.memberMaxGlyphHeight * scale.Y + font.memberLineSpacing * scale.Y;
 					continue;
 				}
 				{

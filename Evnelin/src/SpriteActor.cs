@@ -312,7 +312,7 @@ namespace Evnelin
 					// is already premultiplied. For example, a layer alpha of 128 gives a percent
 					// near 0.5, so a white sprite becomes about (127,127,127,127).
 					float percent = memberParent.memberColor.A / 255f;
-					color = new Color((int)(byte)(color.R * percent), (int)(byte)(color.G * percent), (int)(byte)(color.B * percent), (int)(byte)(color.A * percent));
+					color = new Color((byte)(color.R * percent), (byte)(color.G * percent), (byte)(color.B * percent), (byte)(color.A * percent));
 				}
 
 				Rectangle source = area;
@@ -342,7 +342,7 @@ namespace Evnelin
 							state.memberRenderer.Sprites.Draw(
 								memberTexture,
 								pos,
-								(Rectangle?)source,
+								source,
 								color,
 								memberRotationRadians,
 								memberPivotPoint,
@@ -381,7 +381,7 @@ namespace Evnelin
 										state.memberRenderer.Sprites.Draw(
 											memberTexture,
 											new Vector2(posX + x, posY + y),
-											(Rectangle?)tileSource,
+											tileSource,
 											color,
 											memberRotationRadians,
 											memberPivotPoint,

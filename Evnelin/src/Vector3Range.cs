@@ -101,13 +101,13 @@ namespace Evnelin
         {
             // Layout is start X, Y, Z, end X, Y, Z as 32-bit floats, then the method as a
             // 32-bit int. BinaryDeserialize reads the same order.
-            writer.Write((float)memberStart.X);
-            writer.Write((float)memberStart.Y);
-            writer.Write((float)memberStart.Z);
+            writer.Write(memberStart.X);
+            writer.Write(memberStart.Y);
+            writer.Write(memberStart.Z);
 
-            writer.Write((float)memberEnd.X);
-            writer.Write((float)memberEnd.Y);
-            writer.Write((float)memberEnd.Z);
+            writer.Write(memberEnd.X);
+            writer.Write(memberEnd.Y);
+            writer.Write(memberEnd.Z);
 
             writer.Write((int)memberInterpolationMethod);
         }

@@ -459,8 +459,7 @@ namespace Evnelin
             byte[] revInfo = reader.ReadBytes(25);
             string revInfoString = Encoding.UTF8.GetString(revInfo, 0, 25);
             string[] revInfoParts = revInfoString.Split(new char[] { '!' });
-            int revision = int.Parse(revInfoParts[1]);
-            this.memberRevision = revision;
+            this.memberRevision = int.Parse(revInfoParts[1]);
             base.BinaryDeserialize(reader);
             Enabled = reader.ReadBoolean();
             Visible = reader.ReadBoolean();

@@ -632,7 +632,7 @@ namespace Evnelin
 		public void DrawText( GraphicFont font, Char[] chars, Vector2 location, Vector2 origin, Color color, Single rotation, Vector2 scale, SpriteEffects effects )
 		{
 			if( chars == null || chars.Length == 0 ) { return; }
-			Matrix spriteMatrix, rotationMatrix;
+			Matrix rotationMatrix;
 			Matrix.CreateRotationZ( rotation, out rotationMatrix );
 
 			Matrix originMatrix;

@@ -116,7 +116,7 @@ namespace Evnelin
 
 		[Category("Appearance")]
 		[Browsable(true)]
-		[DefaultValue(-0)]
+		[DefaultValue(0)]
 		[Description("Gets or sets the zero-based index of the frame to render ")]
 		[DisplayName("Frame Index")]
 		public int FrameIndex
